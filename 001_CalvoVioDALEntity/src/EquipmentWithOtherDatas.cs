@@ -1,0 +1,8 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace CalvoVio.DAL.Entity
+{
+    public class EquipmentWithOtherDatas
+    {
+    }
+}

@@ -1,0 +1,17 @@
+namespace CalvoVio.Webservice.Model.DTO
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Package entry of a quote version; an omitted price becomes 0.
+    /// </summary>
+    [DataContract(Namespace = "")]
+    public class QuoteVersionPackageRequest
+    {
+        
+        [DataMember()]
+        public decimal PackagePrice { get; set; }
+        [DataMember()]
+        public string PackageReference { get; set; }                       
+    }
+}

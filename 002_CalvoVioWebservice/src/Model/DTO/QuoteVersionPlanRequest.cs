@@ -1,0 +1,16 @@
+namespace CalvoVio.Webservice.Model.DTO
+{
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Plan entry of a quote version; an omitted price becomes 0.
+    /// </summary>
+    [DataContract(Namespace = "")]
+    public class QuoteVersionPlanRequest
+    {        
+        [DataMember()]
+        public decimal PlanPrice { get; set; }
+        [DataMember()]
+        public string PlanReference { get; set; }                       
+    }
+}

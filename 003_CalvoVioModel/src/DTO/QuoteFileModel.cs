@@ -1,0 +1,51 @@
+using System;
+
+namespace CalvoVio.Model.DTO
+{
+    /// <summary>
+    /// This details ProQuote File Model 
+    /// </summary>
+    public class QuoteFileModel
+    {
+        /// <summary>
+        /// Get and Set the QuoteFileID
+        /// </summary>
+        public int QuoteFileID { get; set; }
+        /// <summary>
+        /// Get and Set the QuoteID
+        /// </summary>
+        public int QuoteID { get; set; }
+        /// <summary>
+        /// Get and Set the ExportFilePath
+        /// </summary>
+        public string ExportFilePath { get; set; }
+        /// <summary>
+        /// Get and Set the FileType
+        /// </summary>
+        public string FileType { get; set; }
+        /// <summary>
+        /// Get and Set the CreatedUser
+        /// </summary>
+        public int? CreatedUser { get; set; }
+        /// <summary>
+        /// Get and Set the UpdatedUser
+        /// </summary>
+        public int? UpdatedUser { get; set; }
+        /// <summary>
+        /// Get and Set the CreatedAt
+        /// </summary>
+        public DateTime? CreatedAt { get; set; }
+        /// <summary>
+        /// Get and Set the UpdatedAt
+        /// </summary>
+        public DateTime? UpdatedAt { get; set; }
+        /// <summary>
+        /// Get and Set the ExportFileNo
+        /// </summary>
+        public string ExportFileNo { get; set; }
+        /// <summary>
+        /// Get and Set the DocumentName 
+        /// </summary>
+        public string DocumentName { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace CalvoVio.Model.DTO
+{
+    /// <summary>
+    /// Id and display name of one relation type.
+    /// </summary>
+    public class RelationTypeModel
+    {
+        public int RelationTypeID { get; set; }
+        public string RelationTypeName { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace CalvoVio.Model.DTO
+{
+    public class WhiteListIPAddressModel
+    {
+        public int WhiteListIPID { get; set; }
+        public string IPAddress { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using CalvoVio.DAL.Model;
+
+namespace CalvoVio.Model.Repository
+{
+	/// <summary>
+	/// Plain data holder; fields are public and carry no validation.
+	/// </summary>
+	public class FileFormat
+    {
+		public int FileFormatId;
+		public string FileFormatName;
+	}
+
+}
