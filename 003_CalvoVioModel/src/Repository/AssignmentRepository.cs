@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CalvoVioRepository;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.DAL.Entity;
 using CalvoVio.DAL;
 using CalvoVio.Model.DTO;
-using CalvoVio.DAL.Common;
-using CalvoVio.Utility;
 using System.Linq.Expressions;
 using CalvoVio.ErrorHanddling;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using CalvoVio.Interface.Repository;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.Model.Repository.Interface;

@@ -7,7 +7,6 @@ using CalvoVio.Model.Repository.Interface;
 using CalvoVio.ErrorHanddling;
 using System;
 using System.Linq.Expressions;
-using CalvoVio.Helper.HandlingFileGenerator;
 using Newtonsoft.Json;
 
 namespace CalvoVio.Model.Repository

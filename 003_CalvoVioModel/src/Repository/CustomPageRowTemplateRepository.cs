@@ -3,7 +3,6 @@ using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Helper;
 using CalvoVio.Model.DTO;
-using CalvoVio.Model.Repository.Common;
 using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Collections.Generic;

@@ -17,7 +17,6 @@ using CalvoVio.Model.Repository;
 using Newtonsoft.Json;
 using System.Web.Script.Serialization;
 using System.Transactions;
-using CalvoVio.Model.Model;
 
 
 namespace CalvoVio.Model.Repository

@@ -1,11 +1,7 @@
 using CalvoVio.DAL;
 using CalvoVio.Helper;
-using CalvoVio.Model.DocumentSchemaConfigure;
 using CalvoVio.Model.DTO;
-using CalvoVio.Model.Model;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Token;
-using CalvoVioDistributed;
 using Newtonsoft.Json.Linq;
 using System.Data.SqlClient;
 using System.Linq.Expressions;

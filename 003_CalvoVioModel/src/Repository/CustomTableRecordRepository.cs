@@ -9,7 +9,6 @@ using System.Security;
 using Newtonsoft.Json;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.DAL.Entity;
-using CalvoVio.DAL.Repository.Abstract;
 using System.Data.Entity;
 using CalvoVio.Helper;
 using System.Linq;
@@ -24,7 +23,7 @@ using OfficeOpenXml.Table.PivotTable;
 
 namespace CalvoVio.Model.Repository
 {
-    public partial class CustomTableRecordRepository : BaseRepository<dynamic, CalvoVioDBContext>, ICustomTableRecordRepository
+    public partial class CustomTableRecordRepository : BaseRepository<object, CalvoVioDBContext>, ICustomTableRecordRepository
     {
 
         public System.Data.DataTable GetAllCustomTableRecordByCustomTableId(int customTableId, string SearchData, bool sortOrder, string sortName, int pageNumber, int pageSize)

@@ -5,9 +5,7 @@ namespace CalvoVio.Model.Repository
     using CalvoVio.Helper;
     using System.Linq;
     using CalvoVio.DAL;
-    using CalvoVio.DAL.Repository;
     using System.Collections.Generic;
-    using CalvoVio.Helper.Constant;
     using Newtonsoft.Json;
     using CalvoVio.ErrorHanddling;
     using CalvoVio.Helper.Enum;

@@ -2,7 +2,6 @@ using CalvoVio.DAL.Entity;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.ErrorHanddling;
-using CalvoVio.Helper.Helper;
 using System;
 using System.Data.Entity.Validation;
 using CalvoVio.DAL;

@@ -1,7 +1,6 @@
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Helper;
-using CalvoVio.Helper.Cache;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using System;

@@ -9,12 +9,9 @@ using System.Data.Entity;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.Helper;
-using CalvoVio.Model.Controllers;
-using CalvoVio.Helper.Models;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.Model.DTO;
-using CalvoVio.Model.Utilities;
 using System.Web.Caching;
 using System.Data;
 

@@ -7,10 +7,8 @@ using CalvoVio.Model.Repository.Interface;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.DAL;
 using CalvoVio.Model.DTO;
-using CalvoVio.Model.Filters;
 using System.Security.Cryptography;
 using CalvoVio.Helper;
-using CalvoVio.Model.Utility;
 using System.Data;
 
 namespace CalvoVio.Model.Repository

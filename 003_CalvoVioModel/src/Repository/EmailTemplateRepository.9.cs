@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using CalvoVio.Model.DTO;
 using CalvoVio.Helper;
-using CalvoVio.Model.Context;
 using System.Data.Entity;
 using System.Transactions;
 using CalvoVio.DAL.Entity;

@@ -1,4 +1,3 @@
-using CalvoVio.DAL.Model;
 
 namespace CalvoVio.Model.Repository
 {

@@ -1,5 +1,4 @@
 using CalvoVio.DAL.Entity;
-using CalvoVio.DAL.Repository;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;

@@ -1,10 +1,8 @@
 using CalvoVio.Helper;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
-using CalvoVio.DAL.Model;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Service.Interface;
 using System;
 using System.Data.Entity;
 using System.Data.Entity.Migrations;

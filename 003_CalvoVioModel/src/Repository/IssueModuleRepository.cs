@@ -9,8 +9,6 @@ using System.Data.Entity;
 using CalvoVio.ErrorHanddling;
 using System.Data.Entity.Validation;
 using System.Diagnostics;
-using CalvoVio.Helper.ServiceModels.EmailSchema;
-using CalvoVio.Helper.Utilities;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Helper;
 

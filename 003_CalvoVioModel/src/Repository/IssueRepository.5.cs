@@ -2,7 +2,6 @@ using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
-using CalvoVio.Model.Helpers;
 using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Linq;

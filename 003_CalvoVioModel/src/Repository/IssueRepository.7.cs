@@ -1,7 +1,5 @@
 using CalvoVio.Model.Helper;
-using CalvoVio.Model.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Validation;
 using CalvoVio.DAL;
 using CalvoVio.Model.DTO;
 using CalvoVio.DAL.Entity;

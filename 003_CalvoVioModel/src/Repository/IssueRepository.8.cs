@@ -11,7 +11,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Data.OleDb;
 using System.Data.Common;
-using CalvoVio.Model.Notification;
 using System.Web.Hosting;
 using OfficeOpenXml;
 

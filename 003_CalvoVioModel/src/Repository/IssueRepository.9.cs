@@ -8,7 +8,6 @@ using CalvoVio.Model.Repository.Interface;
 using System.Linq.Expressions;
 using CalvoVio.ErrorHanddling;
 using System.Data.SqlClient;
-using CalvoVio.Model.Config;
 using CalvoVio.DAL;
 namespace CalvoVio.Model.Repository
 {

@@ -4,7 +4,6 @@ using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Model.Services;
 using System;
 using System.Collections.Generic;
 using System.Data;

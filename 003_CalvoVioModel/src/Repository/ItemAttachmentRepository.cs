@@ -1,7 +1,6 @@
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.Helper;
-using CalvoVio.Helper.DTO;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using System;

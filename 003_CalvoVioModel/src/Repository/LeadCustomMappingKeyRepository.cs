@@ -1,4 +1,3 @@
-using CalvoVio.Model.Repository.Implementation;
 using CalvoVio.Model.Repository.Interface;
 using System;
 namespace CalvoVio.Model.Repository
@@ -7,10 +6,8 @@ namespace CalvoVio.Model.Repository
     using System.Linq;
     using CalvoVio.DAL;
     using CalvoVio.DAL.Entity;
-    using CalvoVio.Model.Repository.Implementation;
     using CalvoVio.Model.Repository.Interface;
     using CalvoVio.Model.DTO;
-    using CalvoVio.BigIntegerPlatform;
 
     /// <summary>
     /// Repository for the named mapping sets that rows refer to through CustomMappingIKeyID.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
-using CalvoVio.DAL.RepositoryEntity;
 using CalvoVio.Helper;
 using System.Data;
 using System.Web;

@@ -10,8 +10,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Data.Entity.Core.Objects;
 using CalvoVio.Helper;
-using CalvoVio.Model.DTO.QnsFilterAttribute;
-using CalvoVio.Model.Helper.DefaultObject;
 
 namespace CalvoVio.Model.Repository
 {

@@ -1,5 +1,4 @@
 using System;
-using CalvoVio.Model.Abstract;
 using CalvoVio.Model.DTO;
 using CalvoVio.DAL.Entity;
 using System.Linq;

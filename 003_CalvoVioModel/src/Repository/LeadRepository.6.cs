@@ -14,8 +14,6 @@ using System.Collections.Generic;
 using System.Web;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Model.Utility;
-using CalvoVio.Model.Extensions;
 #endregion
 
 namespace CalvoVio.Model.Repository {

@@ -7,9 +7,6 @@ using CalvoVio.DAL.Entity;
 using System.Data.SqlClient;
 using CalvoVio.Model.Common;
 using System.Data;
-using CalvoVio.Helper.Common;
-using CalvoVio.Helper.Init;
-using CalvoVio.Model.Repository.Interface.Lead;
 using CalvoVio.Model.DTO;
 using CalvoVio.ErrorHanddling;
 namespace CalvoVio.Model.Repository

@@ -5,7 +5,6 @@ using CalvoVio.Model.Repository.Interface;
 using CalvoVio.DAL.Entity;
 using CalvoVio.Model.DTO;
 using Newtonsoft.Json.Linq;
-using Helper;
 using CalvoVio.DAL;
 using Newtonsoft.Json;
 using CalvoVio.ErrorHanddling;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using CalvoVio.Helper.Repository.Implementation;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.ErrorHanddling;

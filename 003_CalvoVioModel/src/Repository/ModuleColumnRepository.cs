@@ -1,9 +1,6 @@
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
-using CalvoVio.DAL.Helper;
 using CalvoVio.ErrorHanddling;
-using CalvoVio.Helper.Repository.Implementation;
-using CalvoVio.Helper.Utility;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using System;

@@ -4,7 +4,7 @@ using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
-using CalvoVio.Model.DTO.Enumeration;
+using static CalvoVio.Model.DTO.Enumeration;
 using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using CalvoVio.DAL;
-using CalvoVio.DAL.Models;
 using CalvoVio.DAL.Entity;
 using System.Data.Entity.Validation;
 using CalvoVio.Model.Repository.Interface;

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Model.Models;
 using CalvoVio.DAL.Entity;
 using CalvoVio.DAL;
 using CalvoVio.ErrorHanddling;

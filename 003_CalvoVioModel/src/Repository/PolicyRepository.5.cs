@@ -3,7 +3,6 @@ using System.Data.Entity;
 using System.Linq;
 using CalvoVio.DAL.Entity;
 using CalvoVio.Helper;
-using CalvoVio.Helper.Utilities;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.Model.DTO;
 using CalvoVio.DAL;

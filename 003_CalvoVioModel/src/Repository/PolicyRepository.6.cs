@@ -4,7 +4,6 @@ using System.Linq;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
-using CalvoVio.DAL.Core;
 using System.Linq.Expressions;
 using System.Data.Entity;
 using System.Data.SqlClient;
@@ -13,10 +12,7 @@ using System.Transactions;
 using CalvoVio.ErrorHanddling;
 using Newtonsoft.Json;
 using System.Runtime.Caching;
-using CalvoVio.Helper.Caching;
 using CalvoVio.Model.DTO;
-using CalvoVio.Model.Mapping;
-using CalvoVio.Model.DAL;
 using CalvoVio.Helper;
 
 namespace CalvoVio.Model.Repository

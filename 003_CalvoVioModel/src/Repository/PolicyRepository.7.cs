@@ -6,7 +6,6 @@ using CalvoVio.Model.Repository.Interface;
 using System.Transactions;
 using System.Data.Entity.SqlServer;
 using CalvoVio.DAL.Entity;
-using CalvoVio.Model.CustomModel;
 using CalvoVio.ErrorHanddling;
 using System;
 

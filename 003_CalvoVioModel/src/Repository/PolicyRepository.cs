@@ -3,7 +3,6 @@ using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.Helper;
 using CalvoVio.Model.DTO;
-using CalvoVio.Model.Repository.Common;
 using CalvoVio.Model.Repository.Interface;
 
 namespace CalvoVio.Model.Repository

@@ -2,7 +2,6 @@ using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Helper;
-using CalvoVio.Helper.Common;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using System;

@@ -4,7 +4,6 @@ using CalvoVio.ErrorHanddling;
 using CalvoVio.Helper;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Model.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

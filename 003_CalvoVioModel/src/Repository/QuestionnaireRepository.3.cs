@@ -1,11 +1,9 @@
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
-using CalvoVio.Helper.Helper;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Model.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

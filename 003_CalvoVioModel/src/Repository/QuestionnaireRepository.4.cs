@@ -8,7 +8,6 @@ using System.Linq;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
 using System.Xml.Serialization;
-using CalvoVio.Helper.Helper;
 
 namespace CalvoVio.Model.Repository
 {

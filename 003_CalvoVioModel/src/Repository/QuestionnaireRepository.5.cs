@@ -10,7 +10,7 @@ using CalvoVio.ErrorHanddling;
 
 namespace CalvoVio.Model.Repository
 {
-    public class QuestionnaireRepository : BaseRepository<Questionnaire, CalvoVioDBContext>, CalvoVio.Model.Repository.Interface.IQuestionnaireRepository
+    public partial class QuestionnaireRepository : BaseRepository<Questionnaire, CalvoVioDBContext>, CalvoVio.Model.Repository.Interface.IQuestionnaireRepository
     {
         public FillupQuestionsForSalesModel GetQuoteQuestionnaireQuestionByQuestionaryId(int questionaryId, int quoteId)
         {

@@ -1,5 +1,4 @@
 #region Reference
-using CalvoVio.DAL.ResultEntities;
 using CalvoVio.DAL.Entity;
 #endregion
 

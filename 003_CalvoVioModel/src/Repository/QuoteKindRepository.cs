@@ -7,7 +7,6 @@ using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.Helper;
 using System.Configuration;
-using CalvoVio.Model.ExpressionBuilder;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
 using System.Linq.Expressions;

@@ -5,7 +5,6 @@ using System.Data.Entity;
 using System.Linq;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
-using CalvoVio.DAL.Repository;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.ErrorHanddling;

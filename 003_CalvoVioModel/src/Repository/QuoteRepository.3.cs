@@ -20,7 +20,7 @@ namespace CalvoVio.Model.Repository
     /// This repository reads sales quotes through stored procedures on the shared dataContext. It
     /// does not use LINQ over the Quote entity.
     /// </summary>
-    public class QuoteRepository : BaseRepository<DAL.Entity.Quote,DAL.CalvoVioDBContext>, IQuoteRepository
+    public partial class QuoteRepository : BaseRepository<DAL.Entity.Quote,DAL.CalvoVioDBContext>, IQuoteRepository
     {
         /// <summary>
         /// Gets all sales.

@@ -9,7 +9,6 @@ namespace CalvoVio.Model.Repository
     using CalvoVio.DAL.Entity;
     using CalvoVio.ErrorHanddling;
     using CalvoVio.Model.DTO;
-    using CalvoVio.Model.Enumerations;
     using CalvoVio.Model.Repository.Interface;
     using System;
     using System.Linq;

@@ -9,8 +9,6 @@ using System.Web;
 using System.Data.Entity;
 using System.Data.Entity.Validation;
 using CalvoVio.Model.Helper;
-using CalvoVio.Model.Geocode;
-using CalvoVio.Model.Geocode_V2;
 using System.Data;
 using System.Data.SqlClient;
 

@@ -8,7 +8,6 @@ using System.Data;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using OfficeOpenXml;
-using CalvoVio.Model.Helper.ErrorLogs;
 using System.Transactions;
 using System.Data.SqlTypes;
 using System.Security.Cryptography;
@@ -17,7 +16,7 @@ using CalvoVio.ErrorHanddling;
 
 namespace CalvoVio.Model.Repository
 {
-    public class QuoteRepository : BaseRepository<Quote, CalvoVioDBContext>, IQuoteRepository
+    public partial class QuoteRepository : BaseRepository<Quote, CalvoVioDBContext>, IQuoteRepository
     {     
 
         /// <summary>

@@ -2,6 +2,7 @@ using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
+using QuoteVersionItem = CalvoVio.DAL.Entity.QuoteVersionItem;
 using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Collections.Generic;

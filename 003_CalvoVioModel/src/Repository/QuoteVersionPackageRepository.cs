@@ -2,6 +2,7 @@ using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
+using QuoteVersionPackage = CalvoVio.DAL.Entity.QuoteVersionPackage;
 using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
 using System;

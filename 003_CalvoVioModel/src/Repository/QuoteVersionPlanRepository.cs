@@ -6,6 +6,7 @@ using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
+using QuoteVersionPlan = CalvoVio.DAL.Entity.QuoteVersionPlan;
 using CalvoVio.Model.Repository;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.Model;

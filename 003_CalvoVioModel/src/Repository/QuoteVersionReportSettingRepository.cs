@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using CalvoVio.DAL.Entity;
-using CalvoVio.Model.Service.Interface;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;

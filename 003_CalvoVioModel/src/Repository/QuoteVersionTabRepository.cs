@@ -7,7 +7,6 @@ using CalvoVio.Model.DTO;
 using CalvoVio.DAL;
 using CalvoVio.ErrorHanddling;
 using System.Transactions;
-using CalvoVio.Helper.General;
 namespace CalvoVio.Model.Repository
 {
     public class QuoteVersionTabRepository : BaseRepository<QuoteVersionTab, CalvoVioDBContext>, IQuoteVersionTabRepository

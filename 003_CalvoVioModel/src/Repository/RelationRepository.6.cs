@@ -10,10 +10,7 @@ using CalvoVio.ErrorHanddling;
 using CalvoVio.Helper;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Helper;
-using CalvoVio.Model.Infrastructure;
-using CalvoVio.Model.Mappings;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Model.UnitOfWork;
 
 namespace CalvoVio.Model.Repository
 {

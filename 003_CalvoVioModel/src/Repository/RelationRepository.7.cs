@@ -5,7 +5,6 @@ namespace CalvoVio.Model.Repository
     using CalvoVio.Helper;
     using CalvoVio.Model.DTO;
     using CalvoVio.Model.Repository.Interface;
-    using CalvoVio.Model.ViewModel;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -27,7 +26,7 @@ namespace CalvoVio.Model.Repository
     /// Reads relations for the list screens through a stored procedure instead of LINQ over the
     /// Relation set.
     /// </summary>
-    public class RelationRepository : BaseRepository<Relation, CalvoVioDBContext>, IRelationRepository
+    public partial class RelationRepository : BaseRepository<Relation, CalvoVioDBContext>, IRelationRepository
     {
 
         private CacheProvider cacheProvider = new CacheProvider();

@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity.Validation;
 using System.Linq;
-using CalvoVio.Helper.Constants;
 #endregion
 
 namespace CalvoVio.Model.Repository

@@ -9,12 +9,10 @@ using System.Data;
 using System.Linq;
 using System.Linq.Expressions;
 using Newtonsoft.Json;
-using CalvoVio.DAL.Models;
 using System.Data.Entity.Validation;
 using System.Dynamic;
 using System.Data.Entity;
 using CalvoVio.DAL.Entity;
-using CalvoVio.Model.Helper.Custom;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
 

@@ -11,7 +11,7 @@ using System.Web;
 
 namespace CalvoVio.Model.Repository
 {
-    public class StatusRepository : BaseRepository<Status, CalvoVioDBContext>,
+    public partial class StatusRepository : BaseRepository<Status, CalvoVioDBContext>,
         IStatusRepository
     {
         public IList<RoleModel> GetRoleAssignToStatus(int statusID, int securityKeyId)

@@ -6,11 +6,8 @@ using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Helper;
 using CalvoVio.Helper.Constant;
-using CalvoVio.Helper.ExtensionMethods;
-using CalvoVio.Helper.Globalization;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.Model.ViewModel;
 
 namespace CalvoVio.Model.Repository
 {

@@ -10,7 +10,7 @@ using CalvoVio.Model.DTO;
 
 namespace CalvoVio.Model.Repository
 {
-    public class StatusRepository : BaseRepository<Status, CalvoVioDBContext>, IStatusRepository
+    public partial class StatusRepository : BaseRepository<Status, CalvoVioDBContext>, IStatusRepository
     {
         #region
         /// <summary>

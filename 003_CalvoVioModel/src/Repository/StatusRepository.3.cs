@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace CalvoVio.Model.Repository
 {
-    public class StatusRepository : BaseRepository<Status, CalvoVioDBContext>, IStatusRepository
+    public partial class StatusRepository : BaseRepository<Status, CalvoVioDBContext>, IStatusRepository
     {
         private CacheProvider cacheProvider;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.DAL;
-using CalvoVio.Model.Model;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using System.Data.Entity.Validation;
@@ -15,7 +14,7 @@ using CalvoVio.Helper;
 
 namespace CalvoVio.Model.Repository
 {
-    public class StatusRepository : BaseRepository<Status, CalvoVioDBContext>, IStatusRepository
+    public partial class StatusRepository : BaseRepository<Status, CalvoVioDBContext>, IStatusRepository
     {
         /// <summary>
         /// Returns an empty list, not null, when no user matches. The list includes hash and salt

@@ -9,7 +9,7 @@ using CalvoVio.ErrorHanddling;
 
 namespace CalvoVio.Model.Repository
 {
-    public class StatusRepository : BaseRepository<Status, CalvoVioDBContext>, IStatusRepository
+    public partial class StatusRepository : BaseRepository<Status, CalvoVioDBContext>, IStatusRepository
     {
         public IList<UserModel> GetUserNotAssignToStatus(int statusID, int securityKeyId)
         {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
-using CalvoVio.Utility;
-using CalvoVio.Model.Operation;
 using System.Data;
 using CalvoVio.Model.DTO;
 using System.Data.SqlClient;

@@ -1,7 +1,6 @@
 #region NameSpaceReference
 
 using CalvoVio.DAL;
-using CalvoVio.DAL.CachingKeys;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;

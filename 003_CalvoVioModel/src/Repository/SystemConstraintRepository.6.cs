@@ -2,12 +2,10 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Linq.Expressions;
-using CalvoVio.Common;
 using CalvoVio.DAL;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.DAL.Entity;
 using CalvoVio.Model.DTO;
-using CalvoVio.HelperLibraries;
 using CalvoVio.Model.Repository.Interface;
 
 namespace CalvoVio.Model.Repository

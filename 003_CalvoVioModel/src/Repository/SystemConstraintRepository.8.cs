@@ -1,18 +1,13 @@
-using CalvoVio.DAL.EDMX;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Linq;
-using CalvoVio.Model.DTO.Common;
 using System.Data.Entity;
-using CalvoVio.Model.ViewModel;
 using CalvoVio.DAL;
 using System.Data.SqlClient;
 using System.Data.Entity.Core.Objects;
-using CalvoVio.DAL.GlobalHelper;
-using CalvoVio.Model.VisionONEDTO;
 
 
 namespace CalvoVio.Model.Repository

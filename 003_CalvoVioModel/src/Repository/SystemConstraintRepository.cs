@@ -14,7 +14,7 @@ using CalvoVio.Helper;
 
 namespace CalvoVio.Model.Repository
 {
-    public class SystemConstraintRepository : BaseRepository<SystemConstraint, CalvoVioDBContext>, ISystemConstraintRepository
+    public partial class SystemConstraintRepository : BaseRepository<SystemConstraint, CalvoVioDBContext>, ISystemConstraintRepository
     {
         /// <summary>
         /// function to get all system constraint.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CalvoVio.Model.Repository.Interface;
-using CalvoVio.DAL.Repository;
 using CalvoVio.Model.DTO;
 using CalvoVio.DAL.Entity;
 using CalvoVio.DAL;

@@ -1,4 +1,3 @@
-using CalvoVio.CommonHelper.Utility;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;

@@ -9,7 +9,6 @@ namespace CalvoVio.Model.Repository
     using CalvoVio.ErrorHanddling;
     using CalvoVio.Model.DTO;
     using CalvoVio.Model.Helper;
-    using CalvoVio.Model.Helper.Utility;
     using CalvoVio.Model.Repository.Interface;
 
     using Newtonsoft.Json;

@@ -8,7 +8,6 @@ namespace CalvoVio.Model.Repository
     using CalvoVio.DAL.Entity;
     using CalvoVio.DAL;
     using CalvoVio.Model.DTO;
-    using CalvoVio.Helpers;
     using CalvoVio;
     using System.Linq;
     using CalvoVio.ErrorHanddling;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Web;
 using System.Data.Entity.Validation;
 using CalvoVio.Model.DTO;
-using CalvoVio.Model.Enums;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.ErrorHanddling;
 

@@ -1,7 +1,6 @@
 using CalvoVio.DAL.Entity;
 using CalvoVio.DAL;
 using CalvoVio.ErrorHanddling;
-using CalvoVio.Helper.Enums;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using System;

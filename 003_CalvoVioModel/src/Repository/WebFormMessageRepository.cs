@@ -7,7 +7,7 @@ using CalvoVio.Model.Repository.Interface;
 using CalvoVio.Model.DTO;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.Helper;
-using CalvoVio.Model.DTO.Enumeration;
+using static CalvoVio.Model.DTO.Enumeration;
 
 namespace CalvoVio.Model.Repository
 {

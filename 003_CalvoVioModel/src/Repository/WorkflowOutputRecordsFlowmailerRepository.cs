@@ -6,7 +6,6 @@ using System.Data.Entity.Validation;
 using System.Data.Entity;
 using CalvoVio.Model.DTO;
 using CalvoVio.DAL;
-using CalvoVio.DAL.Repository;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.Model.Repository;
 using CalvoVio.ErrorHanddling;

@@ -1,7 +1,6 @@
 using System.Linq;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
-using CalvoVio.Helper.Pagination;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using System.Collections.Generic;
