@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for dimension user records.
+    /// </summary>
+    public interface IDimensionUserRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for dimension value records.
+    /// </summary>
+    public interface IDimensionValueRepository
+    {
+    }
+}

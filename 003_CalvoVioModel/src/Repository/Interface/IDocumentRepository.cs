@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for document records.
+    /// </summary>
+    public interface IDocumentRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for email import records.
+    /// </summary>
+    public interface IEmailImportRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for email log records.
+    /// </summary>
+    public interface IEmailLogRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for email preference records.
+    /// </summary>
+    public interface IEmailPreferenceRepository
+    {
+    }
+}

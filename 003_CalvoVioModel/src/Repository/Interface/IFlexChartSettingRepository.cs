@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for flex chart setting records.
+    /// </summary>
+    public interface IFlexChartSettingRepository
+    {
+    }
+}

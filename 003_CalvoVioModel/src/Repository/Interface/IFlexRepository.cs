@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for flex records.
+    /// </summary>
+    public interface IFlexRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for mail importer records.
+    /// </summary>
+    public interface IMailImporterRepository
+    {
+    }
+}

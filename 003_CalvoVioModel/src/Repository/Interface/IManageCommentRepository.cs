@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for manage comment records.
+    /// </summary>
+    public interface IManageCommentRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for manage tab records.
+    /// </summary>
+    public interface IManageTabRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for notification type records.
+    /// </summary>
+    public interface INotificationTypeRepository
+    {
+    }
+}

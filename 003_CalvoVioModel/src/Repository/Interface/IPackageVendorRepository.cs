@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for package vendor records.
+    /// </summary>
+    public interface IPackageVendorRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for parameter records.
+    /// </summary>
+    public interface IParameterRepository
+    {
+    }
+}

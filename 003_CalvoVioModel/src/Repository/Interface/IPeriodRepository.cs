@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for period records.
+    /// </summary>
+    public interface IPeriodRepository
+    {
+    }
+}

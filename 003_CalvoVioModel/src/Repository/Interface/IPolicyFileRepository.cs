@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for policy file records.
+    /// </summary>
+    public interface IPolicyFileRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for policy version item mapping records.
+    /// </summary>
+    public interface IPolicyVersionItemMappingRepository
+    {
+    }
+}

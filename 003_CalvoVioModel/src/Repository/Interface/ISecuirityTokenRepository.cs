@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for secuirity token records.
+    /// </summary>
+    public interface ISecuirityTokenRepository
+    {
+    }
+}

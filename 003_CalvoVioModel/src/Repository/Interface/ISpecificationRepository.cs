@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for specification records.
+    /// </summary>
+    public interface ISpecificationRepository
+    {
+    }
+}

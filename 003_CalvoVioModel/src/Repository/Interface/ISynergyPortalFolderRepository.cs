@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for synergy portal folder records.
+    /// </summary>
+    public interface ISynergyPortalFolderRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for system postal code records.
+    /// </summary>
+    public interface ISystemPostalCodeRepository
+    {
+    }
+}

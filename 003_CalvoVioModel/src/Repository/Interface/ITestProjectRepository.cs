@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for test project records.
+    /// </summary>
+    public interface ITestProjectRepository
+    {
+    }
+}

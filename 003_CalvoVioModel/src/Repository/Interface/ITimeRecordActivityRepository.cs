@@ -1,0 +1,9 @@
+namespace CalvoVio.Model.Repository.Interface
+{
+    /// <summary>
+    /// Contract for time record activity records.
+    /// </summary>
+    public interface ITimeRecordActivityRepository
+    {
+    }
+}
