@@ -1085,5 +1085,51 @@ namespace CalvoVio.Model.Helper
                 HttpContext.Current.Session["IsEditComponentWizardSize"] = value;
             }
         }
+
+        /// <summary>
+        /// LogID of the web-service log entry written when the current call came in; 0 when none
+        /// was written, so the reply step skips its update.
+        /// </summary>
+        public static int SessionWebServiceLogId
+        {
+            get
+            {
+                if (HttpContext.Current.Session["SessionWebServiceLogId"] == null)
+                {
+                    return 0;
+                }
+                else
+                {
+                    return Convert.ToInt32(HttpContext.Current.Session["SessionWebServiceLogId"]);
+                }
+            }
+            set
+            {
+                HttpContext.Current.Session["SessionWebServiceLogId"] = value;
+            }
+        }
+
+        /// <summary>
+        /// The outcome an operation leaves for the reply step to complete the log entry with; null
+        /// when the operation set none.
+        /// </summary>
+        public static WebserviceLogModel WebServiceLogLogSession
+        {
+            get
+            {
+                if (HttpContext.Current.Session["WebServiceLogLogSession"] == null)
+                {
+                    return null;
+                }
+                else
+                {
+                    return (WebserviceLogModel)HttpContext.Current.Session["WebServiceLogLogSession"];
+                }
+            }
+            set
+            {
+                HttpContext.Current.Session["WebServiceLogLogSession"] = value;
+            }
+        }
     }
 }
