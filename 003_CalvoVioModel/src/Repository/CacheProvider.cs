@@ -5,8 +5,8 @@ using CalvoVio.Model.Repository.Interface;
 namespace CalvoVio.Model.Repository
 {
     /// <summary>
-    /// ICacheProvider over the process-wide MemoryCache. cacheTime is in minutes (callers pass
-    /// 1440 or 24 * 60 for one day).
+    /// ICacheProvider over the process-wide MemoryCache. The cache time is in minutes (callers pass
+    /// 1440 or 24 * 60 for one day). Set names its parameters as its named-argument callers do.
     /// </summary>
     public class CacheProvider : ICacheProvider
     {
@@ -20,11 +20,11 @@ namespace CalvoVio.Model.Repository
             return Cache[key];
         }
 
-        public void Set(string key, object data, int cacheTime)
+        public void Set(string keyname, object objectname, int minutes)
         {
             CacheItemPolicy policy = new CacheItemPolicy();
-            policy.AbsoluteExpiration = DateTime.Now + TimeSpan.FromMinutes(cacheTime);
-            Cache.Set(key, data, policy);
+            policy.AbsoluteExpiration = DateTime.Now + TimeSpan.FromMinutes(minutes);
+            Cache.Set(keyname, objectname, policy);
         }
 
         public bool IsSet(string key)
