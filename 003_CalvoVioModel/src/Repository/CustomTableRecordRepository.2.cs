@@ -36,7 +36,7 @@ namespace CalvoVio.Model.Repository
                     if (phpDBConnectionStringModel != null)
                     {
                         // Decode Password
-                        phpDBConnectionStringModel.HashedPassword = Helper.Encryption.aesDecrypt(Helper.Encryption.HexStringToBase64String(phpDBConnectionStringModel.HashedPassword), ConfigurationManager.AppSettings["AESKey"].ToString(), ConfigurationManager.AppSettings["AESIV"].ToString());
+                        phpDBConnectionStringModel.HashedPassword = CalvoVio.Helper.Encryption.aesDecrypt(CalvoVio.Helper.Encryption.HexStringToBase64String(phpDBConnectionStringModel.HashedPassword), ConfigurationManager.AppSettings["AESKey"].ToString(), ConfigurationManager.AppSettings["AESIV"].ToString());
                         // The decrypted password overwrites HashedPassword on the model before it
                         // is placed in the connection string.
                         string connectionStr = "Server=" + phpDBConnectionStringModel.ServerName +

@@ -1,6 +1,5 @@
 namespace CalvoVio.Model.Repository.Interface
 {
-    using CalvoVio.Model.DAO;
     using CalvoVio.Model.DTO;
     using System.Collections.Generic;
 

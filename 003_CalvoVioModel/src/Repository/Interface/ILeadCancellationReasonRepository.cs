@@ -1,6 +1,5 @@
 namespace CalvoVio.Model.Repository.Interface
 {
-    using CalvoVio.Model.DAO;
     using CalvoVio.Model.DTO;
     /// <summary>
     /// Contract for lead cancellation reasons; the add returns an int.
