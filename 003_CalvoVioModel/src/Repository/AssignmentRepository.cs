@@ -90,6 +90,104 @@ namespace CalvoVio.Model.Repository
 
         }
         /// <summary>
+        /// Search assignments (synergy portal). categoryIds and termId are comma-separated
+        /// indicator category and term ids; the search text is matched on the tag names when
+        /// istagname is set, else on the assignment name and description. Returns page pageNum
+        /// (from 1) of the matches by name, each carrying the total match count, and the tags,
+        /// terms and indicator categories of all matches with their counts.
+        /// </summary>
+        public SearchAssignmentModel GetSearchAssignment(string categoryIds, string serachDatas, bool istagname, string termId, int pageNum, long pageSize)
+        {
+            SearchAssignmentModel searchAssignmentModel = new SearchAssignmentModel();
+            try
+            {
+                var assignments = dataContext.Assignments.Where(assignment => assignment.IsDeleted == false);
+                if (!string.IsNullOrEmpty(categoryIds))
+                {
+                    List<int> categoryIdList = categoryIds.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(id => Convert.ToInt32(id)).ToList();
+                    assignments = assignments.Where(assignment => (from assignmentIndicator in dataContext.AssignmentIndicators
+                                                                   join indicator in dataContext.Indicators on assignmentIndicator.IndicatorID equals indicator.IndicatorID
+                                                                   where assignmentIndicator.AssignmentID == assignment.AssignmentID && categoryIdList.Contains(indicator.IndicatorCategoryID)
+                                                                   select assignmentIndicator).Any());
+                }
+                if (!string.IsNullOrEmpty(termId))
+                {
+                    List<int> termIdList = termId.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(id => Convert.ToInt32(id)).ToList();
+                    assignments = assignments.Where(assignment => dataContext.AssignmentTerms.Any(assignmentTerm => assignmentTerm.AssignmentID == assignment.AssignmentID && termIdList.Contains(assignmentTerm.TermID)));
+                }
+                if (!string.IsNullOrEmpty(serachDatas))
+                {
+                    if (istagname)
+                    {
+                        assignments = assignments.Where(assignment => (from assignmentTag in dataContext.AssignmentTags
+                                                                       join tag in dataContext.Tags on assignmentTag.TagID equals tag.TagID
+                                                                       where assignmentTag.AssignmentID == assignment.AssignmentID && tag.TagName.Contains(serachDatas)
+                                                                       select assignmentTag).Any());
+                    }
+                    else
+                    {
+                        assignments = assignments.Where(assignment => assignment.AssignmentName.Contains(serachDatas) || assignment.Description.Contains(serachDatas));
+                    }
+                }
+
+                long count = assignments.Count();
+                searchAssignmentModel.AssignmentList = assignments.OrderBy(a => a.AssignmentName).Skip((int)((pageNum - 1) * pageSize)).Take((int)pageSize)
+                         .Select(assignment => new AssignmentModel()
+                         {
+                             AssignmentID = assignment.AssignmentID,
+                             AssignmentName = assignment.AssignmentName,
+                             Description = assignment.Description,
+                             IsActive = assignment.IsActive,
+                             CreatedUser = assignment.CreatedUser,
+                             UpdatedUser = assignment.UpdatedUser,
+                             CreatedAt = assignment.CreatedAt,
+                             UpdatedAt = assignment.UpdatedAt,
+                             IsDeleted = assignment.IsDeleted,
+                             CustomPageIds = assignment.CustomPageIds,
+                             EmailTemplateIds = assignment.EmailTemplateIds,
+                             count = count,
+                         }).ToList();
+
+                var assignmentIds = assignments.Select(assignment => assignment.AssignmentID);
+                searchAssignmentModel.AssignmentTagCountList = (from assignmentTag in dataContext.AssignmentTags
+                                                                join tag in dataContext.Tags on assignmentTag.TagID equals tag.TagID
+                                                                where assignmentIds.Contains(assignmentTag.AssignmentID)
+                                                                group assignmentTag by new { tag.TagID, tag.TagName } into tagGroup
+                                                                select new AssignmentTagModel()
+                                                                {
+                                                                    TagID = tagGroup.Key.TagID,
+                                                                    TagName = tagGroup.Key.TagName,
+                                                                    TagCount = tagGroup.Count()
+                                                                }).OrderBy(t => t.TagName).ToList();
+                searchAssignmentModel.AssignmentTermCountList = (from assignmentTerm in dataContext.AssignmentTerms
+                                                                 join term in dataContext.Terms on assignmentTerm.TermID equals term.TermID
+                                                                 where assignmentIds.Contains(assignmentTerm.AssignmentID)
+                                                                 group assignmentTerm by new { term.TermID, term.TermName } into termGroup
+                                                                 select new AssignmentTermModel()
+                                                                 {
+                                                                     TermID = termGroup.Key.TermID,
+                                                                     TermName = termGroup.Key.TermName,
+                                                                     TermCount = termGroup.Count()
+                                                                 }).OrderBy(t => t.TermName).ToList();
+                searchAssignmentModel.AssignmentCategoryCountList = (from assignmentIndicator in dataContext.AssignmentIndicators
+                                                                     join indicator in dataContext.Indicators on assignmentIndicator.IndicatorID equals indicator.IndicatorID
+                                                                     join indicatorCategory in dataContext.IndicatorCategories on indicator.IndicatorCategoryID equals indicatorCategory.IndicatorCategoryID
+                                                                     where assignmentIds.Contains(assignmentIndicator.AssignmentID)
+                                                                     select new IndicatorCategoryModel()
+                                                                     {
+                                                                         IndicatorCategoryID = indicatorCategory.IndicatorCategoryID,
+                                                                         CategoryName = indicatorCategory.CategoryName
+                                                                     }).Distinct().OrderBy(c => c.CategoryName).ToList();
+            }
+            catch (Exception ex)
+            {
+                ErrorLogHandling errorLogHandling = new ErrorLogHandling();
+                errorLogHandling.SaveError(String.Empty, "System", "AssignmentRepository/GetSearchAssignment", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Get Search Assignment");
+                throw ex;
+            }
+            return searchAssignmentModel;
+        }
+        /// <summary>
         /// Add assignment
         /// </summary>
         /// <param name="assignmentModel"></param>

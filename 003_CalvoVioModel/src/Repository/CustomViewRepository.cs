@@ -20,6 +20,39 @@ namespace CalvoVio.Model.Repository
     public class CustomViewRepository : BaseRepository<CustomView, CalvoVioDBContext>, ICustomViewRepository
     {
         /// <summary>
+        /// Get custom view by custom view id
+        /// </summary>
+        /// <param name="customviewId"></param>
+        /// <returns>custom view, or null when no view has this id</returns>
+        public CustomViewModel GetCustomViewByCustomViewID(int customviewId)
+        {
+            try
+            {
+                return dataContext.CustomViews.Where(log => log.CustomViewID == customviewId)
+                                              .Select(log => new CustomViewModel()
+                                              {
+                                                  CustomViewID = log.CustomViewID,
+                                                  CustomViewName = log.CustomViewName,
+                                                  SecurityKeyID = log.SecurityKeyID,
+                                                  IsDefaultView = log.IsDefaultView,
+                                                  CreatedUser = log.CreatedUser,
+                                                  UpdatedUser = log.UpdatedUser,
+                                                  CreatedAt = log.CreatedAt,
+                                                  UpdatedAt = log.UpdatedAt,
+                                                  IsRememberMultiSelect = log.IsRememberMultiSelect
+                                              }).FirstOrDefault();
+            }
+            catch (Exception ex)
+            {
+                var errorLogging = new ErrorLogHandling();
+                errorLogging.SaveError(string.Empty, "System", "CustomViewRepository/GetCustomViewByCustomViewID",
+                    ex.StackTrace.ToString(), ex.Message.ToString(),
+                    "Error generating at Get Custom View By Custom View ID");
+                throw ex;
+            }
+        }
+
+        /// <summary>
         /// Get All custom view detailsS
         /// </summary>
         /// <returns>list of custom view</returns>

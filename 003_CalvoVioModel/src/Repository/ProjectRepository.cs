@@ -153,6 +153,45 @@ namespace CalvoVio.Model.Repository
         }
 
         /// <summary>
+        /// Open (not completed) projects the logged-in user is assigned to, ordered by name.
+        /// Not cached, since the list differs per user.
+        /// </summary>
+        public IList<ProjectModel> GetAllProjectByUser()
+        {
+            try
+            {
+                int userId = Model.Helper.SessionHelper.UserID;
+                var assignedProjectIds = dataContext.ProjectAssignments.Where(pa => pa.UserID == userId).Select(pa => pa.ProjectID);
+                return dataContext.Projects.Where(project => project.IsCompleted == false && assignedProjectIds.Contains(project.ProjectID)).Select(project => new ProjectModel()
+                {
+                    ProjectID = project.ProjectID,
+                    ProjectCode = project.ProjectCode,
+                    ProjectName = project.ProjectName,
+                    ProjectStartDate = project.ProjectStartDate,
+                    ProjectEndDate = project.ProjectEndDate,
+                    IsActive = project.IsActive,
+                    IsCompleted = project.IsCompleted,
+                    RelationID = project.RelationID,
+                    CreatedUser = project.CreatedUser,
+                    UpdatedUser = project.UpdatedUser,
+                    CreatedAt = project.CreatedAt,
+                    UpdatedAt = project.UpdatedAt,
+                    ProjectTypeID = project.ProjectTypeID,
+                    CoverTypeID = project.CoverTypeID,
+                    IsVersionMandatory = project.IsVersionMandatory,
+                    IsShowAddVersion = project.IsShowAddVersion,
+
+                }).OrderBy(p => p.ProjectName).ToList();
+            }
+            catch (Exception ex)
+            {
+                ErrorLogHandling objErrorLogHandling = new ErrorLogHandling();
+                objErrorLogHandling.SaveError("", "System", "ProjectRepository/GetAllProjectByUser", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Get All Project By User");
+                throw ex;
+            }
+        }
+
+        /// <summary>
         /// Creates the project, then its five standard phases. Returns the new ProjectID, or 0 when
         /// entity validation fails. Other errors are rethrown.
         /// </summary>

@@ -488,5 +488,134 @@ namespace CalvoVio.Model.Repository
                 throw ex;
             }
         }
+
+        /// <summary>
+        /// get Questionnaire Question By QuestionaryId And RelationId, with the answers already
+        /// given in the relation's answer set questionnireanswerid
+        /// </summary>
+        public FillupQuestionsModel GetQuestionnaireQuestionByQuestionaryIdAndRelationId(int questionaryId, int relationid, int questionnireanswerid)
+        {
+            try
+            {
+                var questionnaireAnswers = dataContext.QuestionnaireAnswers.FirstOrDefault(qe => qe.QuestionnaireAnswersID == questionnireanswerid && qe.QuestionaryID == questionaryId && qe.RelationID == relationid);
+                return new FillupQuestionsModel
+                {
+                    QuestionSet = GetQuestionSetWithAnswers(questionaryId, questionnaireAnswers),
+                    QuestionaryID = questionaryId,
+                    Title = dataContext.Questionnaires.Where(q => q.QuestionaryID == questionaryId).Select(q => q.Title).FirstOrDefault()
+                };
+            }
+            catch (Exception ex)
+            {
+                ErrorLogHandling Erhandling = new ErrorLogHandling();
+                Erhandling.SaveError("", "System", "QuestionnaireRepository/GetQuestionnaireQuestionByQuestionaryIdAndRelationId", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Get Questionnaire Question By Questionary Id And Relation Id");
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// get Questionnaire Question By QuestionaryId for quote qid and its version versionId
+        /// </summary>
+        public FillupQuestionsForSalesModel GetQuestionnaireQuestionByQuestionaryId(int questionaryId, int versionId, int qid)
+        {
+            try
+            {
+                // The same answer set FinalAddQuestionnaireAnswerMultipleForQuote saves into: the
+                // quote's set for this version, or its quote-level (IsQuote) set.
+                var questionnaireAnswers = dataContext.QuestionnaireAnswers.FirstOrDefault(c => (c.QuoteVersion == versionId || c.IsQuote == true) && c.QuestionaryID == questionaryId && c.QuoteID == qid);
+                return new FillupQuestionsForSalesModel
+                {
+                    QuestionSet = GetQuestionSetWithAnswers(questionaryId, questionnaireAnswers),
+                    QuestionaryID = questionaryId,
+                    QuoteVersion = versionId,
+                    QuoteID = qid,
+                    IsQuote = questionnaireAnswers != null ? questionnaireAnswers.IsQuote : null,
+                    Title = dataContext.Questionnaires.Where(q => q.QuestionaryID == questionaryId).Select(q => q.Title).FirstOrDefault()
+                };
+            }
+            catch (Exception ex)
+            {
+                ErrorLogHandling Erhandling = new ErrorLogHandling();
+                Erhandling.SaveError("", "System", "QuestionnaireRepository/GetQuestionnaireQuestionByQuestionaryId", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Get Questionnaire Question By Questionary Id");
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// get Assignment Questionnaire Question By QuestionaryId for the assignment's roadmap
+        /// </summary>
+        public FillupQuestionsForAssignmentModel GetAssignmentQuestionnaireQuestionByQuestionaryId(int questionaryId, int assignmentId, int roadmapid)
+        {
+            try
+            {
+                // Matched on assignment, roadmap and questionnaire, as
+                // FinalAddAssignemntQuestionnaireAnswerMultiple saves it.
+                var questionnaireAnswers = dataContext.QuestionnaireAnswers.FirstOrDefault(c => c.AssignmentID == assignmentId && c.RoadmapID == roadmapid && c.QuestionaryID == questionaryId);
+                return new FillupQuestionsForAssignmentModel
+                {
+                    QuestionSet = GetQuestionSetWithAnswers(questionaryId, questionnaireAnswers),
+                    QuestionaryID = questionaryId,
+                    AssignmentID = assignmentId,
+                    RoadmapID = roadmapid,
+                    Title = dataContext.Questionnaires.Where(q => q.QuestionaryID == questionaryId).Select(q => q.Title).FirstOrDefault()
+                };
+            }
+            catch (Exception ex)
+            {
+                ErrorLogHandling Erhandling = new ErrorLogHandling();
+                Erhandling.SaveError("", "System", "QuestionnaireRepository/GetAssignmentQuestionnaireQuestionByQuestionaryId", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Get Assignment Questionnaire Question By Questionary Id");
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// The questionnaire's questions in DisplayOrder, each with its saved answer from the
+        /// given answer set (none when it is null) and that answer set's attachments.
+        /// </summary>
+        private List<QuestionsModel> GetQuestionSetWithAnswers(int questionaryId, QuestionnaireAnswer questionnaireAnswers)
+        {
+            List<QuestionnaireAttachmentModel> attachments = new List<QuestionnaireAttachmentModel>();
+            if (questionnaireAnswers != null)
+            {
+                attachments = dataContext.QuestionnaireAttachments.Where(attachment => attachment.QuestionnaireAnswersID == questionnaireAnswers.QuestionnaireAnswersID)
+                          .Select(attachment => new QuestionnaireAttachmentModel
+                          {
+                              QuestionnaireAttachmentID = attachment.QuestionnaireAttachmentID,
+                              FileName = attachment.FileName,
+                              FileData = attachment.FileData,
+                              QuestionnaireAnswersID = attachment.QuestionnaireAnswersID,
+                              Filesize = (attachment.FileData != null) ? ((attachment.FileData.Length) / 1024f) / 1024f : 0f
+                          }).ToList();
+            }
+            var questionSet = new List<QuestionsModel>();
+            var questionnaireMappings = dataContext.QuestionnaireMappingDatas.Where(qm => qm.QuestionaryID == questionaryId).OrderBy(qmd => qmd.DisplayOrder).ToList();
+            foreach (var qs in questionnaireMappings)
+            {
+                var qus = dataContext.Questions.FirstOrDefault(q => q.QuestionID == qs.QuestionID);
+                QuestionsModel questionobj = new QuestionsModel()
+                {
+                    QuestionID = qus.QuestionID,
+                    QuestionDataTypeID = qus.QuestionDataTypeID,
+                    QuestionControlsID = qus.QuestionControlsID,
+                    QuestionnaireCategoryID = qus.QuestionnaireCategoryID,
+                    Options = qus.Options,
+                    Label = qus.Label,
+                    Description = qus.Description,
+                    Required = qus.Required,
+                    QuestionnaireAttachmentList = attachments
+                };
+                if (questionnaireAnswers != null)
+                {
+                    var answer = dataContext.QuestionnaireQuestionAnswers.FirstOrDefault(qst => qst.QuestionID == qus.QuestionID && qst.QuestionnaireAnswersID == questionnaireAnswers.QuestionnaireAnswersID);
+                    if (answer != null)
+                    {
+                        questionobj.FormFilledValue = answer.QuestionnaireQuestionAnswerData;
+                        questionobj.QuestionnaireQuestionsAnswersID = answer.QuestionnaireQuestionsAnswersID;
+                    }
+                }
+                questionSet.Add(questionobj);
+            }
+            return questionSet;
+        }
     }
 }

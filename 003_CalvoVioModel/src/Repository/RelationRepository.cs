@@ -478,5 +478,13 @@ namespace CalvoVio.Model.Repository
 
         }
         #endregion
+
+        /// <summary>
+        /// Synergy portal relations: the same list as GetAllFenranixPortalRelationByRelationType
+        /// </summary>
+        public IList<RelationModel> GetAllSynegyPortalRelationByRelationType()
+        {
+            return GetAllFenranixPortalRelationByRelationType();
+        }
     }
 }

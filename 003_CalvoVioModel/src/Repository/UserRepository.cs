@@ -924,6 +924,14 @@ namespace CalvoVio.Model.Repository
         }
 
         /// <summary>
+        /// Get User By UserID (same lookup as GetUserByID)
+        /// </summary>
+        public UserModel GetUserByUserID(int userID)
+        {
+            return GetUserByID(userID);
+        }
+
+        /// <summary>
         /// Get User For Set Profile Image
         /// </summary>
         public IList<UserModel> GetAllSetCacheProfileImage()
