@@ -1,0 +1,17 @@
+using System;
+
+namespace CalvoVio.Model.DTO
+{
+    public class IndicatorCategoryModel
+    {
+        public int IndicatorCategoryID { get; set; }
+        public string CategoryName { get; set; }
+        public string Description { get; set; }
+        public bool IsActive { get; set; }
+        public int? CreatedUser { get; set; }
+        public int? UpdatedUser { get; set; }
+        public DateTime? CreatedAt { get; set; }
+        public DateTime? UpdatedAt { get; set; }
+        public bool? IsDeleted { get; set; }
+    }
+}
