@@ -2,6 +2,10 @@ using System;
 
 namespace CalvoVio.Model.DTO
 {
+    /// <summary>
+    /// Also filled by dbo.GetIssueByIssueId and dbo.GetAllIssueBySelectedData through SqlQuery,
+    /// so the procedures' columns bind to these properties by name.
+    /// </summary>
     public class IssueModel
     {
         public int IssueID { get; set; }

@@ -1,5 +1,9 @@
 namespace CalvoVio.Model.DTO
 {
+    /// <summary>
+    /// One relation row from dbo.GetSearchRelationByHouseNr, which reads it from an outside
+    /// database and table; every column is taken as text.
+    /// </summary>
     public class LeadExternalEntityModel
     {
         public string RelationID { get; set; }
