@@ -77,7 +77,7 @@ namespace CalvoVio.Model.Repository
 
                     EmailTemplateID = notification.EmailTemplateID,
 
-                }).OrderBy(b => b.NotificationName).ToList();
+                }).OrderBy(b => b.Name).ToList();
 
                 return notificationList;
             }

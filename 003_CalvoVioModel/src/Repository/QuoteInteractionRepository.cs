@@ -1,3 +1,4 @@
+using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
 using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
