@@ -121,3 +121,18 @@ CREATE OR REPLACE FUNCTION public.datename(text, timestamp) RETURNS text
 
 CREATE OR REPLACE FUNCTION public.square(double precision) RETURNS double precision
     LANGUAGE sql IMMUTABLE AS $$ SELECT $1 * $1 $$;
+
+-- sys.columns and OBJECT_ID('Table'), as read by "SELECT name FROM sys.columns WHERE object_id =
+-- OBJECT_ID('Leads')": a table name without schema is looked up in dbo, with its case as written.
+CREATE SCHEMA IF NOT EXISTS sys;
+CREATE OR REPLACE FUNCTION public.object_id(text) RETURNS bigint
+    LANGUAGE sql STABLE AS $$
+    SELECT to_regclass(CASE WHEN position('.' IN $1) > 0
+                            THEN quote_ident(replace(replace(split_part($1, '.', 1), '[', ''), ']', '')) || '.' ||
+                                 quote_ident(replace(replace(split_part($1, '.', 2), '[', ''), ']', ''))
+                            ELSE 'dbo.' || quote_ident(replace(replace($1, '[', ''), ']', '')) END)::oid::bigint $$;
+CREATE OR REPLACE VIEW sys.columns AS
+    SELECT a.attname::text AS name, a.attrelid::bigint AS object_id, a.attnum::integer AS column_id
+      FROM pg_attribute a
+     WHERE a.attnum > 0 AND NOT a.attisdropped
+     ORDER BY a.attrelid, a.attnum;
