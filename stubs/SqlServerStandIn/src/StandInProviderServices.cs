@@ -97,7 +97,7 @@ namespace CalvoVio.SqlServerStandIn
             {
                 string s = raw.Trim().TrimEnd(';');
                 if (s.Length == 0) continue;
-                if (s.StartsWith("alter table", StringComparison.OrdinalIgnoreCase))
+                if (s.StartsWith("alter table", StringComparison.OrdinalIgnoreCase) && s.IndexOf(" add constraint ", StringComparison.OrdinalIgnoreCase) > 0)
                     sb.Append("DO $standin$ BEGIN ").Append(s).Append("; EXCEPTION WHEN duplicate_object OR duplicate_table THEN NULL; END $standin$;\n");
                 else
                     sb.Append(s).Append(";\n");
