@@ -46,18 +46,14 @@ namespace CalvoVio.Webservice
         }
 
         /// <summary>
-        /// The Credentials are XML-serialized to text and written as the string content of an
-        /// element under the header.
+        /// The Credentials are XML-serialized as a Credentials element under the header, the
+        /// shape ReadHeader reads.
         /// </summary>
         protected override void OnWriteHeaderContents(XmlDictionaryWriter writer, MessageVersion messageVersion)
         {
             // Serialized to Header XML format
             XmlSerializer xml = new XmlSerializer(typeof(Credentials));
-            StringWriter textWriter = new StringWriter();
-            xml.Serialize(textWriter, _Credintial);
-
-            writer.WriteElementString(CUSTOM_HEADER_NAME, "Key", textWriter.ToString().Trim());
-            textWriter.Close();
+            xml.Serialize(writer, _Credintial);
 
         }
 

@@ -73,7 +73,7 @@ namespace CalvoVio.Webservice
 
         [WebInvoke(Method = "POST", UriTemplate = "/AddQuoteVersion", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [OperationContract()]
-        ResponseAddQuoteVersionWebserviceModel AddQuoteVersion(AddQuoteVersionRequest addQuoteVersion);
+        ResponseAddQuoteVersionWebserviceModel AddQuoteVersion(CalvoVio.Webservice.Model.DTO.AddQuoteVersionRequest addQuoteVersion);
 
         [WebInvoke(Method = "POST", UriTemplate = "/AddFile", RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         [OperationContract()]
