@@ -13,7 +13,6 @@ using CalvoVio.Model.Repository.Interface;
 using CalvoVio.Model.Repository;
 using CalvoVio.Model.Helper;
 using CalvoVio.Model.DTO;
-using CalvoVio.ErrorHanddling.Model;
 
 namespace CalvoVio.Webservice
 {
