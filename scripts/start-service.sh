@@ -116,6 +116,11 @@ if [ "$code" = "000" ] || [ "$code" = "502" ] || [ "$code" = "503" ] || [ "$code
     echo "the service did not answer at $url (last status $code); see $RUN_DIR/fastcgi.log" >&2
     exit 1
 fi
+if [ "$code" != "200" ]; then
+    curl -s --max-time 60 "$url" | sed 's/<[^>]*>//g' | grep -v '^\s*$' | grep -m3 -A2 'Exception' >&2 || true
+    echo "the service answered GET $url with $code (servers left running; scripts/stop-service.sh stops them)" >&2
+    exit 1
+fi
 echo "service is up (GET $url -> $code)"
 echo "SOAP endpoint: $url/soap   (basicHttpBinding, SOAPAction \"urn:Zalvevia/<Operation>\")"
 echo "JSON endpoint: $url/json/<Route>   (webHttpBinding)"
