@@ -16,5 +16,6 @@ namespace CalvoVio.Model.DTO
         public DateTime? UpdatedAt { get; set; }
         public int? UpdatedUser { get; set; }
         public int? CreatedUser { get; set; }
+        public string ToolTipDetail { get; set; }
     }
 }

@@ -509,7 +509,7 @@ namespace CalvoVio.Model.Repository
                     // A known ExternalReference means update, an unknown one means add. Sending
                     // the same reference twice updates the first item instead of creating a second
                     // one.
-                    bool IsExternalReferenceExists = IsExternalReferenceExists(requestItemModel.ExternalReference);
+                    bool IsExternalReferenceExists = this.IsExternalReferenceExists(requestItemModel.ExternalReference);
 
                     if (!IsExternalReferenceExists)
                     {

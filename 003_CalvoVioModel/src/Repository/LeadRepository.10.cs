@@ -29,7 +29,7 @@ namespace CalvoVio.Model.Repository
                         // projection turns that row into true or false, and FirstOrDefault gives
                         // false when no setting exists. So a type without settings is treated the
                         // same as one whose first setting has a different SecurityKeyID.
-                        bool IsRelationTypeExistRequired = dataContext.RelationSettings.Where(u => u.OriginRelationTypeID == relationData.RelationTypeID).Select(u => u.SecurityKeyID == 35).FirstOrDefault();
+                        bool IsRelationTypeExistRequired = dataContext.RelationSettings.Where(u => u.OriginRelationTypeID == relationData.RelationTypeID).Select(u => u.KeyValue == 35).FirstOrDefault();
                         if (IsRelationTypeExistRequired)
                         {
                             return relationData.RelationID;

@@ -184,7 +184,7 @@ namespace CalvoVio.Model.Repository
                 // The employee relation type is read from the RelationSettings row whose
                 // SecurityKeyID is 141. If that row is missing or its value is null or 0, no
                 // reference can match and 0 is returned.
-                var employeeRelationTypeId = dataContext.RelationSettings.Where(rs => rs.SecurityKeyID == 141).Select(rs => rs.EmployeeRelationTypeID).FirstOrDefault();
+                var employeeRelationTypeId = dataContext.RelationSettings.Where(rs => rs.KeyValue == 141).Select(rs => rs.EmployeeRelationTypeID).FirstOrDefault();
                 if (employeeRelationTypeId.HasValue && employeeRelationTypeId != 0)
                 {
                     // A relation counts only if it is mapped to the employee relation type. A

@@ -75,7 +75,7 @@ namespace CalvoVio.Model.Repository
                         NewPrimaryEquipmentID=qt.NewPrimaryEquipmentID,
                         NewPrimaryEquipmentSituationID=qt.NewPrimaryEquipmentSituationID,
                         PriceScaleTypeID=qt.PriceScaleTypeID,
-                        Priority=qt.Priority,
+                        Priority=qt.Priority ?? false,
                         ManualDiscount=qt.ManualDiscount,
                         SumItems=qt.SumItems,
                         SumPlans=qt.SumPlans,

@@ -106,7 +106,7 @@ namespace CalvoVio.Model.Repository
                                     NewPrimaryEquipmentID = quotedetail.NewPrimaryEquipmentID,
                                     NewPrimaryEquipmentSituationID = quotedetail.NewPrimaryEquipmentSituationID,
                                     PriceScaleTypeID = quotedetail.PriceScaleTypeID,
-                                    Priority = quotedetail.Priority,
+                                    Priority = quotedetail.Priority ?? false,
                                     ManualDiscount = quotedetail.ManualDiscount,
                                     SumItems = quotedetail.SumItems,
                                     QuoteVersionName = quotedetail.QuoteVersionName,

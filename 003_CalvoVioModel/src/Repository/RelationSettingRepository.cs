@@ -35,7 +35,7 @@ namespace CalvoVio.Model.Repository
                 // The ID is copied from the model, so the value returned below is whatever key the
                 // entity holds once AddNew has finished.
                 relationsetting.RelationSettingID = relationsettingModel.RelationSettingID;
-                relationsetting.SecurityKeyID = relationsettingModel.SecurityKeyID;
+                relationsetting.KeyValue = relationsettingModel.SecurityKeyID;
                 relationsetting.IsRelationNameActive = relationsettingModel.IsRelationNameActive;
                 relationsetting.IsRelationNameAdvanced = relationsettingModel.IsRelationNameAdvanced;
                 relationsetting.IsSearchCodeActive = relationsettingModel.IsSearchCodeActive;
@@ -273,7 +273,7 @@ namespace CalvoVio.Model.Repository
                 // The key is written back with the same value it was looked up by.
                 relationsetting.RelationSettingID = relationsettingModel.RelationSettingID;
                 // SecurityKeyID can be changed here, which moves the setting to another screen.
-                relationsetting.SecurityKeyID = relationsettingModel.SecurityKeyID;                
+                relationsetting.KeyValue = relationsettingModel.SecurityKeyID;                
                 relationsetting.IsRelationNameActive = relationsettingModel.IsRelationNameActive;
                 relationsetting.IsRelationNameAdvanced = relationsettingModel.IsRelationNameAdvanced;
                 relationsetting.IsSearchCodeActive = relationsettingModel.IsSearchCodeActive;
@@ -510,11 +510,11 @@ namespace CalvoVio.Model.Repository
                 // The projection into RelationSettingModel is part of the query, so only the
                 // listed columns are read. A property missing from this list stays at its default
                 // value in the returned model.
-                relationSettingModel = (from relationsetting in dataContext.RelationSettings.Where(relationsetting => relationsetting.SecurityKeyID == securitykeyId)
+                relationSettingModel = (from relationsetting in dataContext.RelationSettings.Where(relationsetting => relationsetting.KeyValue == securitykeyId)
                                         select new RelationSettingModel()
                                         {
                                             RelationSettingID = relationsetting.RelationSettingID,
-                                            SecurityKeyID = relationsetting.SecurityKeyID,
+                                            SecurityKeyID = relationsetting.KeyValue,
                                             IsRelationNameActive = relationsetting.IsRelationNameActive,
                                             IsRelationNameAdvanced = relationsetting.IsRelationNameAdvanced,
                                             IsSearchCodeActive = relationsetting.IsSearchCodeActive,

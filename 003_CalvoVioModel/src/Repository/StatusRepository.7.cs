@@ -15,6 +15,64 @@ namespace CalvoVio.Model.Repository
     public partial class StatusRepository : BaseRepository<Status, CalvoVioDBContext>, IStatusRepository
     {
         /// <summary>
+        /// Returns the sales-module statuses visible to the signed-in user, ordered by name.
+        /// Permission ids 2 and 5 are excluded, while a null permission id is kept. Cached under
+        /// the key the status edits clear.
+        /// </summary>
+        public IList<StatusModel> GetAllQuoteStatusses()
+        {
+            try
+            {
+                var statusses = new List<StatusModel>();
+
+                string key = "GetAllQuoteStatusses";
+                bool IsDisableCache = CommanMethods.IsDisableCache();
+                string cacheKeys = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
+                if (cacheProvider.IsSet(key))
+                {
+                    statusses = (List<StatusModel>)cacheProvider.Get(key);
+                    return statusses;
+                }
+                var GetStatus = dataContext.GetStatusPermissions.SqlQuery("GetStatusBySecurityKeyID @p0,@p1", SessionHelper.UserID, 141).Where(log => (log.ModuleSales == true) && (log.StatusPermissionId != 2 || log.StatusPermissionId == null) && (log.StatusPermissionId != 5 || log.StatusPermissionId == null));
+                statusses = GetStatus.Select(log => new StatusModel
+                {
+                    Id = log.Id,
+                    IsFinal = log.IsFinal,
+                    IsSuccesful = log.IsSuccesful,
+                    ModuleProcessing = log.ModuleProcessing ?? false,
+                    ModuleLeads = log.ModuleLeads ?? false,
+                    ModuleAdvisor = log.ModuleAdvisor ?? false,
+                    ModuleIssueTracker = log.ModuleIssueTracker ?? false,
+                    ModuleTestFlows = log.ModuleTestFlows ?? false,
+                    SecurityKeyID = log.SecurityKeyID,
+                    ModuleWebForms = log.ModuleWebForms ?? false,
+                    ModuleQuestionnaires = log.ModuleQuestionnaires ?? false,
+                    ModuleSales = log.ModuleSales ?? false,
+                    IsPolicyStatus = log.IsPolicyStatus,
+                    ModuleSynergyPortal = log.ModuleSynergyPortal ?? false,
+                    CreatedAt = log.CreatedAt,
+                    UpdatedAt = log.UpdatedAt,
+                    Name = log.Name,
+                    Color = log.Color,
+                    IsActive = log.IsActive,
+                    IsDeleted = log.IsDeleted
+                }).OrderBy(s => s.Name).ToList();
+
+                if (IsDisableCache == false && !cacheKeys.ToLower().Contains(key.ToLower()))
+                {
+                    cacheProvider.Set(key, statusses, 1440);
+                }
+                return statusses;
+            }
+            catch (Exception exception)
+            {
+                ErrorLogHandling errorHandling = new ErrorLogHandling();
+                errorHandling.SaveError("", "System", "StatusRepository/GetAllQuoteStatusses", exception.StackTrace.ToString(), exception.Message.ToString(), "Error generating at Get All Quote Statusses");
+                throw exception;
+            }
+        }
+
+        /// <summary>
         /// Returns sales-module statuses visible to the signed-in user that are not both final and
         /// successful, ordered by name. Permission ids 2 and 5 are excluded, while a null
         /// permission id is kept.

@@ -35,7 +35,7 @@ namespace CalvoVio.Model.Repository
                 {
                     UserID = qc.UserID,
                     DisplayName = qc.DisplayName,
-                    IsRequired = (dataContext.TimeSheetSettings.Where(t => t.UserID == qc.UserID).Select(t => t.IsRequired).FirstOrDefault()),
+                    IsRequired = (dataContext.TimeSheetSettings.Where(t => t.UserID == qc.UserID).Select(t => t.IsRequired).FirstOrDefault() ?? false),
                 }).OrderBy(u => u.DisplayName).ToList();
             }
             catch (Exception ex)
@@ -137,7 +137,7 @@ namespace CalvoVio.Model.Repository
                 Result = dataContext.TimeSheetSettings.Where(log => log.UserID == userId).Select(log => new TimeSheetSettingModel
                 {
                     TimeRecordActivityIDs = log.TimeRecordActivityIDs,
-                    IsRequired = log.IsRequired,
+                    IsRequired = log.IsRequired ?? false,
                     UserID = log.UserID,
                     CreatedAt = log.CreatedAt,
                     CreatedUser = log.CreatedUser,
@@ -171,7 +171,7 @@ namespace CalvoVio.Model.Repository
                 timesheetLogModel = dataContext.TimeSheetSettings.Select(log => new TimeSheetSettingModel
                 {
                     TimeRecordActivityIDs = log.TimeRecordActivityIDs,
-                    IsRequired = log.IsRequired,
+                    IsRequired = log.IsRequired ?? false,
                     UserID = log.UserID,
                     CreatedAt = log.CreatedAt,
                     CreatedUser = log.CreatedUser,

@@ -113,9 +113,9 @@ namespace CalvoVio.Model.Repository
                                                             RoleID = ur.RoleID,
                                                             RoleName = dataContext.Roles.Where(rl => rl.RoleID == ur.RoleID).Select(rl => rl.RoleName).FirstOrDefault(),
                                                             CreatedAt = ur.CreatedAt,
-                                                            CreatedUser = ur.CreatedUser,
+                                                            CreatedUser = ur.CreatedUser ?? 0,
                                                             UpdatedAt = ur.UpdatedAt,
-                                                            UpdatedUser = ur.UpdatedUser
+                                                            UpdatedUser = ur.UpdatedUser ?? 0
                                                         });
                 // Sorted by UserRoleID, so roles appear in the order their links were created by
                 // the store; a user with no roles gets an empty list, never null.

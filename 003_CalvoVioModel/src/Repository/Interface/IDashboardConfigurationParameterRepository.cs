@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using CalvoVio.Model.DTO;
+
 namespace CalvoVio.Model.Repository.Interface
 {
     /// <summary>
@@ -5,5 +8,6 @@ namespace CalvoVio.Model.Repository.Interface
     /// </summary>
     public interface IDashboardConfigurationParameterRepository
     {
+        IList<DashboardConfigurationParameterModel> GetParameterAssignToDashboardConfiguration(int dashboardConfigurationId);
     }
 }

@@ -1,0 +1,7 @@
+namespace CalvoVio.Model.DTO
+{
+    public class ct
+    {
+        public string fieldKey { get; set; }
+    }
+}
