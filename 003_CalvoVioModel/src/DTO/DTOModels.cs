@@ -473,7 +473,7 @@ namespace CalvoVio.Model.DTO
         {
             get
             {
-                if (this.SecuritySettingID == (int)SecuritySettingsStatus.NoAccess || this.SecuritySettingID == (int)SecuritySettingsStatus.NotAssigned)
+                if (this.SecuritySettingID == (int)Enumeration.SecuritySettings.NoAccess || this.SecuritySettingID == (int)Enumeration.SecuritySettings.Empty)
                 {
                     return false;
                 }
@@ -491,7 +491,7 @@ namespace CalvoVio.Model.DTO
         {
             get
             {
-                if (this.SecuritySettingID == (int)SecuritySettingsStatus.View)
+                if (this.SecuritySettingID == (int)Enumeration.SecuritySettings.Viewonly)
                 {
                     return true;
                 }
@@ -510,7 +510,7 @@ namespace CalvoVio.Model.DTO
         {
             get
             {
-                if (this.SecuritySettingID == (int)SecuritySettingsStatus.Edit)
+                if (this.SecuritySettingID == (int)Enumeration.SecuritySettings.Editable)
                 {
                     return true;
                 }
@@ -552,7 +552,7 @@ namespace CalvoVio.Model.DTO
         {
             get
             {
-                if (this.SecuritySettingID == (int)SecuritySettingsStatus.NoAccess || this.SecuritySettingID == (int)SecuritySettingsStatus.NotAssigned)
+                if (this.SecuritySettingID == (int)Enumeration.SecuritySettings.NoAccess || this.SecuritySettingID == (int)Enumeration.SecuritySettings.Empty)
                 {
                     return false;
                 }
@@ -569,7 +569,7 @@ namespace CalvoVio.Model.DTO
         {
             get
             {
-                if (this.SecuritySettingID == (int)SecuritySettingsStatus.View)
+                if (this.SecuritySettingID == (int)Enumeration.SecuritySettings.Viewonly)
                 {
                     return true;
                 }
@@ -586,7 +586,7 @@ namespace CalvoVio.Model.DTO
         {
             get
             {
-                if (this.SecuritySettingID == (int)SecuritySettingsStatus.Edit)
+                if (this.SecuritySettingID == (int)Enumeration.SecuritySettings.Editable)
                 {
                     return true;
                 }

@@ -22,6 +22,14 @@ namespace CalvoVio.Model.Repository
 {
     public class CommanMethods
     {
+        /// <summary>
+        /// The user name an error is logged under; its name is written as text ("System").
+        /// </summary>
+        public enum ExceptionType
+        {
+            System
+        }
+
         public static string ConvertWebFormFieldsToStringXML(List<WebFormFieldModel> WebFormFields)
         {
             try
@@ -903,6 +911,14 @@ namespace CalvoVio.Model.Repository
 
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Base of the per-item interaction cache key ("GetAllLeadInteraction_" plus the id).
+        /// </summary>
+        public static string GetAllLeadInteractionCachedKey()
+        {
+            return "GetAllLeadInteraction";
         }
 
         public static string GetRplacedValueForRowTempate(System.Data.DataTable dt, string body, string[] placeholderarray)

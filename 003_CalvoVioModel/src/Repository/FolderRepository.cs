@@ -586,7 +586,7 @@ namespace CalvoVio.Model.Repository
                 {
                     // A user is treated as admin only when the session holds a permission for the
                     // IsAdmin key with HasAccess set. With no match, FirstOrDefault gives false.
-                    status = Convert.ToBoolean(CalvoVio.Model.Helper.SessionHelper.SecurityPermissionList.ToList().Where(s => s.HasAccess && s.SecurityKeyID == (int)SecurityKeyEnum.IsAdmin).Select(h => h.HasAccess).FirstOrDefault());
+                    status = Convert.ToBoolean(CalvoVio.Model.Helper.SessionHelper.SecurityPermissionList.ToList().Where(s => s.HasAccess && s.SecurityKeyID == (int)Enumeration.SecurityKey.ViewAllDocuments).Select(h => h.HasAccess).FirstOrDefault());
                     portaldocumentlist = new List<PortalDocumentTreeModel>();
                     if (status)
                     {
@@ -618,7 +618,7 @@ namespace CalvoVio.Model.Repository
                         // Everyone else gets the documents the procedure returns for this user and
                         // folder. Rows with NoAccess or Block are then dropped in memory.
                         var getportaldocument = dataContext.GetPortalDocumentPermissions.SqlQuery("GetAllPortalDocumentByPermission @p0,@p1", SessionHelper.UserID, folder.FolderID);
-                        portaldocumentlist = getportaldocument.Where(pd => pd.PortalDocumentPermissionID != (int)PortalDocumentPermissionEnum.NoAccess && pd.PortalDocumentPermissionID != (int)PortalDocumentPermissionEnum.Block).Select(pd => new PortalDocumentTreeModel
+                        portaldocumentlist = getportaldocument.Where(pd => pd.PortalDocumentPermissionID != (int)Enumeration.SecuritySettings.NoAccess && pd.PortalDocumentPermissionID != (int)Enumeration.SecuritySettings.Deny).Select(pd => new PortalDocumentTreeModel
                         {
                             PortalDocumentID = Convert.ToInt32(pd.PortalDocumentID),
                             FileName = pd.FileName,

@@ -98,7 +98,7 @@ namespace CalvoVio.Model.Repository
                         // On a questionnaire whose first answer row has the Submitted status this
                         // block is skipped, but the saved answer was already copied above when
                         // both rows exist, so the value shown is the same either way.
-                        if (QuestionnaireAnswers != null && answers != null && QuestionaryStatusId != Convert.ToInt32(CalvoVio.Model.Enum.QuestionaryStatus.Submitted))
+                        if (QuestionnaireAnswers != null && answers != null && QuestionaryStatusId != Convert.ToInt32(CalvoVio.Model.Helper.HelperModel.StatuesTypes.StatusSubmit))
                         {
                             Quest.FormFilledValue = answers.QuestionnaireQuestionAnswerData;
                         }                        
