@@ -4,6 +4,7 @@ using CalvoVio.Model.Repository;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.Webservice.Model.DTO;
 using System;
+using System.Linq;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using CalvoVio.ErrorHanddling;
@@ -273,7 +274,7 @@ namespace CalvoVio.Webservice
                         requestModel.HouseNr = RelationDetail.HouseNr;
                         requestModel.HouseNrExt = RelationDetail.HouseNrExt;
                         requestModel.ChangeSource = RelationDetail.ChangeSource;
-                        requestModel.RelationTypes = RelationDetail.RelationTypes;
+                        requestModel.RelationTypeID = RelationDetail.RelationTypes?.FirstOrDefault()?.RelationTypeID;
                         requestModel.FirstName = RelationDetail.FirstName;
                         requestModel.MiddleName = RelationDetail.MiddleName;
                         requestModel.LastName = RelationDetail.LastName;
@@ -376,7 +377,7 @@ namespace CalvoVio.Webservice
                         requestModel.HouseNr = RelationDetail.HouseNr;
                         requestModel.HouseNrExt = RelationDetail.HouseNrExt;
                         requestModel.ChangeSource = RelationDetail.ChangeSource;
-                        requestModel.RelationTypes = RelationDetail.RelationTypes;
+                        requestModel.RelationTypeID = RelationDetail.RelationTypes?.FirstOrDefault()?.RelationTypeID;
                         requestModel.FirstName = RelationDetail.FirstName;
                         requestModel.MiddleName = RelationDetail.MiddleName;
                         requestModel.LastName = RelationDetail.LastName;

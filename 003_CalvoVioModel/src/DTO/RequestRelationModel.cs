@@ -56,6 +56,9 @@ namespace CalvoVio.Model.DTO
 
         public Nullable<bool> IsActive { get; set; }
 
+        [DataMember]
+        public Nullable<int> Gender { get; set; }
+
     }
 
 }

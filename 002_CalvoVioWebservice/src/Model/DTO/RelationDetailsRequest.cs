@@ -44,7 +44,7 @@ namespace CalvoVio.Webservice.Model.DTO
         /// Null when the key is absent, not an empty list.
         /// </summary>
         [DataMember()]
-        public List<RelationType> RelationTypes { set; get; }
+        public List<RelationTypeModel> RelationTypes { set; get; }
 
         [DataMember()]
         public string FirstName { set; get; }
