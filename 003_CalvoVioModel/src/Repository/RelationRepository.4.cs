@@ -54,7 +54,7 @@ namespace CalvoVio.Model.Repository
                 cacheProvider.Remove("GetAllPortalRelationByRelationType");
                 cacheProvider.Remove("GetAllQuestionnaireRelationByRelationType");
                 cacheProvider.Remove("GetAllSalesRelationByRelationType");
-                cacheProvider.Remove("GetAllSynegyPortalRelationByRelationType");
+                cacheProvider.Remove("GetAllFenranixPortalRelationByRelationType");
                 cacheProvider.Remove("GetAllLeadRelationByRelationType");
 
                 // Each link takes its RelationID from objRelation after AddNew, so that value must
@@ -175,7 +175,7 @@ namespace CalvoVio.Model.Repository
                 cacheProvider.Remove("GetAllPortalRelationByRelationType");
                 cacheProvider.Remove("GetAllQuestionnaireRelationByRelationType");
                 cacheProvider.Remove("GetAllSalesRelationByRelationType");
-                cacheProvider.Remove("GetAllSynegyPortalRelationByRelationType");
+                cacheProvider.Remove("GetAllFenranixPortalRelationByRelationType");
                 cacheProvider.Remove("GetAllLeadRelationByRelationType");
 
                 // Every existing link is marked for removal before the new list is added. The list
@@ -342,7 +342,7 @@ namespace CalvoVio.Model.Repository
                 cacheProvider.Remove("GetAllPortalRelationByRelationType");
                 cacheProvider.Remove("GetAllQuestionnaireRelationByRelationType");
                 cacheProvider.Remove("GetAllSalesRelationByRelationType");
-                cacheProvider.Remove("GetAllSynegyPortalRelationByRelationType");
+                cacheProvider.Remove("GetAllFenranixPortalRelationByRelationType");
                 cacheProvider.Remove("GetAllLeadRelationByRelationType");
 
                 var fromRelationUser = dataContext.RelationUsers.Where(r => r.RelationID == relationModel.RelationID).ToList();

@@ -113,7 +113,7 @@ namespace CalvoVio.Model.Repository
                         cacheProvider.Remove("GetAllPortalRelationByRelationType");
                         cacheProvider.Remove("GetAllQuestionnaireRelationByRelationType");
                         cacheProvider.Remove("GetAllSalesRelationByRelationType");
-                        cacheProvider.Remove("GetAllSynegyPortalRelationByRelationType");
+                        cacheProvider.Remove("GetAllFenranixPortalRelationByRelationType");
                         cacheProvider.Remove("GetAllLeadRelationByRelationType");
                         dataContext.SaveChanges();
                         // RelationID is only set on success. Error responses leave it at its
