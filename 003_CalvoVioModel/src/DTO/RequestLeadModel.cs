@@ -121,6 +121,20 @@ namespace CalvoVio.Model.DTO
         public string SourceURL { get; set; }
         [DataMember]
         public Nullable<int> LeadFlowID { get; set; }
+        [DataMember]
+        public Nullable<bool> InfoMail { get; set; }
+        [DataMember]
+        public Nullable<bool> ProductMail { get; set; }
+        [DataMember]
+        public Nullable<bool> ActionMail { get; set; }
+        [DataMember]
+        public Nullable<bool> NewsLetter { get; set; }
+        [DataMember]
+        public Nullable<int> LeadSourceProductID { get; set; }
+        [DataMember]
+        public string LeadPriorityExternalReference { get; set; }
+        [DataMember]
+        public Nullable<int> Gender { get; set; }
     }
 
 }
