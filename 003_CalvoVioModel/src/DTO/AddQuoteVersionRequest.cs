@@ -164,5 +164,14 @@ namespace CalvoVio.Model.DTO
 
         [DataMember(IsRequired = true)]
         public List<QuoteVersionPackage> QuoteVersionPackages { get; set; }
+
+        [DataMember]
+        public List<FixedQuoteVersionItem> FixedQuoteVersionItems { get; set; }
+
+        [DataMember]
+        public List<FixedQuoteVersionPlan> FixedQuoteVersionPlans { get; set; }
+
+        [DataMember]
+        public List<FixedQuoteVersionPackage> FixedQuoteVersionPackages { get; set; }
     }
 }

@@ -208,12 +208,19 @@ namespace CalvoVio.Model.Repository
         }
 
 
-        public ResponseAddQuoteVersionWebserviceModel AddQuoteVersionForWebServices(AddQuoteVersionRequest addQuoteVersionRequest, int userID)
+        public ResponseAddQuoteVersionWebserviceModel AddQuoteVersionForWebServices(AddQuoteVersionRequest addQuoteVersionRequest, int userID, bool isFixedQuoteVersion = false)
         {
             ResponseAddQuoteVersionWebserviceModel addQuoteVersionWebserviceModel = new ResponseAddQuoteVersionWebserviceModel();
             IQuoteSettingRepository _quoteSettingRepository = new QuoteSettingRepository();
             try
             {
+                if (isFixedQuoteVersion)
+                {
+                    // A fixed quote version sends its items, plans and packages in the Fixed* lists.
+                    addQuoteVersionRequest.QuoteVersionItems = addQuoteVersionRequest.FixedQuoteVersionItems?.Select(i => new QuoteVersionItem { ItemPrice = i.ItemPrice, Amount = i.Amount, ItemDescription = i.ItemDescription, ItemReference = i.ItemReference }).ToList();
+                    addQuoteVersionRequest.QuoteVersionPlans = addQuoteVersionRequest.FixedQuoteVersionPlans?.Select(p => new QuoteVersionPlan { PlanPrice = p.PlanPrice, PlanReference = p.PlanReference }).ToList();
+                    addQuoteVersionRequest.QuoteVersionPackages = addQuoteVersionRequest.FixedQuoteVersionPackages?.Select(p => new QuoteVersionPackage { PackagePrice = p.PackagePrice, PackageReference = p.PackageReference }).ToList();
+                }
                 using (TransactionScope transactionScope = new TransactionScope())
                 {
                     QuoteVersion quoteversion = new QuoteVersion();

@@ -29,6 +29,6 @@ namespace CalvoVio.Model.Repository.Interface
         /// </summary>
         bool UpdateQuoteVersionForIsApproved(int id, int qid);
         bool UpdateQuoteVersionForAssigntoPolicy(int quoteVersionid, bool assigntopolicy);
-        ResponseAddQuoteVersionWebserviceModel AddQuoteVersionForWebServices(AddQuoteVersionRequest addQuoteVersionRequest, int userID);
+        ResponseAddQuoteVersionWebserviceModel AddQuoteVersionForWebServices(AddQuoteVersionRequest addQuoteVersionRequest, int userID, bool isFixedQuoteVersion = false);
     }
 }

@@ -1,4 +1,4 @@
-namespace CalvoVio.Webservice.Model.DTO
+namespace CalvoVio.Model.DTO
 {
     using System.Runtime.Serialization;
 
@@ -6,7 +6,7 @@ namespace CalvoVio.Webservice.Model.DTO
     /// One line item of a quote version.
     /// </summary>
     [DataContract(Namespace = "")]
-    public class QuoteVersionItemRequest
+    public class FixedQuoteVersionItem
     {
         /// <summary>
         /// Not nullable: an omitted price deserializes as 0.

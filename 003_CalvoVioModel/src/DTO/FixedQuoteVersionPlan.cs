@@ -1,4 +1,4 @@
-namespace CalvoVio.Webservice.Model.DTO
+namespace CalvoVio.Model.DTO
 {
     using System.Runtime.Serialization;
 
@@ -6,7 +6,7 @@ namespace CalvoVio.Webservice.Model.DTO
     /// Plan entry of a quote version; an omitted price becomes 0.
     /// </summary>
     [DataContract(Namespace = "")]
-    public class QuoteVersionPlanRequest
+    public class FixedQuoteVersionPlan
     {        
         [DataMember()]
         public decimal PlanPrice { get; set; }
