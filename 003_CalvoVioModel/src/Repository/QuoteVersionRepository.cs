@@ -514,6 +514,7 @@ namespace CalvoVio.Model.Repository
                                 quoteversion.CreatedUser = userID;
                                 quoteversion.IsApproved = addQuoteVersionRequest.IsApproved;
                                 quoteversion.IsSigned = addQuoteVersionRequest.IsSigned;
+                                quoteversion.IsFixed = isFixedQuoteVersion;
                                 QuoteSettingModel quoteSetting = new QuoteSettingModel();
                                 quoteSetting = _quoteSettingRepository.GetAllQuoteConfigurationSetting().FirstOrDefault();
 
