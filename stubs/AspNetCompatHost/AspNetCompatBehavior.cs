@@ -131,6 +131,7 @@ namespace AspNetCompatHost
     {
         public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
         {
+            LeaveStrayTransaction();
             HttpContext context = CreateContext(request);
             HttpContext.Current = context;
             if (!(request is PositionedBodyMessage))
@@ -143,9 +144,22 @@ namespace AspNetCompatHost
         public void BeforeSendReply(ref Message reply, object correlationState)
         {
             // WCF may send the reply from another thread than the one that received the request.
+            LeaveStrayTransaction();
             HttpContext context = correlationState as HttpContext;
             if (context != null)
                 HttpContext.Current = context;
+        }
+
+        /// <summary>
+        /// A call without transaction flow runs outside any ambient transaction, as under IIS. Mono's
+        /// WCF leaves a TransactionScope (over a CommittableTransaction that is never completed) as
+        /// Transaction.Current on the thread that opened a channel; a call dispatched later on that
+        /// thread would run its database work inside it, never committed, holding its locks.
+        /// </summary>
+        internal static void LeaveStrayTransaction()
+        {
+            if (System.Transactions.Transaction.Current != null)
+                System.Transactions.Transaction.Current = null;
         }
 
         static HttpContext CreateContext(Message request)
@@ -177,6 +191,7 @@ namespace AspNetCompatHost
     {
         public object BeforeInvoke(InstanceContext instanceContext, IClientChannel channel, Message message)
         {
+            AspNetCompatInspector.LeaveStrayTransaction();
             AspNetCompatCallContext.Restore();
             return null;
         }
