@@ -622,7 +622,7 @@ namespace CalvoVio.Model.Repository
                 ISystemConstraintRepository systemConstraintRepository = new SystemConstraintRepository();
                 string Name = "Environment";
                 string KeyField = "SourceRecordsEnvironment";
-                SystemConstraintModel systemConstraintModel = systemConstraintRepository.GetSystemConstraintByKeyFieldAndName(Name, KeyField);
+                SystemConstraintModel systemConstraintModel = systemConstraintRepository.GetSystemConstraintByKeyFieldAndName(KeyField, Name);
                 DAL.Entity.SourceRecord sourceRecord = new DAL.Entity.SourceRecord();
                 if (string.IsNullOrWhiteSpace(sourceRecordModel.ResponseCode))
                 {
