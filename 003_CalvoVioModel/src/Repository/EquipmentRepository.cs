@@ -686,6 +686,7 @@ namespace CalvoVio.Model.Repository
                     equipmentModels.EquipmentCode = null;
                 }
                 equipmentModels.EquipmentPriceExternal =(requestEquipmentModel.EquipmentPriceExternal);
+                equipmentModels.Comments = requestEquipmentModel.Comments;
 
                 if (!string.IsNullOrWhiteSpace(requestEquipmentModel.EquipmentTemplateCode))
                 {

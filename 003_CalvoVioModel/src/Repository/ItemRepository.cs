@@ -479,6 +479,7 @@ namespace CalvoVio.Model.Repository
                 }
 
                 itemModel.ItemPriceExternal = requestItemModel.ItemPriceExternal;
+                itemModel.Comments = requestItemModel.Comments;
 
                 // A missing (null) IsActive is stored as false, the same as an explicit false.
                 if (requestItemModel.IsActive.GetValueOrDefault() && requestItemModel.IsActive.HasValue)
