@@ -6,6 +6,8 @@
 #   3. creates the tables from the EF model (EF's DDL for CalvoVio.DAL.CalvoVioDBContext through the
 #      stand-in: stubs/SqlServerStandIn/tool, run with mono) and the stand-in's setup SQL;
 #   4. loads 001_CalvoVioDALEntity/Database/*.sql: the functions, then seed.sql last.
+# Steps 3 and 4 run one setup at a time (a lock file) and take no table lock where nothing is
+# missing: each statement commits on its own and the schema tool alters only what is missing.
 set -euo pipefail
 
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
@@ -73,6 +75,10 @@ TOOL="$TOOL_DIR/bin/Release/net48/CalvoVio.SqlServerStandIn.SchemaTool.exe"
 log "building the schema tool"
 dotnet build "$TOOL_DIR/CalvoVio.SqlServerStandIn.SchemaTool.csproj" -c Release -nologo -v q >/tmp/calvovio-schematool-build.log 2>&1 \
     || { cat /tmp/calvovio-schematool-build.log >&2; exit 1; }
+# Several services share this database and each runs this script at its start: one setup at a time
+# (two at once fail on "tuple concurrently updated" or deadlock on each other's DDL).
+exec 9>"${TMPDIR:-/tmp}/calvovio-db-setup.lock"
+flock -w 600 9 || { log "another db-setup holds ${TMPDIR:-/tmp}/calvovio-db-setup.lock" >&2; exit 1; }
 log "creating tables from the EF model"
 mono "$TOOL" create
 

@@ -131,8 +131,16 @@ CREATE OR REPLACE FUNCTION public.object_id(text) RETURNS bigint
                             THEN quote_ident(replace(replace(split_part($1, '.', 1), '[', ''), ']', '')) || '.' ||
                                  quote_ident(replace(replace(split_part($1, '.', 2), '[', ''), ']', ''))
                             ELSE 'dbo.' || quote_ident(replace(replace($1, '[', ''), ']', '')) END)::oid::bigint $$;
-CREATE OR REPLACE VIEW sys.columns AS
-    SELECT a.attname::text AS name, a.attrelid::bigint AS object_id, a.attnum::integer AS column_id
-      FROM pg_attribute a
-     WHERE a.attnum > 0 AND NOT a.attisdropped
-     ORDER BY a.attrelid, a.attnum;
+-- Made only when missing: replacing a view locks it (ACCESS EXCLUSIVE) at every start. To change
+-- its definition, drop it first.
+DO $standin$
+BEGIN
+    IF to_regclass('sys.columns') IS NULL THEN
+        CREATE VIEW sys.columns AS
+            SELECT a.attname::text AS name, a.attrelid::bigint AS object_id, a.attnum::integer AS column_id
+              FROM pg_attribute a
+             WHERE a.attnum > 0 AND NOT a.attisdropped
+             ORDER BY a.attrelid, a.attnum;
+    END IF;
+END
+$standin$;

@@ -14,6 +14,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Npgsql;
 
 namespace CalvoVio.SqlServerStandIn
@@ -86,9 +87,13 @@ namespace CalvoVio.SqlServerStandIn
         }
 
         /// <summary>
-        /// "alter table t add constraint c ..." fails when run twice: wrap each one in a block that
-        /// ignores an existing constraint.
+        /// "alter table t add constraint c ..." fails when run twice, and locks both tables even when
+        /// it then fails: wrap each one in a block that runs it only when the table has no
+        /// constraint of that name, and ignores one made meanwhile.
         /// </summary>
+        private static readonly Regex AddConstraint = new Regex(
+            "^alter table\\s+(.+?)\\s+add constraint\\s+\"((?:[^\"]|\"\")+)\"", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
         private static string GuardConstraints(string ddl)
         {
             var statements = ddl.Split(new[] { ";\n", ";\r\n" }, StringSplitOptions.None);
@@ -97,8 +102,12 @@ namespace CalvoVio.SqlServerStandIn
             {
                 string s = raw.Trim().TrimEnd(';');
                 if (s.Length == 0) continue;
-                if (s.StartsWith("alter table", StringComparison.OrdinalIgnoreCase) && s.IndexOf(" add constraint ", StringComparison.OrdinalIgnoreCase) > 0)
-                    sb.Append("DO $standin$ BEGIN ").Append(s).Append("; EXCEPTION WHEN duplicate_object OR duplicate_table THEN NULL; END $standin$;\n");
+                var m = AddConstraint.Match(s);
+                if (m.Success)
+                    sb.Append("DO $standin$ BEGIN IF NOT EXISTS (SELECT 1 FROM pg_constraint WHERE conrelid = to_regclass('")
+                      .Append(m.Groups[1].Value.Replace("'", "''")).Append("') AND conname = '")
+                      .Append(m.Groups[2].Value.Replace("\"\"", "\"").Replace("'", "''")).Append("') THEN ")
+                      .Append(s).Append("; END IF; EXCEPTION WHEN duplicate_object OR duplicate_table THEN NULL; END $standin$;\n");
                 else
                     sb.Append(s).Append(";\n");
             }
@@ -111,8 +120,8 @@ namespace CalvoVio.SqlServerStandIn
         /// </summary>
         protected override void DbCreateDatabase(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
         {
-            string script = SetupSql() + "\n" + DbCreateDatabaseScript(ManifestToken, storeItemCollection);
-            RunScript(connection, script, commandTimeout);
+            RunScript(connection, SetupSql(), commandTimeout);
+            RunStatements(connection, DbCreateDatabaseScript(ManifestToken, storeItemCollection), commandTimeout);
         }
 
         /// <summary>
@@ -149,7 +158,30 @@ namespace CalvoVio.SqlServerStandIn
         }
 
         /// <summary>
-        /// Runs a PostgreSQL script (several statements) on the stand-in connection's database.
+        /// Runs the statements of a DDL script (each ending in ";" at the end of a line, as
+        /// DbCreateDatabaseScript writes them) one by one, each in its own transaction, so that
+        /// no lock taken by one is held while the others run.
+        /// </summary>
+        public static void RunStatements(DbConnection connection, string ddl, int? commandTimeout = null)
+        {
+            using (var npg = new NpgsqlConnection(connection.ConnectionString))
+            {
+                npg.Open();
+                foreach (var raw in ddl.Split(new[] { ";\n", ";\r\n" }, StringSplitOptions.None))
+                {
+                    if (raw.Trim().Length == 0) continue;
+                    using (var cmd = new NpgsqlCommand(raw.Trim() + ";", npg))
+                    {
+                        cmd.CommandTimeout = commandTimeout ?? 300;
+                        cmd.ExecuteNonQuery();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Runs a PostgreSQL script (several statements, in one implicit transaction) on the
+        /// stand-in connection's database.
         /// </summary>
         public static void RunScript(DbConnection connection, string script, int? commandTimeout = null)
         {

@@ -28,7 +28,8 @@ namespace CalvoVio.SqlServerStandIn.SchemaTool
                     Console.Error.WriteLine("usage: CalvoVio.SqlServerStandIn.SchemaTool.exe [print|create]");
                     return 2;
                 }
-                StandInProviderServices.RunScript(context.Database.Connection, StandInProviderServices.SetupSql() + "\n" + ddl);
+                StandInProviderServices.RunScript(context.Database.Connection, StandInProviderServices.SetupSql());
+                StandInProviderServices.RunStatements(context.Database.Connection, ddl);
                 Console.WriteLine("schema: setup SQL and EF model tables are in place");
                 return 0;
             }
