@@ -19,7 +19,6 @@ namespace CalvoVio.SqlServerStandIn
 
         public StandInConnection()
         {
-            DropHostTransaction();
             inner = new NpgsqlConnection();
             inner.StateChange += (s, e) => OnStateChange(e);
         }
@@ -30,26 +29,6 @@ namespace CalvoVio.SqlServerStandIn
         }
 
         internal NpgsqlConnection Inner { get { return inner; } }
-
-        /// <summary>
-        /// Mono's WCF leaves an ambient transaction on the thread that opens the service host: the
-        /// help page's metadata binding (WSHttpBinding) brings a TransactionChannelListener whose
-        /// OnOpen runs "new TransactionScope(new CommittableTransaction())" and never disposes it.
-        /// That thread then serves calls, and with Enlist=true every connection opened there would
-        /// join that transaction, which is never committed nor rolled back (sessions "idle in
-        /// transaction" for good, holding their locks), and the repositories' TransactionScopes would
-        /// only nest in it. The service's calls run with no ambient transaction (no transaction flow,
-        /// no TransactionScopeRequired), and on Mono a TransactionScope makes a plain Transaction, never
-        /// a CommittableTransaction: so such a one is the host's leftover and is taken off the thread
-        /// before the connection enlists (each call writes its log before any repository opens a
-        /// scope, so this happens outside the repositories' scopes).
-        /// </summary>
-        private static void DropHostTransaction()
-        {
-            if (IsMono && Transaction.Current is CommittableTransaction) Transaction.Current = null;
-        }
-
-        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
         public override string ConnectionString
         {
@@ -71,11 +50,7 @@ namespace CalvoVio.SqlServerStandIn
 
         public override void ChangeDatabase(string databaseName) { inner.ChangeDatabase(databaseName); }
 
-        public override void Open()
-        {
-            DropHostTransaction();
-            inner.Open();
-        }
+        public override void Open() { inner.Open(); }
 
         public override void Close() { inner.Close(); }
 
