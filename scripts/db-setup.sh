@@ -64,6 +64,11 @@ END
 \$\$;
 ALTER ROLE $DB_USER SET search_path = dbo, public;
 SQL
+# CALVOVIO_DB_RESET=1 (CI sets it) starts from an empty database.
+if [ "${CALVOVIO_DB_RESET:-0}" = 1 ]; then
+    log "dropping database $DB_NAME"
+    as_postgres dropdb --if-exists --force "$DB_NAME"
+fi
 if ! as_postgres psql -tAc "SELECT 1 FROM pg_database WHERE datname = '$DB_NAME'" | grep -q 1; then
     log "creating database $DB_NAME"
     as_postgres createdb -O "$DB_USER" "$DB_NAME"
