@@ -51,6 +51,8 @@ namespace AspNetCompatHost
                     continue;
                 foreach (EndpointDispatcher ed in cd.Endpoints)
                     Apply(ed.DispatchRuntime);
+                if (cd.MessageVersion == MessageVersion.None)
+                    cd.ErrorHandlers.Add(new JsonFaultHandler());
             }
             foreach (IServiceBehavior b in SkippedAttributeBehaviors(serviceDescription))
                 b.ApplyDispatchBehavior(serviceDescription, serviceHostBase);
