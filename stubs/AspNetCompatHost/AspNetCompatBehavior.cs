@@ -136,9 +136,6 @@ namespace AspNetCompatHost
             LeaveStrayTransaction();
             HttpContext context = CreateContext(request);
             HttpContext.Current = context;
-            // An ASP.NET request starts with no ambient transaction; Mono's pool threads can still carry
-            // one from an earlier call, which the call's own connections would then enlist in.
-            System.Transactions.Transaction.Current = null;
             if (!(request is PositionedBodyMessage))
                 request = new PositionedBodyMessage(request);
             if (OperationContext.Current != null)
