@@ -63,7 +63,8 @@ namespace CalvoVio.Tests
 
         /// <summary>
         /// A SOAP DeleteQuote call as any client sends it (the header given, or none), answered by a
-        /// normal reply carrying the login's message, and logged by the login check.
+        /// normal reply carrying the login's message, and the call's one log row completed by the
+        /// login check.
         /// </summary>
         private static void AssertRejected(string header, string message)
         {
@@ -91,6 +92,7 @@ namespace CalvoVio.Tests
             Assert.Equal(message, (string)result.Element("CustomMessage"));
             Assert.Equal("Custom", (string)result.Element("ErrorType"));
             Assert.Equal(LoginAction, (string)result.Element("ActionName"));
+            Assert.Equal(1L, Db.Scalar("SELECT count(*) FROM dbo.\"WebServiceLogs\" WHERE \"IPAddress\" = @p0", caller));
             Assert.Equal(1L, Db.Scalar("SELECT count(*) FROM dbo.\"WebServiceLogs\" WHERE \"IPAddress\" = @p0 AND \"ActionName\" = @p1 AND \"CustomMessage\" = @p2 AND \"ErrorType\" = 'Custom' AND \"Status\" = 'Error'",
                 caller, LoginAction, message));
         }

@@ -1,5 +1,8 @@
 using System;
+using System.Linq;
+using System.Web;
 using CalvoVio.DAL;
+using CalvoVio.Model.Helper;
 using CalvoVio.DAL.Entity;
 
 namespace CalvoVio.ErrorHanddling
@@ -38,9 +41,10 @@ namespace CalvoVio.ErrorHanddling
         }
 
         /// <summary>
-        /// Stores one WebServiceLog row for a call that is answered without the message
-        /// inspector's own entry being completed. As in the inspector, any error type other than
-        /// the empty string (null included) marks the row "Error", otherwise "Processed".
+        /// Logs the outcome of a web-service call: it completes the entry the message inspector
+        /// opened for the call (its id is kept in the session), or stores a new WebServiceLog row
+        /// where there is none. As in the inspector, any error type other than the empty string
+        /// (null included) marks the row "Error", otherwise "Processed".
         /// </summary>
         public void SaveWebServiceLog(string emailAddress, string customMessage, string systemMessage, string actionName, string ipAddress, string errorType)
         {
@@ -48,7 +52,17 @@ namespace CalvoVio.ErrorHanddling
             {
                 using (CalvoVioDBContext dataContext = new CalvoVioDBContext())
                 {
-                    WebServiceLog webServiceLog = new WebServiceLog();
+                    int openLogId = HttpContext.Current != null && HttpContext.Current.Session != null ? SessionHelper.SessionWebServiceLogId : 0;
+                    WebServiceLog webServiceLog = openLogId != 0 ? dataContext.WebServiceLogs.FirstOrDefault(log => log.LogID == openLogId) : null;
+                    if (webServiceLog != null)
+                    {
+                        webServiceLog.UpdatedAt = DateTime.Now;
+                    }
+                    else
+                    {
+                        webServiceLog = dataContext.WebServiceLogs.Add(new WebServiceLog());
+                        webServiceLog.CreatedDate = DateTime.Now;
+                    }
                     webServiceLog.EmailAddress = emailAddress;
                     webServiceLog.CustomMessage = customMessage;
                     webServiceLog.SystemMessage = systemMessage;
@@ -56,8 +70,6 @@ namespace CalvoVio.ErrorHanddling
                     webServiceLog.IPAddress = ipAddress;
                     webServiceLog.ErrorType = errorType;
                     webServiceLog.Status = errorType != "" ? "Error" : "Processed";
-                    webServiceLog.CreatedDate = DateTime.Now;
-                    dataContext.WebServiceLogs.Add(webServiceLog);
                     dataContext.SaveChanges();
                 }
             }
