@@ -53,7 +53,7 @@ namespace CalvoVio.Tests
             var response = Service.Client().AddRelation(new RelationDetailsRequest
             {
                 ExternalReference = reference, RelationName = "Ann Smit", RelationEmailAddress = "ann@example.com",
-                Phone = "0612345678", City = "Utrecht", RelationTypes = Types(type)
+                Phone = "0612345678", City = "Utrecht", RelationTypes = Types(type), Gender = 2
             });
 
             Assert.Equal("The Relation was added successfully.", response.CustomMessage);
@@ -62,6 +62,7 @@ namespace CalvoVio.Tests
             Assert.Equal("Ann Smit", Stored("RelationName", reference));
             Assert.Equal("ann@example.com", Stored("EmailAddress", reference));
             Assert.Equal(type, Stored("RelationTypeID", reference));
+            Assert.Equal(2, Stored("GenderID", reference));
             Assert.NotNull(Stored("CreatedUser", reference));
         }
 
@@ -73,7 +74,7 @@ namespace CalvoVio.Tests
 
             var response = Service.Client().UpdateRelation(new RelationDetailsRequest
             {
-                ExternalReference = reference, RelationName = "Renamed", City = "Leiden", RelationTypes = Types(type)
+                ExternalReference = reference, RelationName = "Renamed", City = "Leiden", RelationTypes = Types(type), Gender = 1
             });
 
             Assert.Equal("The Relation was updated successfully.", response.CustomMessage);
@@ -81,6 +82,7 @@ namespace CalvoVio.Tests
             Assert.Equal("Renamed", Stored("RelationName", reference));
             Assert.Equal("Leiden", Stored("City", reference));
             Assert.Equal(type, Stored("RelationTypeID", reference));
+            Assert.Equal(1, Stored("GenderID", reference));
             Assert.NotNull(Stored("UpdatedUser", reference));
         }
 

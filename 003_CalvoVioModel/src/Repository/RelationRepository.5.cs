@@ -205,6 +205,7 @@ namespace CalvoVio.Model.Repository
                 relation.PostalCity = requestrelationModel.PostalCity;
                 relation.IBAN = requestrelationModel.IBAN;
                 relation.IsActive = requestrelationModel.IsActive;
+                relation.GenderID = requestrelationModel.Gender;
                 relation.CreatedAt = DateTime.Now;
                 relation.CreatedUser = userId;
                 AddNew(relation);

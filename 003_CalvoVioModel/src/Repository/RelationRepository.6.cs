@@ -103,6 +103,7 @@ namespace CalvoVio.Model.Repository
                         relationobj.PostalCity = requestrelationModel.PostalCity;
                         relationobj.IBAN = requestrelationModel.IBAN;
                         relationobj.IsActive = requestrelationModel.IsActive;
+                        relationobj.GenderID = requestrelationModel.Gender;
                         relationobj.UpdatedAt = DateTime.Now;
                         relationobj.UpdatedUser = userId;
                         Update(relationobj);
