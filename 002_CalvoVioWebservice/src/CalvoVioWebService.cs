@@ -675,7 +675,7 @@ namespace CalvoVio.Webservice
                     obj.EmailAddress = "";
                     obj.CustomMessage = "Your request is missing Authentication lines.";
                     obj.SystemMessage = "The server encountered an error processing the request. See server logs for more details.";
-                    obj.ActionName = "UpdateQuote";
+                    obj.ActionName = "UpdateSourceRecord";
                     obj.ErrorType = "System";
 
                     ErrorLogHandling errorLog = new ErrorLogHandling();
@@ -690,7 +690,7 @@ namespace CalvoVio.Webservice
                 obj.EmailAddress = "";
                 obj.CustomMessage = "Error generating at Update Quote Web Services.";
                 obj.SystemMessage = ex.Message.ToString();
-                obj.ActionName = "UpdateQuote";
+                obj.ActionName = "UpdateSourceRecord";
                 obj.ErrorType = "System";
 
                 ErrorLogHandling errorLog = new ErrorLogHandling();
@@ -752,7 +752,7 @@ namespace CalvoVio.Webservice
                     obj.EmailAddress = "";
                     obj.CustomMessage = "Your request is missing Authentication lines.";
                     obj.SystemMessage = "The server encountered an error processing the request. See server logs for more details.";
-                    obj.ActionName = "DeleteLead";
+                    obj.ActionName = "DeleteSourceRecord";
                     obj.ErrorType = "System";
 
                     ErrorLogHandling errorLog = new ErrorLogHandling();
@@ -767,7 +767,7 @@ namespace CalvoVio.Webservice
                 obj.EmailAddress = "";
                 obj.CustomMessage = "Error generating at Delete Lead Web Services.";
                 obj.SystemMessage = ex.Message.ToString();
-                obj.ActionName = "DeleteLead";
+                obj.ActionName = "DeleteSourceRecord";
                 obj.ErrorType = "System";
 
                 ErrorLogHandling errorLog = new ErrorLogHandling();
@@ -1407,7 +1407,7 @@ namespace CalvoVio.Webservice
                     obj.EmailAddress = "";
                     obj.CustomMessage = "Your request is missing Authentication lines.";
                     obj.SystemMessage = "The server encountered an error processing the request. See server logs for more details.";
-                    obj.ActionName = "Add Leads";
+                    obj.ActionName = "AddItem";
                     obj.ErrorType = "System";
 
                     ErrorLogHandling errorLog = new ErrorLogHandling();
@@ -1421,7 +1421,7 @@ namespace CalvoVio.Webservice
                 obj.EmailAddress = "";
                 obj.CustomMessage = "Error generating at Add Item Web Services.";
                 obj.SystemMessage = ex.Message.ToString();
-                obj.ActionName = "Add Leads";
+                obj.ActionName = "AddItem";
                 obj.ErrorType = "System";
 
                 ErrorLogHandling errorLog = new ErrorLogHandling();
@@ -1506,7 +1506,7 @@ namespace CalvoVio.Webservice
                     obj.EmailAddress = "";
                     obj.CustomMessage = "Your request is missing Authentication lines.";
                     obj.SystemMessage = "The server encountered an error processing the request. See server logs for more details.";
-                    obj.ActionName = "Add Leads";
+                    obj.ActionName = "AddEquipment";
                     obj.ErrorType = "System";
 
                     ErrorLogHandling errorLog = new ErrorLogHandling();

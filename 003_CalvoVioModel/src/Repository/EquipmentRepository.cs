@@ -538,10 +538,7 @@ namespace CalvoVio.Model.Repository
                         responseEquipmentWebserviceModel.EmailAddress = requestEquipmentModel.EmailAddress;
                         responseEquipmentWebserviceModel.CustomMessage = "This VATRateExternalReference is not available in the database.";
                         responseEquipmentWebserviceModel.SystemMessage = "";
-                        // The ActionName here names a different repository from the rest of this
-                        // method, so anything matching on it sees a different value for these
-                        // three reference errors.
-                        responseEquipmentWebserviceModel.ActionName = "ItemRepository/AddNewItemForWebservice";
+                        responseEquipmentWebserviceModel.ActionName = "EquipmentRepository/AddNewEquipmentForWebservice";
                         responseEquipmentWebserviceModel.ErrorType = "Custom";
                         return responseEquipmentWebserviceModel;
                     }
@@ -567,7 +564,7 @@ namespace CalvoVio.Model.Repository
                         responseEquipmentWebserviceModel.EmailAddress = requestEquipmentModel.EmailAddress;
                         responseEquipmentWebserviceModel.CustomMessage = "This EquipmentBrandExternalReference is not available in the database.";
                         responseEquipmentWebserviceModel.SystemMessage = "";
-                        responseEquipmentWebserviceModel.ActionName = "ItemRepository/AddNewItemForWebservice";
+                        responseEquipmentWebserviceModel.ActionName = "EquipmentRepository/AddNewEquipmentForWebservice";
                         responseEquipmentWebserviceModel.ErrorType = "Custom";
                         return responseEquipmentWebserviceModel;
                     }
@@ -593,7 +590,7 @@ namespace CalvoVio.Model.Repository
                         responseEquipmentWebserviceModel.EmailAddress = requestEquipmentModel.EmailAddress;
                         responseEquipmentWebserviceModel.CustomMessage = "This EquipmentTypeExternalReference is not available in the database.";
                         responseEquipmentWebserviceModel.SystemMessage = "";
-                        responseEquipmentWebserviceModel.ActionName = "ItemRepository/AddNewItemForWebservice";
+                        responseEquipmentWebserviceModel.ActionName = "EquipmentRepository/AddNewEquipmentForWebservice";
                         responseEquipmentWebserviceModel.ErrorType = "Custom";
                         return responseEquipmentWebserviceModel;
                     }
