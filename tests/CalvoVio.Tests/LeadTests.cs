@@ -16,12 +16,12 @@ namespace CalvoVio.Tests
         private const string Mappings = "select coalesce(string_agg(m.\"SourceRecordID\"::text, ',' order by m.\"SourceRecordBindingID\"), '') from dbo.\"SourceRecordMappings\" m " +
                                         "join dbo.\"Leads\" l on l.\"LeadID\" = m.\"KeyField\" where m.\"SecurityKeyID\" = 35 and l.\"ExternalReference\" = @p0";
 
-        /// <summary>Reference data the service has no operation for: a lead status, source records, a country with a mask.</summary>
+        /// <summary>Reference data the service has no operation for: a lead status, source records, a country with a mask, lead priorities.</summary>
         private class Refs
         {
             public int Status, OtherModuleStatus, Country;
-            public string Code1, Code2;
-            public int Record1, Record2;
+            public string Code1, Code2, PriorityRef1, PriorityRef2;
+            public int Record1, Record2, Priority1, Priority2;
         }
 
         private static readonly Lazy<Refs> Data = new Lazy<Refs>(() =>
@@ -38,10 +38,14 @@ namespace CalvoVio.Tests
                 OtherModuleStatus = Status("Web form only", false),
                 Country = Int("insert into dbo.\"Countries\"(\"CountryName\", \"InputMask\", \"IsActive\", \"IsDeleted\") values (@p0, @p1, true, false) returning \"CountryID\"", "Maskland", "9999AA"),
                 Code1 = Service.Unique("RC"),
-                Code2 = Service.Unique("RC")
+                Code2 = Service.Unique("RC"),
+                PriorityRef1 = Service.Unique("LP"),
+                PriorityRef2 = Service.Unique("LP")
             };
             r.Record1 = Int("insert into dbo.\"SourceRecords\"(\"ResponseCode\", \"WebFormID\", \"Status\") values (@p0, 0, 0) returning \"SourceRecordID\"", r.Code1);
             r.Record2 = Int("insert into dbo.\"SourceRecords\"(\"ResponseCode\", \"WebFormID\", \"Status\") values (@p0, 0, 0) returning \"SourceRecordID\"", r.Code2);
+            r.Priority1 = Int("insert into dbo.\"LeadPriorities\"(\"IsActive\", \"Priority\", \"Description\", \"ExternalReference\") values (true, @p0, @p1, @p2) returning \"LeadPriorityID\"", 1, "High", r.PriorityRef1);
+            r.Priority2 = Int("insert into dbo.\"LeadPriorities\"(\"IsActive\", \"Priority\", \"Description\", \"ExternalReference\") values (true, @p0, @p1, @p2) returning \"LeadPriorityID\"", 2, "Low", r.PriorityRef2);
             return r;
         });
 
@@ -50,11 +54,15 @@ namespace CalvoVio.Tests
         {
             var r = Data.Value;
             string reference = Service.Unique("L");
-            var reply = Service.Client().AddLead(Request(reference, "Anna", r.Code1, r.Code2));
+            var request = Request(reference, "Anna", r.Code1, r.Code2);
+            request.Gender = 1;
+            request.LeadSourceProductID = 7;
+            request.LeadPriorityExternalReference = r.PriorityRef1;
+            var reply = Service.Client().AddLead(request);
 
             Assert.Equal("The Lead was added successfully.", reply.CustomMessage);
             Assert.Equal(reply.LeadID, Int(string.Format(Lead, "\"LeadID\""), reference));
-            Assert.Equal("Anna|Utrecht|" + r.Status + "|t", Db.Scalar(string.Format(Lead, "concat_ws('|', \"Firstname\", \"City\", \"LeadStatus\", \"IsSourceRecordResponseCode\")"), reference));
+            Assert.Equal("Anna|Utrecht|" + r.Status + "|t|1|7|" + r.Priority1, Db.Scalar(string.Format(Lead, "concat_ws('|', \"Firstname\", \"City\", \"LeadStatus\", \"IsSourceRecordResponseCode\", \"Gender\", \"LeadSourceProductID\", \"LeadPriorityID\")"), reference));
             Assert.Equal(r.Record1 + "," + r.Record2, Db.Scalar(Mappings, reference));
         }
 
@@ -63,14 +71,21 @@ namespace CalvoVio.Tests
         {
             var r = Data.Value;
             string reference = Service.Unique("L");
-            Service.Client().AddLead(Request(reference, "Anna", r.Code1));
+            var added = Request(reference, "Anna", r.Code1);
+            added.Gender = 1;
+            added.LeadSourceProductID = 7;
+            added.LeadPriorityExternalReference = r.PriorityRef1;
+            Service.Client().AddLead(added);
 
             var request = Request(reference, "Bram", r.Code2);
             request.City = "Delft";
+            request.Gender = 2;
+            request.LeadSourceProductID = 8;
+            request.LeadPriorityExternalReference = r.PriorityRef2;
             var reply = Service.Client().UpdateLead(request);
 
             Assert.Equal("The Lead was updated successfully.", reply.CustomMessage);
-            Assert.Equal("Bram|Delft", Db.Scalar(string.Format(Lead, "concat_ws('|', \"Firstname\", \"City\")"), reference));
+            Assert.Equal("Bram|Delft|2|8|" + r.Priority2, Db.Scalar(string.Format(Lead, "concat_ws('|', \"Firstname\", \"City\", \"Gender\", \"LeadSourceProductID\", \"LeadPriorityID\")"), reference));
             Assert.Equal(r.Record1 + "," + r.Record2, Db.Scalar(Mappings, reference));
         }
 

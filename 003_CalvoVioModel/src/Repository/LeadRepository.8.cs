@@ -324,6 +324,9 @@ namespace CalvoVio.Model.Repository
                         objLead.IsAppointmentSpecification = requestleadModel.IsAppointmentSpecification;
                         objLead.CountryID = requestleadModel.CountryID;
                         objLead.LeadFlowID = requestleadModel.LeadFlowID;
+                        objLead.Gender = requestleadModel.Gender;
+                        objLead.LeadSourceProductID = requestleadModel.LeadSourceProductID;
+                        objLead.LeadPriorityID = string.IsNullOrEmpty(requestleadModel.LeadPriorityExternalReference) ? null : dataContext.LeadPriorities.Where(lp => lp.ExternalReference == requestleadModel.LeadPriorityExternalReference).Select(lp => (int?)lp.LeadPriorityID).FirstOrDefault();
                         if (objLead.CountryID != null)
                         {
                             // The country must exist and be active before its mask is looked up.

@@ -273,6 +273,9 @@ namespace CalvoVio.Model.Repository
                                     // without a check.
                                     lead.CountryID = requestleadModel.CountryID;
                                     lead.LeadFlowID = requestleadModel.LeadFlowID;
+                                    lead.Gender = requestleadModel.Gender;
+                                    lead.LeadSourceProductID = requestleadModel.LeadSourceProductID;
+                                    lead.LeadPriorityID = string.IsNullOrEmpty(requestleadModel.LeadPriorityExternalReference) ? null : dataContext.LeadPriorities.Where(lp => lp.ExternalReference == requestleadModel.LeadPriorityExternalReference).Select(lp => (int?)lp.LeadPriorityID).FirstOrDefault();
                                     if (lead.CountryID != null)
                                     {
                                         bool iscountryexistsandactive = IsCountryExistsAndActive(lead.CountryID);
