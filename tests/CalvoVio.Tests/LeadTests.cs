@@ -50,12 +50,17 @@ namespace CalvoVio.Tests
         {
             var r = Data.Value;
             string reference = Service.Unique("L");
-            var reply = Service.Client().AddLead(Request(reference, "Anna", r.Code1, r.Code2));
+            var request = Request(reference, "Anna", r.Code1, r.Code2);
+            request.Email = reference + "@example.com";
+            request.InfoMail = true;
+            request.NewsLetter = true;
+            var reply = Service.Client().AddLead(request);
 
             Assert.Equal("The Lead was added successfully.", reply.CustomMessage);
             Assert.Equal(reply.LeadID, Int(string.Format(Lead, "\"LeadID\""), reference));
             Assert.Equal("Anna|Utrecht|" + r.Status + "|t", Db.Scalar(string.Format(Lead, "concat_ws('|', \"Firstname\", \"City\", \"LeadStatus\", \"IsSourceRecordResponseCode\")"), reference));
             Assert.Equal(r.Record1 + "," + r.Record2, Db.Scalar(Mappings, reference));
+            Assert.Equal("t|f|f|t|Webservice", Db.Scalar("select concat_ws('|', \"InfoMail\", \"ProductMail\", \"ActionMail\", \"NewsLetter\", \"UpdateSource\") from dbo.\"EmailPreferences\" where \"Email\" = @p0", request.Email));
         }
 
         [Fact]

@@ -610,6 +610,27 @@ namespace CalvoVio.Model.Repository
                                     return objResponseLeadWebserviceModel;
                                 }
                             }
+                            // The mail flags sent are stored as the preference of the lead's e-mail
+                            // address, in the same transaction: flags not sent keep the stored value
+                            // (false for a new preference).
+                            if ((requestleadModel.InfoMail != null || requestleadModel.ProductMail != null || requestleadModel.ActionMail != null || requestleadModel.NewsLetter != null) && !string.IsNullOrWhiteSpace(objLead.Email))
+                            {
+                                EmailPreferenceRepository objEmailPreferenceRepository = new EmailPreferenceRepository();
+                                EmailPreferenceModel objEmailPreferenceModel = objEmailPreferenceRepository.GetEmailPreferenceByEmailAddress(objLead.Email) ?? new EmailPreferenceModel { Email = objLead.Email };
+                                objEmailPreferenceModel.InfoMail = requestleadModel.InfoMail ?? objEmailPreferenceModel.InfoMail;
+                                objEmailPreferenceModel.ProductMail = requestleadModel.ProductMail ?? objEmailPreferenceModel.ProductMail;
+                                objEmailPreferenceModel.ActionMail = requestleadModel.ActionMail ?? objEmailPreferenceModel.ActionMail;
+                                objEmailPreferenceModel.NewsLetter = requestleadModel.NewsLetter ?? objEmailPreferenceModel.NewsLetter;
+                                objEmailPreferenceModel.UpdateSource = "Webservice";
+                                if (objEmailPreferenceModel.EmailPreferenceID == 0)
+                                {
+                                    objEmailPreferenceRepository.AddNewEmailPreference(objEmailPreferenceModel);
+                                }
+                                else
+                                {
+                                    objEmailPreferenceRepository.UpdateEmailPreference(objEmailPreferenceModel);
+                                }
+                            }
                             objResponseLeadWebserviceModel.LeadID = objLead.LeadID;
                             objResponseLeadWebserviceModel.EmailAddress = requestleadModel.EmailAddress;
                             objResponseLeadWebserviceModel.CustomMessage = "The Lead was added successfully.";
@@ -617,7 +638,7 @@ namespace CalvoVio.Model.Repository
                             objResponseLeadWebserviceModel.ActionName = "LeadRepository/AddNewLeadForWebservice";
                             objResponseLeadWebserviceModel.ErrorType = "";
                             // Complete is the last step, after the success response is filled in.
-                            // Only this path commits the lead and its mappings.
+                            // Only this path commits the lead, its mappings and its mail preference.
                             scope.Complete();
                         }
 
