@@ -58,12 +58,16 @@ namespace CalvoVio.Tests
             request.Gender = 1;
             request.LeadSourceProductID = 7;
             request.LeadPriorityExternalReference = r.PriorityRef1;
+            request.Email = reference + "@example.com";
+            request.InfoMail = true;
+            request.NewsLetter = true;
             var reply = Service.Client().AddLead(request);
 
             Assert.Equal("The Lead was added successfully.", reply.CustomMessage);
             Assert.Equal(reply.LeadID, Int(string.Format(Lead, "\"LeadID\""), reference));
             Assert.Equal("Anna|Utrecht|" + r.Status + "|t|1|7|" + r.Priority1, Db.Scalar(string.Format(Lead, "concat_ws('|', \"Firstname\", \"City\", \"LeadStatus\", \"IsSourceRecordResponseCode\", \"Gender\", \"LeadSourceProductID\", \"LeadPriorityID\")"), reference));
             Assert.Equal(r.Record1 + "," + r.Record2, Db.Scalar(Mappings, reference));
+            Assert.Equal("t|f|f|t", Db.Scalar("select concat_ws('|', \"InfoMail\", \"ProductMail\", \"ActionMail\", \"NewsLetter\") from dbo.\"EmailPreferences\" where \"Email\" = @p0", request.Email));
         }
 
         [Fact]

@@ -3,6 +3,9 @@ using System.ServiceModel;
 using CalvoVio.Webservice;
 using Npgsql;
 
+// The test classes insert shared reference rows (Status ids as max + 1) and build WCF clients: one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CalvoVio.Tests
 {
     /// <summary>
