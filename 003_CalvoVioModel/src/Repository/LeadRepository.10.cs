@@ -96,6 +96,17 @@ namespace CalvoVio.Model.Repository
             }
         }
 
+        // The ID of the LeadPriorities row with this ExternalReference, or null when there is none. No
+        // reference matches nothing (EF's null comparison would match a priority stored without one).
+        private int? GetLeadPriorityIDByExternalReference(string externalReference)
+        {
+            if (string.IsNullOrEmpty(externalReference))
+            {
+                return null;
+            }
+            return dataContext.LeadPriorities.Where(lp => lp.ExternalReference == externalReference).Select(lp => (int?)lp.LeadPriorityID).FirstOrDefault();
+        }
+
         public bool IsLanguageIdExistsAndActive(int? languageId)
         {
             try

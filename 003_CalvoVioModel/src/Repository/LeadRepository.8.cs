@@ -326,7 +326,7 @@ namespace CalvoVio.Model.Repository
                         objLead.LeadFlowID = requestleadModel.LeadFlowID;
                         objLead.Gender = requestleadModel.Gender;
                         objLead.LeadSourceProductID = requestleadModel.LeadSourceProductID;
-                        objLead.LeadPriorityID = string.IsNullOrEmpty(requestleadModel.LeadPriorityExternalReference) ? null : dataContext.LeadPriorities.Where(lp => lp.ExternalReference == requestleadModel.LeadPriorityExternalReference).Select(lp => (int?)lp.LeadPriorityID).FirstOrDefault();
+                        objLead.LeadPriorityID = GetLeadPriorityIDByExternalReference(requestleadModel.LeadPriorityExternalReference);
                         if (objLead.CountryID != null)
                         {
                             // The country must exist and be active before its mask is looked up.

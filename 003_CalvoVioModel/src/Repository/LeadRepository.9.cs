@@ -275,7 +275,7 @@ namespace CalvoVio.Model.Repository
                                     lead.LeadFlowID = requestleadModel.LeadFlowID;
                                     lead.Gender = requestleadModel.Gender;
                                     lead.LeadSourceProductID = requestleadModel.LeadSourceProductID;
-                                    lead.LeadPriorityID = string.IsNullOrEmpty(requestleadModel.LeadPriorityExternalReference) ? null : dataContext.LeadPriorities.Where(lp => lp.ExternalReference == requestleadModel.LeadPriorityExternalReference).Select(lp => (int?)lp.LeadPriorityID).FirstOrDefault();
+                                    lead.LeadPriorityID = GetLeadPriorityIDByExternalReference(requestleadModel.LeadPriorityExternalReference);
                                     if (lead.CountryID != null)
                                     {
                                         bool iscountryexistsandactive = IsCountryExistsAndActive(lead.CountryID);
