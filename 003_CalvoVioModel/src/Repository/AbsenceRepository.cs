@@ -128,7 +128,7 @@ namespace CalvoVio.Model.Repository
                         {
                             split[0] = "08";
                         }
-                        string finalstring = Formats[0] + "-" + Formats[1] + "-" + Date + " " + split[0] + ":" + split[1];
+                        string finalstring = Formats[1] + "-" + Formats[0] + "-" + Date + " " + split[0] + ":" + split[1];
                         absenceModel.FromDate = DateTime.Parse(finalstring);
                     }
                 }
@@ -255,7 +255,7 @@ namespace CalvoVio.Model.Repository
                             {
                                 split[0] = "08";
                             }
-                            string finalstring = Formats[0] + "-" + Formats[1] + "-" + Date + " " + split[0] + ":" + split[1];
+                            string finalstring = Formats[1] + "-" + Formats[0] + "-" + Date + " " + split[0] + ":" + split[1];
                             absenceModel.FromDate = DateTime.Parse(finalstring);
                         }
                     }
