@@ -17,8 +17,8 @@ namespace CalvoVio.Model.Repository
         public bool UpdateAssignmentIndicatorData(List<AssignmentIndicatorModel> assignmentIndicatorModel)
         {
             // Failures are logged and reported as false instead of being thrown. Because deletes
-            // and adds are separate repository calls, a failure partway can leave only part of the
-            // new list saved.
+            // and adds run in one transaction, a failure partway leaves the existing rows as they
+            // were.
             try
             {
                 // The whole list must belong to one assignment: only the first entry's
@@ -27,6 +27,8 @@ namespace CalvoVio.Model.Repository
                 // throws and the method returns false after logging.
                 var selectedAssignmentID = assignmentIndicatorModel.FirstOrDefault().AssignmentID;
                 var assignmentIndicators = dataContext.AssignmentIndicators.Where(c => c.AssignmentID == selectedAssignmentID).ToList();
+                using (var transaction = dataContext.Database.BeginTransaction())
+                {
                 foreach (var item in assignmentIndicators)
                 {
                     // Existing rows are removed before the new ones are added, so the assignment
@@ -43,6 +45,8 @@ namespace CalvoVio.Model.Repository
                     newAssignmentIndicatorItem.IndicatorID = item.IndicatorID;
                     newAssignmentIndicatorItem.DisplayOrder = item.DisplayOrder;
                     this.AddNew(newAssignmentIndicatorItem);
+                }
+                transaction.Commit();
                 }
                 return true;
             }
