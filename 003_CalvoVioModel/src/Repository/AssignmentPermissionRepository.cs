@@ -238,7 +238,7 @@ namespace CalvoVio.Model.Repository
                 // This query selects users through permission rows whose SecuritySettingID equals
                 // 2. It is built as a query and runs together with the one above.
                 var userListGroup =
-                (from users in dataContext.Users join fp in dataContext.AssignmentPermissions on users.UserID equals fp.UserID where (fp.SecuritySettingID == 2) select new UserModel
+                (from users in dataContext.Users join fp in dataContext.AssignmentPermissions on users.UserID equals fp.UserID where (fp.SecuritySettingID == 2 && fp.AssignmentID == AssignmentID) select new UserModel
                 {
                     UserID = users.UserID,
                     UserName = users.UserName,
@@ -346,7 +346,7 @@ namespace CalvoVio.Model.Repository
                 // Groups are selected through permission rows whose SecuritySettingID equals 2,
                 // mirroring the user query.
                 var userListGroup =
-                (from groups in dataContext.Groups join rp in dataContext.AssignmentPermissions on groups.GroupID equals rp.GroupID where (rp.SecuritySettingID == 2) select new GroupModel
+                (from groups in dataContext.Groups join rp in dataContext.AssignmentPermissions on groups.GroupID equals rp.GroupID where (rp.SecuritySettingID == 2 && rp.AssignmentID == AssignmentID) select new GroupModel
                 {
                     GroupID = groups.GroupID,
                     GroupName = groups.GroupName,
@@ -438,7 +438,7 @@ namespace CalvoVio.Model.Repository
                 // Roles are selected through permission rows whose SecuritySettingID equals 2,
                 // mirroring the user and group queries.
                 var userListGroup =
-                (from role in dataContext.Roles join rp in dataContext.AssignmentPermissions on role.RoleID equals rp.RoleID where (rp.SecuritySettingID == 2) select new RoleModel
+                (from role in dataContext.Roles join rp in dataContext.AssignmentPermissions on role.RoleID equals rp.RoleID where (rp.SecuritySettingID == 2 && rp.AssignmentID == AssignmentID) select new RoleModel
                 {
                     RoleID = role.RoleID,
                     RoleName = role.RoleName,
