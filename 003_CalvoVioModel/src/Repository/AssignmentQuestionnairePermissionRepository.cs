@@ -67,10 +67,11 @@ namespace CalvoVio.Model.Repository
             {
                 //Get Data for filter query above list
 
-                var assignmentQuestionnaireData = this.dataContext.AssignmentQuestionnairePermissions.Where(asssignmentQuestionnairePermission => asssignmentQuestionnairePermission.QuestionaryID == questionaryID && asssignmentQuestionnairePermission.RelationTypeID == 2002).Select(asssignmentQuestionnairePermission => asssignmentQuestionnairePermission.QuestionaryID).ToList();
+                var assignmentQuestionnaireData = this.dataContext.AssignmentQuestionnairePermissions.Where(asssignmentQuestionnairePermission => asssignmentQuestionnairePermission.AssignmentID == questionaryID && asssignmentQuestionnairePermission.RelationTypeID == 2002).Select(asssignmentQuestionnairePermission => asssignmentQuestionnairePermission.QuestionaryID).ToList();
 
-                // A questionnaire is excluded only when it is this questionnaire and it has a 2002
-                // link. Every other questionnaire is always returned.
+                // questionaryID is matched against AssignmentID, so it names the assignment. A
+                // questionnaire is excluded only when it has a 2002 link to that assignment.
+                // Every other questionnaire is always returned.
                 var list = this.dataContext.Questionnaires.Where(questionnaire=> !assignmentQuestionnaireData.Contains(questionnaire.QuestionaryID)).Select(questionnaire => new QuestionnaireModel()
                 {
                     QuestionaryID = questionnaire.QuestionaryID,
