@@ -419,7 +419,8 @@ namespace CalvoVio.Model.Repository
 
 
         /// <summary>
-        /// Returns true when no assignment has the given id.
+        /// Marks the assignment deleted and inactive and returns true; also returns true when no
+        /// assignment has the given id.
         /// </summary>
         public bool DeleteAssignment(int assignmentId)
         {
@@ -430,7 +431,7 @@ namespace CalvoVio.Model.Repository
                 {
                     var assigments = dataContext.Assignments.Where(a => a.AssignmentID == assigment.AssignmentID).FirstOrDefault();
 
-                    if (assigments == null)
+                    if (assigments != null)
                     {
                         assigment.IsDeleted = true;
                         assigment.IsActive = false;
