@@ -94,10 +94,9 @@ namespace CalvoVio.Model.Repository
                 }
                 else
                 {
-                    // This filters on IsActive only, not IsDeleted. DeleteBrand clears IsActive
-                    // together with IsDeleted, but UpdateIsDeletedBrand does not, so a brand
-                    // deleted that way stays in this list.
-                    var Brands = dataContext.Brands.Where(brand => brand.IsActive == true).Select(brand => new BrandModel
+                    // This filters on both IsActive and IsDeleted, so a brand deleted through
+                    // UpdateIsDeletedBrand, which leaves IsActive set, is excluded as well.
+                    var Brands = dataContext.Brands.Where(brand => brand.IsActive == true && brand.IsDeleted == false).Select(brand => new BrandModel
                     {
                         BrandID = brand.BrandID,
                         BrandName = brand.BrandName,
