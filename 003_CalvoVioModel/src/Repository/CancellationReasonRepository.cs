@@ -187,6 +187,7 @@ namespace CalvoVio.Model.Repository
                     cancellationreason.CommentRequired = cancellationreasonModel.CommentRequired;
                     cancellationreason.CreatedAt = DateTime.Now;
                     cancellationreason.UpdatedAt = DateTime.Now;
+                    cancellationreason.SecurityKeyID = id;
                     cancellationreason.ShowInLeads = false;
                     cancellationreason.ShowInSales = false;
                     cancellationreason.ShowInPages =false;
@@ -269,7 +270,7 @@ namespace CalvoVio.Model.Repository
                     cancellationreason.ModuleTestFlows = false;
                     cancellationreason.ModuleAdvisor = false;
                     cancellationreason.ModuleWebForms = false;
-                    cancellationreason.ModuleIssueTracker = true;
+                    cancellationreason.ModuleIssueTracker = false;
                     cancellationreason.ModuleSales = true;
                     cancellationreason.CommentRequired = cancellationreasonModel.CommentRequired;
                     cancellationreason.SecurityKeyID = id;
