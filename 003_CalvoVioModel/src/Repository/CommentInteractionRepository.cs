@@ -189,7 +189,6 @@ namespace CalvoVio.Model.Repository
                 objentity.IsDeleted = commentInteractionModel.IsDeleted;
                 objentity.IsUpdated = commentInteractionModel.IsUpdated;
                 objentity.SecurityKey = commentInteractionModel.SecurityKey;
-                objentity.CreatedAt = DateTime.Now;
                 objentity.CreatedUser = commentInteractionModel.CreatedUser;
                 // UpdatedAt is stamped with the server's local time on every update, whatever
                 // value the model carries.
