@@ -71,9 +71,8 @@ namespace CalvoVio.Model.Repository
                     IsNotifications = configurationSettingModel.IsNotifications
                 };
 
-                // On a validation failure the error is logged and the method still returns 0, the
-                // same value it returns on success. The caller cannot tell the two apart from the
-                // return value.
+                // On a validation failure the error is logged and the exception is rethrown, so the
+                // caller does not receive the success value.
                 this.AddNew(configurationsettingEntity);
             }
             catch (DbEntityValidationException ex)
@@ -95,6 +94,7 @@ namespace CalvoVio.Model.Repository
 
                 ErrorLogHandling erHandling = new ErrorLogHandling();
                 erHandling.SaveError("", "System", "ConfigurationSettingRepository/AddNewConfigurationSetting", ex.StackTrace.ToString(), ex.Message.ToString(), ErrorsMessage);
+                throw;
             }
             catch (Exception ex)
             {
@@ -124,9 +124,8 @@ namespace CalvoVio.Model.Repository
                     IsNotifications = configurationSettingModel.IsNotifications
                 };
 
-                // Only a validation failure is logged and absorbed here, so the method returns
-                // true whether or not the save passed validation. Other exceptions are rethrown to
-                // the caller.
+                // Only a validation failure is logged and absorbed here, and the method then returns
+                // false. Other exceptions are rethrown to the caller.
                 this.Update(configurationsettingEntity);
             }
             catch (DbEntityValidationException ex)
@@ -144,6 +143,7 @@ namespace CalvoVio.Model.Repository
 
                 ErrorLogHandling erHandling = new ErrorLogHandling();
                 erHandling.SaveError("", "System", "ConfigurationSettingRepository/UpdateConfigurationSetting", ex.StackTrace.ToString(), ex.Message.ToString(), ErrorsMessage);
+                return false;
             }
             catch (Exception ex)
             {
