@@ -56,7 +56,7 @@ namespace CalvoVio.Model.Repository
             {
                 connectionStringList = new List<ConnectionStringModel>();
                 connectionStringList = (from connectionString in dataContext.ConnectionStrings
-                                        where connectionString.IsActive == true
+                                        where connectionString.IsActive == true && connectionString.IsDeleted == false
                                         select new ConnectionStringModel
                                         {
                                             ConnectionStringID = connectionString.ConnectionStringID,
