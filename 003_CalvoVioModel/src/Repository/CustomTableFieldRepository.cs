@@ -404,8 +404,8 @@ namespace CalvoVio.Model.Repository
                                           "CAST(0 AS bit) as 'IsSortable' " +
                                           "FROM sys.columns c " +
                                           "INNER JOIN  sys.types t ON c.user_type_id = t.user_type_id " +
-                                          "LEFT OUTER JOIN sys.index_columns ic ON ic.object_id = c.object_id AND ic.column_id = c.column_id " +
-                                          "LEFT OUTER JOIN sys.indexes i ON ic.object_id = i.object_id AND ic.index_id = i.index_id " +
+                                          "LEFT OUTER JOIN (sys.index_columns ic " +
+                                          "INNER JOIN sys.indexes i ON ic.object_id = i.object_id AND ic.index_id = i.index_id AND i.is_primary_key = 1) ON ic.object_id = c.object_id AND ic.column_id = c.column_id " +
                                           "WHERE c.object_id = OBJECT_ID(@OriginalTableName)";
                         con.Open();
                         using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(sqlquery, con))
