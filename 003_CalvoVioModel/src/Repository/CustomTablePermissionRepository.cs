@@ -235,7 +235,7 @@ namespace CalvoVio.Model.Repository
                 var finalresult = assignusersresult.Union(dataContext.Users.Join(dataContext.CustomTablePermissions,
                     users => users.UserID,
                     fp => fp.UserID,
-                    (users, fp) => new { users, fp }).Where(h1 => h1.fp.SecuritySettingID == 2).Select(fa => new UserModel()
+                    (users, fp) => new { users, fp }).Where(h1 => h1.fp.SecuritySettingID == 2 && h1.fp.CustomTableID == CustomTableID).Select(fa => new UserModel()
                     {
                         UserID = fa.users.UserID,
                         UserName = fa.users.UserName,
@@ -353,7 +353,7 @@ namespace CalvoVio.Model.Repository
                 var finalresult = assigngroupresult.Union(dataContext.Groups.Join(dataContext.CustomTablePermissions,
                     groups => groups.GroupID,
                     rp => rp.GroupID,
-                    (groups, rp) => new { groups, rp }).Where(h1 => h1.rp.SecuritySettingID == 2).Select(fa => new GroupModel()
+                    (groups, rp) => new { groups, rp }).Where(h1 => h1.rp.SecuritySettingID == 2 && h1.rp.CustomTableID == CustomTableID).Select(fa => new GroupModel()
                     {
                         GroupID = fa.groups.GroupID,
                         GroupName = fa.groups.GroupName,
@@ -456,7 +456,7 @@ namespace CalvoVio.Model.Repository
                 var finalresult = roleresult.Union(dataContext.Roles.Join(dataContext.CustomTablePermissions,
                     role => role.RoleID,
                     rp => rp.RoleID,
-                    (role, rp) => new { role, rp }).Where(h1 => h1.rp.SecuritySettingID == 2).Select(fa => new RoleModel()
+                    (role, rp) => new { role, rp }).Where(h1 => h1.rp.SecuritySettingID == 2 && h1.rp.CustomTableID == CustomTableID).Select(fa => new RoleModel()
                     {
                         RoleID = fa.role.RoleID,
                         RoleName = fa.role.RoleName,
