@@ -8,6 +8,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Dynamic;
+using System.Globalization;
 using System.Net.Mail;
 #region Import EPPlus
 using OfficeOpenXml;
@@ -114,8 +115,8 @@ namespace CalvoVio.Model.Repository
                                             {
                                                 if (a.Value != null && a.Value != "NULL")
                                                 {
-                                                    data += "'" + Convert.ToDateTime(a.Value) + "'" + ",";
-                                                    // The date is formatted with the current culture
+                                                    data += "'" + Convert.ToDateTime(a.Value).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + "'" + ",";
+                                                    // The date is formatted in ISO 8601 form
                                                     // before it is embedded in the SQL text. These local
                                                     // month abbreviations are swapped for English ones
                                                     // so SQL Server can parse the literal. The swap runs
@@ -153,7 +154,8 @@ namespace CalvoVio.Model.Repository
                                                 // that into NULL.
                                                 if (a.Value != null)
                                                 {
-                                                    if (Convert.ToBoolean(a.Value) == true)
+                                                    string bitText = Convert.ToString(a.Value);
+                                                    if (bitText == "1" || (bitText != "0" && Convert.ToBoolean(a.Value) == true))
                                                     {
                                                         data += 1 + ",";
                                                     }
@@ -192,10 +194,10 @@ namespace CalvoVio.Model.Repository
                                             {
                                                 if (a.Value != null && a.Value != "NULL")
                                                 {
-                                                    // The decimal is rendered with the current culture,
-                                                    // so its decimal separator depends on the server's
-                                                    // locale.
-                                                    data += Convert.ToDecimal(a.Value) + ",";
+                                                    // The decimal is rendered with the invariant culture,
+                                                    // so its decimal separator does not depend on the
+                                                    // server's locale.
+                                                    data += Convert.ToDecimal(a.Value).ToString(CultureInfo.InvariantCulture) + ",";
                                                 }
                                                 else
                                                 {
