@@ -9,6 +9,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.Caching;
 using System.Security.Cryptography;
@@ -96,7 +97,7 @@ namespace CalvoVio.Model.Repository
                                                 {
                                                     if (record1.Value != null)
                                                     {
-                                                        dbValue = "' " + Convert.ToDateTime(record1.Value) + " '" + ",";
+                                                        dbValue = "' " + ((DateTime)Convert.ToDateTime(record1.Value)).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + " '" + ",";
                                                         dbValue = dbValue.Replace("mrt", "Mar").Replace("mei", "May").Replace("okt", "Oct");
                                                     }
                                                     else
@@ -157,7 +158,7 @@ namespace CalvoVio.Model.Repository
                                                     {
                                                         if (record1.Value != "NULL")
                                                         {
-                                                            dbValue = Convert.ToDecimal(record1.Value) + ",";
+                                                            dbValue = ((decimal)Convert.ToDecimal(record1.Value)).ToString(CultureInfo.InvariantCulture) + ",";
                                                         }
                                                         else
                                                         {
@@ -283,6 +284,7 @@ namespace CalvoVio.Model.Repository
                             {
                                 ErrorLogHandling objErrorLog = new ErrorLogHandling();
                                 objErrorLog.SaveError("", "System", "CustomTableRecordRepository/UpdateCustomTableRecord", "", "this update record primary key not avaliable", "Error generating at UpdateCustomTableRecord");
+                                strResult = "this update record primary key not avaliable";
                             }
                             conn.Close();
                         }
