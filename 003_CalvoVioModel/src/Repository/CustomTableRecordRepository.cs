@@ -152,7 +152,7 @@ namespace CalvoVio.Model.Repository
                             for (int f = 0; f < ctFieldList1.Count; f++)
                             {
                                 {
-                                    customTableFields = customTableFields + ctFieldList1[f].Name + ",";
+                                    customTableFields = customTableFields + "[" + ctFieldList1[f].Name.Replace("]", "]]") + "],";
                                 }
                             }
                             if (customTableFields != null && customTableFields != "")
