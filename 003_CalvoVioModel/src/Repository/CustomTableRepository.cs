@@ -342,7 +342,7 @@ namespace CalvoVio.Model.Repository
                     {
                         CustomTable usrPermObj = this.dataContext.CustomTables.Where(cp => cp.CustomTableID == customTableData.CustomTableID).FirstOrDefault();
 
-                        if (usrPermObj == null)
+                        if (usrPermObj != null)
                         {
                             customTableData.IsActive = false;
                             this.Update(customTableData);
