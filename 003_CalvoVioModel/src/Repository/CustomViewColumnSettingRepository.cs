@@ -37,6 +37,7 @@ namespace CalvoVio.Model.Repository
             var customviewcolumn = from customviewcolumns in dataContext.CustomViewColumnSettings
                                    join modulecolumn in dataContext.ModuleColumns
                                    on customviewcolumns.ModuleColumnID equals modulecolumn.ModuleColumnID
+                                   where customviewcolumns.CustomViewID == customviewId
                                    select new { customviewcolumns, modulecolumn };
             // Only rows marked hidden (IsVisible false) pass this filter, so visible settings
             // never reach the returned list.
