@@ -358,7 +358,7 @@ namespace CalvoVio.Model.Repository
                                                users => users.UserID,
                                                cp => cp.UserID,
                                                (users, cp) => new { users, cp })
-                                                       .Where(cp => cp.cp.SecuritySettingID == 2)
+                                                       .Where(cp => cp.cp.SecuritySettingID == 2 && cp.cp.CustomViewID == customviewID)
                                                        .Select(users => new UserModel()
                                                        {
                                                            UserID = users.users.UserID,
@@ -402,7 +402,7 @@ namespace CalvoVio.Model.Repository
                                                groups => groups.GroupID,
                                                rp => rp.GroupID,
                                                (groups, rp) => new { groups, rp })
-                                                       .Where(rp => rp.rp.SecuritySettingID == 2)
+                                                       .Where(rp => rp.rp.SecuritySettingID == 2 && rp.rp.CustomViewID == customviewID)
                                                        .Select(groups => new GroupModel()
                                                        {
                                                            GroupID = groups.groups.GroupID,
@@ -447,7 +447,7 @@ namespace CalvoVio.Model.Repository
                                                role => role.RoleID,
                                                rp => rp.RoleID,
                                                (role, rp) => new { role, rp })
-                                                       .Where(rp => rp.rp.SecuritySettingID == 2)
+                                                       .Where(rp => rp.rp.SecuritySettingID == 2 && rp.rp.CustomViewID == customviewID)
                                                        .Select(role => new RoleModel()
                                                        {
                                                            RoleID = role.role.RoleID,
