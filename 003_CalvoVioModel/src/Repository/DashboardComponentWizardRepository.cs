@@ -261,7 +261,7 @@ namespace CalvoVio.Model.Repository
                 {
                     var _dashboardcomponentwizarddashboard = (from a in dataContext.DashboardComponentWizards where a.DashboardComponentWizardID == _dashboardcomponentwizard.DashboardComponentWizardID select a).FirstOrDefault();
 
-                    if (_dashboardcomponentwizarddashboard == null)
+                    if (_dashboardcomponentwizarddashboard != null)
                     {
                         _dashboardcomponentwizard.IsDeleted = true;
                         _dashboardcomponentwizard.IsActive = false;
@@ -391,6 +391,7 @@ namespace CalvoVio.Model.Repository
                 var _dashboardcomponentwizardlist = (from dashboardcomponentwizard in dataContext.DashboardComponentWizards
                                                      where dashboardcomponentwizard.DashboardConfigurationID == dashboardconfigurationId
                                                      && dashboardcomponentwizard.IsActive == true
+                                                     && dashboardcomponentwizard.IsDeleted == false
                                                      select new DashboardComponentWizardModel
                                                      {
                                                          DashboardComponentWizardID = dashboardcomponentwizard.DashboardComponentWizardID,
