@@ -122,10 +122,8 @@ namespace CalvoVio.Model.Repository
                     // and configuration pair, so FirstOrDefault returns a row unless it is deleted
                     // in between.
                     DashboardConfigurationParameter dashboardConfigurationParameter = dataContext.DashboardConfigurationParameters.FirstOrDefault(cvcs => cvcs.ParameterID == dashboardConfigurationParameterModel.ParameterID && cvcs.DashboardConfigurationID == dashboardConfigurationParameterModel.DashboardConfigurationID);
-                    // The key is overwritten with the value from the model, so the caller must
-                    // send the existing DashboardConfigurationParameterID. A different value
-                    // changes which row the update refers to.
-                    dashboardConfigurationParameter.DashboardConfigurationParameterID = dashboardConfigurationParameterModel.DashboardConfigurationParameterID;
+                    // The key of the existing row is kept, so the caller need not send the
+                    // existing DashboardConfigurationParameterID.
                     dashboardConfigurationParameter.DashboardConfigurationID = dashboardConfigurationParameterModel.DashboardConfigurationID;
                     dashboardConfigurationParameter.ParameterID = dashboardConfigurationParameterModel.ParameterID;
                     dashboardConfigurationParameter.DefaultValue = dashboardConfigurationParameterModel.DefaultValue;
