@@ -186,7 +186,7 @@ namespace CalvoVio.Model.Repository
                 if (dashboardconfigurationobj != null)
                 {
                     var Permissionlist = this.dataContext.DashboardConfigurations.Where(a => a.DashboardConfigurationID == dashboardconfigurationobj.DashboardConfigurationID).FirstOrDefault();
-                    if (Permissionlist == null)
+                    if (Permissionlist != null)
                     {
                         dashboardconfigurationobj.IsDeleted = true;
                         dashboardconfigurationobj.IsActive = false;
