@@ -292,7 +292,7 @@ namespace CalvoVio.Model.Repository
                 IQueryable<UserModel> userlist = from users in dataContext.Users
                                                  join cp in dataContext.DashboardPermissions
                                                   on users.UserID equals cp.UserID
-                                                 where cp.SecuritySettingID == 2
+                                                 where cp.SecuritySettingID == 2 && !dashboardConfigurationPermissions.Contains(users.UserID)
                                                  select new UserModel()
                                                  {
                                                      UserID = users.UserID,
