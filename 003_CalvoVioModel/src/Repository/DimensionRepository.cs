@@ -236,7 +236,7 @@ namespace CalvoVio.Model.Repository
                 if (dimensiondata != null)
                 {
                     var dimensiondetailsdata = (from ds in dataContext.Dimensions
-                                                where ds.DimensionID == dimensiondata.DimensionID
+                                                where ds.DimensionID == dimensiondata.DimensionID && ds.IsDeleted == true
                                                 select ds).FirstOrDefault();
                     if (dimensiondetailsdata == null)
                     {
