@@ -207,6 +207,7 @@ namespace CalvoVio.Model.Repository
                     document.DocumentGroupID = documentModel.DocumentGroupID;
                     document.DocumentName = documentModel.DocumentName;
                     document.DocumentPath = documentModel.DocumentPath;
+                    var _OldSecuritykeyid = document.SecurityKeyID;
                     document.SecurityKeyID = documentModel.SecurityKeyID;
                     document.IsActive = documentModel.IsActive;
                     document.CreatedUser = documentModel.CreatedUser;
@@ -221,9 +222,10 @@ namespace CalvoVio.Model.Repository
                     string _CacheKey = "";
                     _CacheKey = "GetAllDocument";
                     cacheProvider.Remove(_CacheKey);
-                    // Uses the SecurityKeyID just written from the model. If the key changed, only
-                    // the list for the new key is cleared here. The cast to int throws when
+                    // Clears the list for the previous key, then the list for the SecurityKeyID just
+                    // written from the model. The cast to int throws when
                     // SecurityKeyID is null, and that happens after Update has already run.
+                    cacheProvider.Remove("GetDocumentBySecurityKeyID_" + _OldSecuritykeyid);
                     int _Securitykeyid = (int)document.SecurityKeyID;
                     string _CacheKeyBySecurityKeyId = "GetDocumentBySecurityKeyID_" + _Securitykeyid.ToString();
                     cacheProvider.Remove(_CacheKeyBySecurityKeyId);
