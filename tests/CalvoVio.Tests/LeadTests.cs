@@ -68,6 +68,14 @@ namespace CalvoVio.Tests
             Assert.Equal("Anna|Utrecht|" + r.Status + "|t|1|7|" + r.Priority1, Db.Scalar(string.Format(Lead, "concat_ws('|', \"Firstname\", \"City\", \"LeadStatus\", \"IsSourceRecordResponseCode\", \"Gender\", \"LeadSourceProductID\", \"LeadPriorityID\")"), reference));
             Assert.Equal(r.Record1 + "," + r.Record2, Db.Scalar(Mappings, reference));
             Assert.Equal("t|f|f|t", Db.Scalar("select concat_ws('|', \"InfoMail\", \"ProductMail\", \"ActionMail\", \"NewsLetter\") from dbo.\"EmailPreferences\" where \"Email\" = @p0", request.Email));
+
+            // An address that is part of the first one is another person's: it gets a preference of its own.
+            var other = Request(Service.Unique("L"), "Bram");
+            other.Email = request.Email.Substring(1);
+            other.ProductMail = true;
+            Assert.Equal("The Lead was added successfully.", Add(other));
+            Assert.Equal("f|t|f|f", Db.Scalar("select concat_ws('|', \"InfoMail\", \"ProductMail\", \"ActionMail\", \"NewsLetter\") from dbo.\"EmailPreferences\" where \"Email\" = @p0", other.Email));
+            Assert.Equal("t|f|f|t", Db.Scalar("select concat_ws('|', \"InfoMail\", \"ProductMail\", \"ActionMail\", \"NewsLetter\") from dbo.\"EmailPreferences\" where \"Email\" = @p0", request.Email));
         }
 
         [Fact]

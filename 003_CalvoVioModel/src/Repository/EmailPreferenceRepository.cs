@@ -244,7 +244,7 @@ namespace CalvoVio.Model.Repository
             try
             {
                 var preferenceEmail = dataContext.EmailPreferences
-                                      .Where(emailPreference => emailPreference.Email.Contains(email))
+                                      .Where(emailPreference => emailPreference.Email == email)
                                       .Select(emailPreference => new EmailPreferenceModel
                                       {
                                           EmailPreferenceID = emailPreference.EmailPreferenceID,
