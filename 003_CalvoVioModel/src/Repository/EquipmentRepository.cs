@@ -727,10 +727,19 @@ namespace CalvoVio.Model.Repository
                         // If several rows share this reference, the first one found is updated.
                         int result = dataContext.Equipments.Where(u => u.ExternalReference == requestEquipmentModel.ExternalReference).Select(u => u.EquipmentID).FirstOrDefault();
                         equipmentModels.EquipmentID = result;
-                        // The boolean result is ignored, so a validation failure still reports
-                        // "updated successfully". Fields absent from the request are overwritten
+                        // A validation failure returns a Custom error instead of the success
+                        // message. Fields absent from the request are overwritten
                         // with the model's defaults or nulls, not kept from the stored row.
-                        Updateequipment(equipmentModels);
+                        if (!Updateequipment(equipmentModels))
+                        {
+                            responseEquipmentWebserviceModel.EquipmentID = result;
+                            responseEquipmentWebserviceModel.EmailAddress = requestEquipmentModel.EmailAddress;
+                            responseEquipmentWebserviceModel.CustomMessage = "The Equipment could not be updated because its data is not valid.";
+                            responseEquipmentWebserviceModel.SystemMessage = "";
+                            responseEquipmentWebserviceModel.ActionName = "EquipmentRepository/AddNewEquipmentForWebservice";
+                            responseEquipmentWebserviceModel.ErrorType = "Custom";
+                            return responseEquipmentWebserviceModel;
+                        }
 
                         responseEquipmentWebserviceModel.EquipmentID = result;
                         responseEquipmentWebserviceModel.EmailAddress = requestEquipmentModel.EmailAddress;
