@@ -138,7 +138,7 @@ namespace CalvoVio.Model.Repository
         /// to Add New EquipmentVendor .
         /// </summary>
         /// <param name="equipmentvendorModel">equipmentvendor Object is passed.</param>
-        /// <returns>VendorID of the added EquipmentVendor, or 0 on validation errors.</returns>
+        /// <returns>EquipmentVendorID of the added EquipmentVendor, or 0 on validation errors.</returns>
         public int AddNewEquipmentVendor(EquipmentVendorModel equipmentvendorModel)
         {
             try
@@ -154,10 +154,9 @@ namespace CalvoVio.Model.Repository
                 // UpdatedAt is left unset on insert.
                 equipmentvendor.CreatedAt = DateTime.Now;
                 AddNew(equipmentvendor);
-                // The value returned is the VendorID copied from the model, not the key of the
-                // newly inserted link, so callers cannot use it to fetch the new row; 0 is
+                // The value returned is the key of the newly inserted link; 0 is
                 // returned only when entity validation fails.
-                return equipmentvendor.VendorID;
+                return equipmentvendor.EquipmentVendorID;
             }
             catch (System.Data.Entity.Validation.DbEntityValidationException dbEx)
             {
