@@ -127,7 +127,7 @@ namespace CalvoVio.Model.Repository
                 // The window is half-open: a run at exactly beforTime counts and one at exactly
                 // afterTime does not. If afterTime is not later than beforTime, no row can match
                 // and the result is false.
-                return GetifAny(es => es.SchedulingLogID == schedulingId && (es.SchedulingLogDate >= beforTime && es.SchedulingLogDate < afterTime));
+                return GetifAny(es => es.SchedulingID == schedulingId && (es.SchedulingLogDate >= beforTime && es.SchedulingLogDate < afterTime));
             }
             catch (Exception ex)
             {
