@@ -36,19 +36,19 @@ namespace CalvoVio.Model.Repository
                 // row for the chart whose UserID is null, such as a group or role grant.
                 if (flexchartpermissionUser != null && flexchartpermissionModel.UserID.HasValue)
                 {
-                    // Resetting an existing grant always sets SecuritySettingID to 1 and ignores
-                    // the model's SecuritySettingID, which only a new row receives.
-                    flexchartpermissionUser.SecuritySettingID = 1;
+                    // Updating an existing grant applies the model's SecuritySettingID, the same
+                    // value a new row receives.
+                    flexchartpermissionUser.SecuritySettingID = flexchartpermissionModel.SecuritySettingID;
                     Update(flexchartpermissionUser);
                 }
                 else if (flexchartpermissionGroup != null && flexchartpermissionModel.GroupID.HasValue)
                 {
-                    flexchartpermissionGroup.SecuritySettingID = 1;
+                    flexchartpermissionGroup.SecuritySettingID = flexchartpermissionModel.SecuritySettingID;
                     Update(flexchartpermissionGroup);
                 }
                 else if (flexchartpermissionRole != null && flexchartpermissionModel.RoleID.HasValue)
                 {
-                    flexchartpermissionRole.SecuritySettingID = 1;
+                    flexchartpermissionRole.SecuritySettingID = flexchartpermissionModel.SecuritySettingID;
                     Update(flexchartpermissionRole);
                 }
                 else
