@@ -275,12 +275,11 @@ namespace CalvoVio.Model.Repository
                                 DisplayName = users.DisplayName
                             };
 
-                // This set is not limited to flexchartID. It holds every user that has a
-                // permission row with SecuritySettingID 2 on any chart, and Union adds it to the
-                // result.
+                // This set holds every user that has a permission row with SecuritySettingID 2
+                // on this chart, and Union adds it to the result.
                 var users1 = from users in dataContext.Users
                              join fp in dataContext.FlexChartPermissions on (int?)users.UserID equals fp.UserID
-                             where fp.SecuritySettingID == 2
+                             where fp.SecuritySettingID == 2 && fp.FlexChartID == flexchartID
                              select new UserModel
                              {
                                  UserID = users.UserID,
@@ -321,7 +320,7 @@ namespace CalvoVio.Model.Repository
 
                 var users1 = from users in dataContext.Users
                              join cp in dataContext.FlexChartPermissions on (int?)users.UserID equals cp.UserID
-                             where cp.SecuritySettingID == 2
+                             where cp.SecuritySettingID == 2 && !flexchartPermissions.Contains(users.UserID)
                              select new UserModel
                              {
                                  UserID = users.UserID,
@@ -329,8 +328,8 @@ namespace CalvoVio.Model.Repository
                                  DisplayName = users.DisplayName
                              };
 
-                // The Union can add back users that the negated query left out, because the second
-                // query ignores the chart.
+                // The second query keeps only users with no permission row for this chart, so the
+                // Union cannot add back users that the negated query left out.
                 List<UserModel> lstUsers = userQuery.Union(users1).OrderBy(fc => fc.DisplayName).ToList();
                 return lstUsers;
             }
@@ -361,10 +360,10 @@ namespace CalvoVio.Model.Repository
                                  GroupName = groups.GroupName
                              };
                 // As in the user lists, this set covers permission rows with SecuritySettingID 2
-                // on any chart.
+                // on this chart.
                 var groups1 = from groups in dataContext.Groups
                               join rp in dataContext.FlexChartPermissions on (int?)groups.GroupID equals rp.GroupID
-                              where rp.SecuritySettingID == 2
+                              where rp.SecuritySettingID == 2 && rp.FlexChartID == flexchartID
                               select new GroupModel
                               {
                                   GroupID = groups.GroupID,
@@ -403,7 +402,7 @@ namespace CalvoVio.Model.Repository
                              };
                 var groups1 = from groups in dataContext.Groups
                               join rp in dataContext.FlexChartPermissions on (int?)groups.GroupID equals rp.GroupID
-                              where rp.SecuritySettingID == 2
+                              where rp.SecuritySettingID == 2 && !flexchartPermissions.Contains(groups.GroupID)
                               select new GroupModel
                               {
                                   GroupID = groups.GroupID,
@@ -438,10 +437,10 @@ namespace CalvoVio.Model.Repository
                                 RoleID = role.RoleID,
                                 RoleName = role.RoleName
                             };
-                // The SecuritySettingID 2 rows are joined across all charts, not only flexchartID.
+                // The SecuritySettingID 2 rows are joined for flexchartID only.
                 var roles1 = from role in dataContext.Roles
                              join rp in dataContext.FlexChartPermissions on (int?)role.RoleID equals rp.RoleID
-                             where rp.SecuritySettingID == 2
+                             where rp.SecuritySettingID == 2 && rp.FlexChartID == flexchartID
                              select new RoleModel
                              {
                                  RoleID = role.RoleID,
@@ -477,10 +476,11 @@ namespace CalvoVio.Model.Repository
                                 RoleID = role.RoleID,
                                 RoleName = role.RoleName
                             };
-                // Union with this set can return roles that the NOT IN filter left out.
+                // This set keeps only roles that the NOT IN filter also keeps, so the Union
+                // returns no role that has a permission row for this chart.
                 var roles1 = from role in dataContext.Roles
                              join rp in dataContext.FlexChartPermissions on (int?)role.RoleID equals rp.RoleID
-                             where rp.SecuritySettingID == 2
+                             where rp.SecuritySettingID == 2 && !flexchartPermissions.Contains(role.RoleID)
                              select new RoleModel
                              {
                                  RoleID = role.RoleID,
