@@ -268,9 +268,9 @@ namespace CalvoVio.Model.Repository
                     IsDimensionUser = users.IsDimensionUser
                 });
 
-                // This join is not filtered by flexID, so it adds every user that has a permission
-                // row with SecuritySettingID 2 on any query.
-                var list1 = dataContext.Users.Join(dataContext.FlexPermissions, users => users.UserID, fp => fp.UserID, (users, fp) => new { users, fp }).Where(f => f.fp.SecuritySettingID == 2).Select(h => new UserModel
+                // This join adds every user that has a permission row with SecuritySettingID 2 on
+                // this query.
+                var list1 = dataContext.Users.Join(dataContext.FlexPermissions, users => users.UserID, fp => fp.UserID, (users, fp) => new { users, fp }).Where(f => f.fp.SecuritySettingID == 2 && f.fp.FlexID == flexID).Select(h => new UserModel
                 {
                     UserID = h.users.UserID,
                     UserName = h.users.UserName,
@@ -331,9 +331,9 @@ namespace CalvoVio.Model.Repository
                     IsDimensionUser = users.IsDimensionUser
                 });
 
-                // As in the assigned list, this is not filtered by flexID, so users with a
-                // SecuritySettingID 2 row on any query are added back in.
-                var list1 = dataContext.Users.Join(dataContext.FlexPermissions, users => users.UserID, cp => cp.UserID, (users, cp) => new { users, cp }).Where(f => f.cp.SecuritySettingID == 2).Select(h => new UserModel
+                // As in the assigned list, users with a SecuritySettingID 2 row on this query are
+                // added back in.
+                var list1 = dataContext.Users.Join(dataContext.FlexPermissions, users => users.UserID, cp => cp.UserID, (users, cp) => new { users, cp }).Where(f => f.cp.SecuritySettingID == 2 && f.cp.FlexID == flexID).Select(h => new UserModel
                 {
                     UserID = h.users.UserID,
                     UserName = h.users.UserName,
@@ -384,9 +384,9 @@ namespace CalvoVio.Model.Repository
                     UpdatedAt = groups.UpdatedAt
                 });
 
-                // Not filtered by flexID: every group with a permission row whose
-                // SecuritySettingID is 2 is added.
-                var list1 = dataContext.Groups.Join(dataContext.FlexPermissions, groups => groups.GroupID, rp => rp.GroupID, (groups, rp) => new { groups, rp }).Where(f => f.rp.SecuritySettingID == 2).Select(h => new GroupModel
+                // Every group with a permission row for this query whose SecuritySettingID is 2
+                // is added.
+                var list1 = dataContext.Groups.Join(dataContext.FlexPermissions, groups => groups.GroupID, rp => rp.GroupID, (groups, rp) => new { groups, rp }).Where(f => f.rp.SecuritySettingID == 2 && f.rp.FlexID == flexID).Select(h => new GroupModel
                 {
                     GroupID = h.groups.GroupID,
                     GroupName = h.groups.GroupName,
@@ -429,7 +429,7 @@ namespace CalvoVio.Model.Repository
                     UpdatedAt = groups.UpdatedAt
                 });
 
-                var list1 = dataContext.Groups.Join(dataContext.FlexPermissions, groups => groups.GroupID, rp => rp.GroupID, (groups, rp) => new { groups, rp }).Where(f => f.rp.SecuritySettingID == 2).Select(h => new GroupModel
+                var list1 = dataContext.Groups.Join(dataContext.FlexPermissions, groups => groups.GroupID, rp => rp.GroupID, (groups, rp) => new { groups, rp }).Where(f => f.rp.SecuritySettingID == 2 && f.rp.FlexID == flexID).Select(h => new GroupModel
                 {
                     GroupID = h.groups.GroupID,
                     GroupName = h.groups.GroupName,
@@ -470,9 +470,9 @@ namespace CalvoVio.Model.Repository
                     UpdatedAt = role.UpdatedAt
                 });
 
-                // Not filtered by flexID: roles with a permission row whose SecuritySettingID is 2
-                // on any query are added.
-                var list1 = dataContext.Roles.Join(dataContext.FlexPermissions, role => role.RoleID, rp => rp.RoleID, (role, rp) => new { role, rp }).Where(f => f.rp.SecuritySettingID == 2).Select(h => new RoleModel
+                // Roles with a permission row whose SecuritySettingID is 2 on this query are
+                // added.
+                var list1 = dataContext.Roles.Join(dataContext.FlexPermissions, role => role.RoleID, rp => rp.RoleID, (role, rp) => new { role, rp }).Where(f => f.rp.SecuritySettingID == 2 && f.rp.FlexID == flexID).Select(h => new RoleModel
                 {
                     RoleID = h.role.RoleID,
                     RoleName = h.role.RoleName,
@@ -516,7 +516,7 @@ namespace CalvoVio.Model.Repository
                     UpdatedAt = role.UpdatedAt
                 });
 
-                var list1 = dataContext.Roles.Join(dataContext.FlexPermissions, role => role.RoleID, rp => rp.RoleID, (role, rp) => new { role, rp }).Where(f => f.rp.SecuritySettingID == 2).Select(h => new RoleModel
+                var list1 = dataContext.Roles.Join(dataContext.FlexPermissions, role => role.RoleID, rp => rp.RoleID, (role, rp) => new { role, rp }).Where(f => f.rp.SecuritySettingID == 2 && f.rp.FlexID == flexID).Select(h => new RoleModel
                 {
                     RoleID = h.role.RoleID,
                     RoleName = h.role.RoleName,
