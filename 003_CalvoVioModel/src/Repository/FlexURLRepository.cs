@@ -304,7 +304,7 @@ namespace CalvoVio.Model.Repository
                 if (flexURL != null)
                 {
                     var checkexsistingdata = dataContext.FlexURLs.Where(f => f.FlexURLID == flexURL.FlexURLID).FirstOrDefault();
-                    if (checkexsistingdata == null)
+                    if (checkexsistingdata != null)
                     {
                         // Both flags are set together, as in UpdateIsDeletedFlexURL, so
                         // active-only queries stop returning the row.
