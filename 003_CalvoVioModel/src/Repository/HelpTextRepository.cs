@@ -308,6 +308,7 @@ namespace CalvoVio.Model.Repository
                         OverrideNlValue = ht.OverrideNlValue,
                         IsSystem = ht.IsSystem,
                         HelpTextKey = ht.HelpTextKey,
+                        IsActive = ht.IsActive,
                         CreatedAt = ht.CreatedAt,
                         CreatedUser = ht.CreatedUser,
                         UpdatedAt = ht.UpdatedAt,
@@ -449,12 +450,11 @@ namespace CalvoVio.Model.Repository
                        DisplayName = users.DisplayName
                    });
 
-                // The second query is the same as in GetUserAssignToHelpText. A user can therefore
-                // appear in this list even when they also have a permission row for this help
-                // text.
+                // The second query adds users with SecuritySettingID 2 rows, but only those with
+                // no permission row for this help text.
                 userList = user.Union(from users in dataContext.Users
                             join rp in dataContext.HelpTextPemissions on users.UserID equals rp.UserID
-                            where rp.SecuritySettingID == 2
+                            where rp.SecuritySettingID == 2 && !helpTextPermissions.Contains(users.UserID)
                             select new UserModel
                             {
                                 UserID = users.UserID,
@@ -567,11 +567,11 @@ namespace CalvoVio.Model.Repository
                         IsDimensionsGroup = groups.IsDimensionsGroup
                     });
 
-                // The union adds every group joined to a permission row with SecuritySettingID 2,
-                // the same as in the "assigned" lookup.
+                // The union adds groups joined to a permission row with SecuritySettingID 2, but
+                // only those with no permission row for this help text.
                 groupList = group.Union(from groups in dataContext.Groups
                              join rp in dataContext.HelpTextPemissions on groups.GroupID equals rp.GroupID
-                             where rp.SecuritySettingID == 2
+                             where rp.SecuritySettingID == 2 && !helptextPermissions.Contains(groups.GroupID)
                              select new GroupModel
                              {
                                  GroupID = groups.GroupID,
@@ -683,11 +683,11 @@ namespace CalvoVio.Model.Repository
                         IsDimensionsRole = role.IsDimensionsRole
                     });
 
-                // The second query is the same as in GetRoleAssignToHelpText, so its roles appear
-                // in both lists.
+                // The second query adds roles with SecuritySettingID 2 rows, but only those with
+                // no permission row for this help text.
                 roleList = roles.Union(from role in dataContext.Roles
                             join rp in dataContext.HelpTextPemissions on role.RoleID equals rp.RoleID
-                            where rp.SecuritySettingID == 2
+                            where rp.SecuritySettingID == 2 && !helptextPermissions.Contains(role.RoleID)
                              select new RoleModel
                              {
                                  RoleID = role.RoleID,
