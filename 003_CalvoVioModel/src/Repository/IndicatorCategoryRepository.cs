@@ -199,7 +199,7 @@ namespace CalvoVio.Model.Repository
                 if (indicatorcategory != null)
                 {
                     IndicatorCategory indicatorcategory1 = dataContext.IndicatorCategories.Where(ic => ic.IndicatorCategoryID == indicatorcategory.IndicatorCategoryID).FirstOrDefault();
-                    if (indicatorcategory1 == null)
+                    if (indicatorcategory1 != null)
                     {
                         // This is a soft delete. The row stays in the table, and it is both
                         // flagged deleted and made inactive.
