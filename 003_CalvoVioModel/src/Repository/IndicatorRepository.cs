@@ -231,7 +231,7 @@ namespace CalvoVio.Model.Repository
                 {
                     _deleteResult = dataContext.Indicators.Where(i => (i.IndicatorID == _indicator.IndicatorID)).FirstOrDefault();
 
-                    if (_deleteResult == null)
+                    if (_deleteResult != null)
                     {
                         // This is a soft delete: the row is kept, and it is marked both deleted
                         // and inactive so that it also drops out of the active-only category
