@@ -129,9 +129,9 @@ namespace CalvoVio.Model.Repository
                 issueModule.IssueModuleID = issueModuleModel.IssueModuleID;
                 issueModule.ProjectModuleID = issueModuleModel.ProjectModuleID;
                 issueModule.CreatedUser = issueModuleModel.CreatedUser;
-                // The stored CreatedAt is replaced with the current time on every update. Since
-                // the lists are ordered by CreatedAt, an updated link moves to the top.
-                issueModule.CreatedAt = DateTime.Now;
+                // The stored CreatedAt is kept, and UpdatedAt is set to the current time on every
+                // update, so an updated link keeps its place in the lists ordered by CreatedAt.
+                issueModule.UpdatedAt = DateTime.Now;
                 issueModule.UpdatedUser = issueModuleModel.UpdatedUser;
                 Update(issueModule);
                 return true;
