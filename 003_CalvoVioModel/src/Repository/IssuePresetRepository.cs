@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using CalvoVio.DAL.Entity;
 using CalvoVio.Model.DTO;
 using CalvoVio.ErrorHanddling;
@@ -58,7 +59,7 @@ namespace CalvoVio.Model.Repository
                     {
                         var tempdate = issuePresetModel.stringDueDate.Split('-');
                         string tempdueDate = tempdate[0] + "-" + tempdate[1] + "-" + tempdate[2];
-                        issuePresetModel.DueDate = DateTime.Parse(tempdueDate);
+                        issuePresetModel.DueDate = DateTime.ParseExact(tempdueDate, new[] { "d-M-yyyy", "yyyy-M-d" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
                     }
                     catch
                     {
@@ -130,7 +131,7 @@ namespace CalvoVio.Model.Repository
                     {
                         var tempdate = issuePresetModel.stringDueDate.Split('-');
                         string tempdueDate = tempdate[0] + "-" + tempdate[1] + "-" + tempdate[2];
-                        issuePresetModel.DueDate = DateTime.Parse(tempdueDate);
+                        issuePresetModel.DueDate = DateTime.ParseExact(tempdueDate, new[] { "d-M-yyyy", "yyyy-M-d" }, CultureInfo.InvariantCulture, DateTimeStyles.None);
                     }
                     catch
                     {
