@@ -291,11 +291,11 @@ namespace CalvoVio.Model.Repository
                     RelationID = i.RelationID
                 }).ToList();
                 TimeSpan ts = TimeSpan.FromDays(0);
-                // Declared once, outside the loop over rows, so the sum carries over from one row
-                // to the next.
+                // Declared once, outside the loop over rows, and reset to zero for each row.
                 decimal TotalActualHours = 0;
                 foreach (var d in lstRealisation)
                 {
+                    TotalActualHours = 0;
                     // Runs one query per project and phase pair returned by the stored procedure,
                     // matching on both ProjectID and ProjectPhaseID.
                     var timeRecord = dataContext.TimeRecords.Where(tr => tr.ProjectPhaseID == d.ProjectPhaseID && tr.ProjectID == d.ProjectID).
@@ -315,13 +315,12 @@ namespace CalvoVio.Model.Repository
                         ts = tr.TotalHours;
                         tr.TotalHours = ts;
                         var convert = Convert.ToString(ts);
-                        // Only the text before the first colon is kept, so whole hours are counted
-                        // and minutes and seconds are dropped: 02:45:00 adds 2, and 00:50:00 adds
-                        // 0.
+                        // The full span in hours is counted, fractions included: 02:45:00 adds
+                        // 2.75.
                         string[] words = convert.Split(':');
 
                         // Get Total Actual Hours
-                        TotalActualHours = TotalActualHours + Convert.ToDecimal(words[0]);
+                        TotalActualHours = TotalActualHours + (decimal)ts.TotalHours;
                         // The running sum is written to the current row after every time record,
                         // so a row with no matching records keeps whatever TotalActualHours the
                         // mapping gave it.
