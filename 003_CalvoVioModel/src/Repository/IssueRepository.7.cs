@@ -79,6 +79,10 @@ namespace CalvoVio.Model.Repository
                 {
                     subscriptionId = null;
                 }
+                if (releaseId == "" || releaseId == "null")
+                {
+                    releaseId = null;
+                }
 
                 // When allissue is true, every issue the procedure returns is kept. Otherwise only
                 // issues assigned to the user in SessionHelper.UserID are kept.
