@@ -129,8 +129,8 @@ namespace CalvoVio.Model.Repository
             try
             {
                 // This lookup uses the model's IssueSubscriptionID. Every field below is then
-                // overwritten from the model, except CreatedAt, which is reset to the current
-                // time.
+                // overwritten from the model, except CreatedAt, which is kept, and UpdatedAt,
+                // which is set to the current time.
                 var issueSubscriptionEntity = dataContext.IssueSubscriptions.FirstOrDefault(issueSubscriptionObj => issueSubscriptionObj.IssueSubscriptionID == issueSubscriptionModel.IssueSubscriptionID);
 
                 issueSubscriptionEntity.IssueID = issueSubscriptionModel.IssueID;
@@ -138,7 +138,7 @@ namespace CalvoVio.Model.Repository
                 issueSubscriptionEntity.IssueSubscriptionID = issueSubscriptionModel.IssueSubscriptionID;
                 issueSubscriptionEntity.SubscribedUserID = issueSubscriptionModel.SubscribedUserID;
                 issueSubscriptionEntity.CreatedUser = issueSubscriptionModel.CreatedUser;
-                issueSubscriptionEntity.CreatedAt = DateTime.Now;
+                issueSubscriptionEntity.UpdatedAt = DateTime.Now;
                 issueSubscriptionEntity.UpdatedUser = issueSubscriptionModel.UpdatedUser;
 
                 //Update date to database
