@@ -539,9 +539,17 @@ namespace CalvoVio.Model.Repository
 
                         itemModel.ItemID = ItemID;
 
-                        // UpdateItem returns false on a validation failure. That result is not
-                        // checked here, so the response below still reports success.
-                        this.UpdateItem(itemModel);
+                        // UpdateItem returns false on a validation failure. In that case a
+                        // "Custom" error response is returned instead of a success message.
+                        if (!this.UpdateItem(itemModel))
+                        {
+                            response.EmailAddress = requestItemModel.EmailAddress;
+                            response.CustomMessage = "The Item could not be updated because its values failed validation.";
+                            response.SystemMessage = "";
+                            response.ActionName = "ItemRepository/AddNewItemForWebservice";
+                            response.ErrorType = "Custom";
+                            return response;
+                        }
 
 
                         response.ItemID = ItemID;
