@@ -49,17 +49,22 @@ namespace CalvoVio.Model.Repository
             try
             {
                 // The {0} placeholder goes to ExecuteSqlCommand as a parameter, not spliced into
-                // the text. This delete runs straight away, before any new row is added.
+                // the text. The delete and the adds run in one transaction, so a failed add leaves
+                // the old rows in place.
                 string deletesql = "delete from LeadCustomMappingDatas where CustomMappingIKeyID = {0}";
-                dataContext.Database.ExecuteSqlCommand(deletesql, CustomDataKeyId);
-                foreach (var item in CustommappingData)
+                using (var transaction = dataContext.Database.BeginTransaction())
                 {
-                    LeadCustomMappingData _LeadCSVMapping = new LeadCustomMappingData();
-                    _LeadCSVMapping.CustomMappingIKeyID = CustomDataKeyId;
-                    _LeadCSVMapping.CrmField = item.CrmFields;
-                    _LeadCSVMapping.CsvField = item.CsvColumnFields;
-                    _LeadCSVMapping.DefaultValueField = item.DefaultValue;
-                    AddNew(_LeadCSVMapping);
+                    dataContext.Database.ExecuteSqlCommand(deletesql, CustomDataKeyId);
+                    foreach (var item in CustommappingData)
+                    {
+                        LeadCustomMappingData _LeadCSVMapping = new LeadCustomMappingData();
+                        _LeadCSVMapping.CustomMappingIKeyID = CustomDataKeyId;
+                        _LeadCSVMapping.CrmField = item.CrmFields;
+                        _LeadCSVMapping.CsvField = item.CsvColumnFields;
+                        _LeadCSVMapping.DefaultValueField = item.DefaultValue;
+                        AddNew(_LeadCSVMapping);
+                    }
+                    transaction.Commit();
                 }
                 return true;
             }
