@@ -525,6 +525,7 @@ namespace CalvoVio.Model.Repository
 
 
                                     AddNew(leadfile);
+                                    cacheProvider.Remove("GetAllFileByLeadId_" + leadfile.LeadID);
                                     objResponse.LeadFileID = leadfile.LeadFileID;
                                     objResponse.EmailAddress = requestleadfileModel.EmailAddress;
                                     objResponse.CustomMessage = "The File was added successfully.";
