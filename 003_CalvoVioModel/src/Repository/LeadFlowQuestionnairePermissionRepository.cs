@@ -69,11 +69,9 @@ namespace CalvoVio.Model.Repository
         {
             try
             {
-                // Only the single questionaryID passed in is checked against this flow, so this
-                // list holds that ID or nothing. With an empty list, every questionnaire passes
-                // the filter below.
-                var quoteQuestionnaire = dataContext.LeadFlowQuestionnairePermissions.Where(q => q.QuestionaryID == questionaryID
-                       && q.RelationTypeID == (int)CalvoVio.Model.Helper.EnumareationHelper.RelationType.LeadFlow
+                // Every questionnaire already linked to this flow is collected here. With an
+                // empty list, every questionnaire passes the filter below.
+                var quoteQuestionnaire = dataContext.LeadFlowQuestionnairePermissions.Where(q => q.RelationTypeID == (int)CalvoVio.Model.Helper.EnumareationHelper.RelationType.LeadFlow
                        && q.LeadFlowID == leadFlowID).Select(q => q.QuestionaryID).ToList();
                 // The in-memory list is turned into a SQL IN clause by Entity Framework, which
                 // keeps the query a single round trip. An empty list matches every row.
