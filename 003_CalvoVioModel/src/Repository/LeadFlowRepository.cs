@@ -140,7 +140,7 @@ namespace CalvoVio.Model.Repository
                 // The IDs arrive as one comma-separated string, and the literal text "null" is
                 // treated like a missing value. Either case leaves the array empty, so no link
                 // rows are added.
-                if (leadFlowModel.LeadFlowFlexButttonIDs != null && leadFlowModel.LeadFlowFlexButttonIDs != "null")
+                if (!string.IsNullOrEmpty(leadFlowModel.LeadFlowFlexButttonIDs) && leadFlowModel.LeadFlowFlexButttonIDs != "null")
                 {
                     // A trailing comma is trimmed before splitting, so "3,7," gives { "3", "7" }
                     // instead of a last empty entry that Convert.ToInt32 would reject. Empty
@@ -246,7 +246,7 @@ namespace CalvoVio.Model.Repository
                     Update(leadflow);
 
                     string[] flexButtonIDs = new string[] { };
-                    if (leadFlowModel.LeadFlowFlexButttonIDs != null && leadFlowModel.LeadFlowFlexButttonIDs != "null")
+                    if (!string.IsNullOrEmpty(leadFlowModel.LeadFlowFlexButttonIDs) && leadFlowModel.LeadFlowFlexButttonIDs != "null")
                     {
                         leadFlowModel.LeadFlowFlexButttonIDs = leadFlowModel.LeadFlowFlexButttonIDs.TrimEnd(',');
                         flexButtonIDs = leadFlowModel.LeadFlowFlexButttonIDs.Split(',');
@@ -270,7 +270,7 @@ namespace CalvoVio.Model.Repository
                     }
 
                     string[] questionnaireIDs = new string[] { };
-                    if (leadFlowModel.LeadFlowQuestionnaireIDs != null && leadFlowModel.LeadFlowQuestionnaireIDs != "null")
+                    if (!string.IsNullOrEmpty(leadFlowModel.LeadFlowQuestionnaireIDs) && leadFlowModel.LeadFlowQuestionnaireIDs != "null")
                     {
                         leadFlowModel.LeadFlowQuestionnaireIDs = leadFlowModel.LeadFlowQuestionnaireIDs.TrimEnd(',');
                         questionnaireIDs = leadFlowModel.LeadFlowQuestionnaireIDs.Split(',');
