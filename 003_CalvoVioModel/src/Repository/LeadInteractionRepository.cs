@@ -197,9 +197,20 @@ namespace CalvoVio.Model.Repository
                         subject = qut.subject
                     }).ToList();
 
-                    if (resultDataList == null)
+                    if (resultDataList.Count == 0)
                     {
-                        resultDataList = null;
+                        for (var i = 0; i < 2; i++)
+                        {
+                            var newData = new FlowmailerInteractionModel();
+                            newData.ClassName = null;
+                            newData.FlowmailerEventID = "";
+                            newData.FlowmailerMessageLogID = (i + 1);
+                            newData.FlowmailerMessageID = flowmailerMessageID;
+                            newData.ReceivedAt = null;
+                            newData.status = i == 0 ? "PROCESSED" : "SUBMITTED";
+                            resultDataList.Add(newData);
+                        }
+                        return resultDataList;
                     }
 
                     var resultData = resultDataList;
