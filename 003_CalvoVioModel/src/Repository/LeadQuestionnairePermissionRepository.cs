@@ -110,10 +110,10 @@ namespace CalvoVio.Model.Repository
             try
             {
                 // Relation type 9 is the value GetAssignQuestionnaireToLeadFlow passes to its
-                // procedure, so both methods look at the same kind of link. The filter compares
-                // the link's QuestionaryID with the same questionaryID, so the list holds at most
-                // that one ID, or nothing if no link exists.
-                List<int?> quoteQuestionnaire = dataContext.LeadQuestionnairePermissions.Where(q => q.QuestionaryID == questionaryID && q.RelationTypeID == 9).Select(q => q.QuestionaryID).ToList();
+                // procedure, so both methods look at the same kind of link. The filter takes every
+                // link of that relation type, so the list holds the IDs of all questionnaires
+                // already assigned, or nothing if no link exists.
+                List<int?> quoteQuestionnaire = dataContext.LeadQuestionnairePermissions.Where(q => q.RelationTypeID == 9).Select(q => q.QuestionaryID).ToList();
 
                 // Contains on the in-memory list is sent to SQL as a NOT IN filter. When the list
                 // is empty, every questionnaire is returned.
