@@ -27,10 +27,10 @@ namespace CalvoVio.Model.Repository
             ErrorLogHandling eLog;
             try
             {
-                // The securityId argument is not used in the filter, so every lead-module status
-                // that is final and successful qualifies. With no ordering, which match
+                // Every lead-module status of the given security key that is final and successful
+                // qualifies. With no ordering, which match
                 // FirstOrDefault returns depends on the database.
-                var model = dataContext.Status.Where(log => log.ModuleLeads == true && log.IsFinal == true && log.IsSuccesful == true).Select(
+                var model = dataContext.Status.Where(log => log.SecurityKeyID == securityId && log.ModuleLeads == true && log.IsFinal == true && log.IsSuccesful == true).Select(
                     log => new StatusModel
                     {
                         Id = log.Id,
@@ -71,9 +71,9 @@ namespace CalvoVio.Model.Repository
             ErrorLogHandling eLog;
             try
             {
-                // The securityId argument is not used in the filter, so this returns every final,
-                // successful lead-module status, or an empty list if none exist.
-                var model = dataContext.Status.Where(log => log.ModuleLeads == true && log.IsFinal == true && log.IsSuccesful == true).Select(
+                // This returns every final, successful lead-module status of the given security
+                // key, or an empty list if none exist.
+                var model = dataContext.Status.Where(log => log.SecurityKeyID == securityId && log.ModuleLeads == true && log.IsFinal == true && log.IsSuccesful == true).Select(
                     log => new StatusModel
                     {
                         Id = log.Id,
