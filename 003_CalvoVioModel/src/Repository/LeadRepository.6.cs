@@ -153,7 +153,7 @@ namespace CalvoVio.Model.Repository {
             // Returns the lead with the lowest LeadID, or null when the table is empty. Name is
             // the name of the Status row whose Id equals LeadStatus, or null if there is no such
             // row.
-            LeadModel lead = dataContext.Leads.OrderBy(lead => lead.LeadID).Select(lead => new LeadModel
+            LeadModel firstLead = dataContext.Leads.OrderBy(lead => lead.LeadID).Select(lead => new LeadModel
             {
                 LeadID = lead.LeadID,
                 LeadStatus = lead.LeadStatus,
@@ -176,7 +176,7 @@ namespace CalvoVio.Model.Repository {
                 UpdatedAt = lead.UpdatedAt,
                 UpdatedUser = lead.UpdatedUser
             }).FirstOrDefault();
-            return lead;
+            return firstLead;
         }
         catch (Exception valueMessage)
         {
