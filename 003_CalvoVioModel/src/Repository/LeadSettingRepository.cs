@@ -256,10 +256,11 @@ namespace CalvoVio.Model.Repository
                     }
                 }
 
-                // A validation failure is logged and not rethrown, so the caller gets the same
-                // return value as on success and cannot tell that the insert was rejected.
+                // A validation failure is logged and then passed on to the caller, so a rejected
+                // insert is not reported as success.
                 ErrorLogHandling objErrorLogHandling = new ErrorLogHandling();
                 objErrorLogHandling.SaveError("", "System", "LeadSettingRepository/AddNewLeadConfigurationSetting", ex.StackTrace.ToString(), ex.Message.ToString(), errorMessages);
+                throw;
             }
             catch (Exception ex)
             {
@@ -413,17 +414,17 @@ namespace CalvoVio.Model.Repository
                     }
                 }
 
-                // The failure is logged and swallowed, so the method still returns true below.
+                // The failure is logged and then passed on to the caller.
                 ErrorLogHandling objErrorLogHandling = new ErrorLogHandling();
                 objErrorLogHandling.SaveError("", "System", "LeadSettingRepository/UpdateLeadConfigurationSetting", ex.StackTrace.ToString(), ex.Message.ToString(), errorMessages);
+                throw;
             }
             catch (Exception ex)
             {
                 // Other exceptions are rethrown without being logged here.
                 throw ex;
             }
-            // True is returned whenever no exception escapes, including after a logged validation
-            // failure.
+            // True is returned whenever no exception escapes.
             return true;
         }
 
