@@ -210,6 +210,8 @@ namespace CalvoVio.Model.Repository
                 // duplicate rows.
                 foreach (string strlsoid in arrLeadsourceoriginids)
                 {
+                    if (string.IsNullOrEmpty(strlsoid))
+                        continue;
                     LeadSourceChannelOrigin leadsourcechannelorigin = new LeadSourceChannelOrigin();
                     leadsourcechannelorigin.LeadSourceChannelID = leadsourcechannel.LeadSourceChannelID;
                     leadsourcechannelorigin.LeadSourceOriginID = Convert.ToInt32(strlsoid);
@@ -323,6 +325,8 @@ namespace CalvoVio.Model.Repository
 
                 foreach (string strlsoid in arrLeadsourceoriginids)
                 {
+                    if (string.IsNullOrEmpty(strlsoid))
+                        continue;
                     LeadSourceChannelOrigin leadsourcechannelorigin = new LeadSourceChannelOrigin();
                     leadsourcechannelorigin.LeadSourceChannelID = leadsourcechannel.LeadSourceChannelID;
                     leadsourcechannelorigin.LeadSourceOriginID = Convert.ToInt32(strlsoid);
