@@ -74,10 +74,10 @@ namespace CalvoVio.Model.Repository
             try
             {
                 IList<ParameterModel> parameterList = new List<ParameterModel>();
-                // This filters only on IsActive, not on IsDeleted, so a soft-deleted parameter
-                // that is still active is returned here but not by GetAllParameters.
+                // This filters on IsActive and on IsDeleted, so a soft-deleted parameter is not
+                // returned here even while it is still active.
                 parameterList = (from parameter in dataContext.Parameters
-                                 .Where(parameter => parameter.IsActive == true)
+                                 .Where(parameter => parameter.IsActive == true && parameter.IsDeleted == false)
                                  select new ParameterModel()
                                  {
                                      ParameterID = parameter.ParameterID,
@@ -333,8 +333,8 @@ namespace CalvoVio.Model.Repository
             try
             {
                 // Soft delete: the row is kept and IsActive is left as it is, so it drops out of
-                // GetAllParameters and IsParameterExists but can still be returned by
-                // GetAllActiveParameters and GetParameterByParameterID.
+                // GetAllParameters, GetAllActiveParameters and IsParameterExists but can still be
+                // returned by GetParameterByParameterID.
                 Parameter parameter = dataContext.Parameters.FirstOrDefault(l => l.ParameterID == parameterId);
                 if (parameter != null)
                 {
