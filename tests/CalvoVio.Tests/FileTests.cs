@@ -100,6 +100,10 @@ namespace CalvoVio.Tests
             Assert.Equal("The field 'DocumentName' is required.", client.AddFile(noName).CustomMessage);
             Assert.Equal("The field 'FileData' is required.", client.AddFile(noData).CustomMessage);
             Assert.Equal(0L, Db.Scalar("select count(*) from dbo.\"QuoteFiles\" where \"QuoteID\" = @p0", int.Parse(quoteId)));
+
+            var noPolicyKey = client.AddFile(Request("PolicyExternalReference", ""));
+            Assert.Equal("The field 'KeyValue' is required.", noPolicyKey.CustomMessage);
+            Assert.Equal("Custom", noPolicyKey.ErrorType);
         }
 
         [Fact]

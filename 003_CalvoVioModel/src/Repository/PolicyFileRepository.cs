@@ -337,6 +337,15 @@ namespace CalvoVio.Model.Repository
                             return ObjResponseFileWebserviceModel;
                         }
                     }
+                    else
+                    {
+                        ObjResponseFileWebserviceModel.EmailAddress = requestfileModel.EmailAddress;
+                        ObjResponseFileWebserviceModel.CustomMessage = "The field 'KeyValue' is required.";
+                        ObjResponseFileWebserviceModel.SystemMessage = "";
+                        ObjResponseFileWebserviceModel.ActionName = "PolicyFileRepository/AddNewFileForWebserviceByPolicy";
+                        ObjResponseFileWebserviceModel.ErrorType = "Custom";
+                        return ObjResponseFileWebserviceModel;
+                    }
                 }
                 else if (requestfileModel.KeyField.ToLower().Contains("relationid"))
                 {
@@ -558,6 +567,8 @@ namespace CalvoVio.Model.Repository
 
                                     objPolicyFile.DocumentName = requestfileModel.DocumentName;
                                     AddNew(objPolicyFile);
+
+                                    cacheProvider.Remove("GetAllFileByPolicyId_" + objPolicyFile.PolicyID);
 
 
                                     ObjResponseFileWebserviceModel.FileID = objPolicyFile.PolicyFileID;
