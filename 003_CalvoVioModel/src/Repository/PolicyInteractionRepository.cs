@@ -218,7 +218,7 @@ namespace CalvoVio.Model.Repository
                         objPolicy = null;
                     }
                     var FlowmailerInteraction = objPolicy;
-                    if (FlowmailerInteraction != null)
+                    if (FlowmailerInteraction != null && FlowmailerInteraction.Count > 0)
                     {
                         for (int i = 0; i < 2; i++)
                         {
@@ -564,8 +564,12 @@ namespace CalvoVio.Model.Repository
                 objpolicyinteraction.SubjectText = policyinteractionModel.SubjectText;
                 objpolicyinteraction.FlowmailerMessageID = policyinteractionModel.FlowmailerMessageID;
                 objpolicyinteraction.FileAttachmentName = policyinteractionModel.FileAttachmentName;
-                objpolicyinteraction.IsFlowmailer = true;
-                objpolicyinteraction.CreatedAt = System.DateTime.Now;
+                objpolicyinteraction.IsFlowmailer = policyinteractionModel.IsFlowmailer;
+                objpolicyinteraction.PolicyFromEmail = policyinteractionModel.PolicyFromEmail;
+                objpolicyinteraction.PolicyToEmail = policyinteractionModel.PolicyToEmail;
+                objpolicyinteraction.PolicyCCEmail = policyinteractionModel.PolicyCCEmail;
+                objpolicyinteraction.PolicyBCCEmail = policyinteractionModel.PolicyBCCEmail;
+                objpolicyinteraction.CreatedAt = dataContext.PolicyInteractions.Where(p => p.PolicyInteractionID == policyinteractionModel.PolicyInteractionID).Select(p => p.CreatedAt).FirstOrDefault();
                 Update(objpolicyinteraction);
                 var polobjId = objpolicyinteraction.PolicyID;
                 cacheProvider.Remove("GetAllPolicyInteraction_" + objpolicyinteraction.PolicyID);
