@@ -7,6 +7,7 @@ using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.Helper;
 using CalvoVio.ErrorHanddling;
+using System.Globalization;
 
 namespace CalvoVio.Model.Repository
 {
@@ -52,10 +53,11 @@ namespace CalvoVio.Model.Repository
             try
             {
                 IQuoteRepository quoteRepository = new QuoteRepository();
-                // The date string is tried first in the order it was sent. If DateTime.Parse
-                // rejects it under the current culture, the first two parts are swapped and it is
-                // parsed again. For example, "25-12-2024" fails as month 25 in a month-first
-                // culture, so "12-25-2024" is tried next. A value with fewer than three '-' parts
+                // The date string is first read as day-month-year in the order it was sent; a
+                // value that does not fit that form goes to DateTime.Parse under the current
+                // culture. If that rejects it too, the first two parts are swapped and it is
+                // parsed again. For example, "12-25-2024" fails as month 25 in a day-first
+                // culture, so "25-12-2024" is tried next. A value with fewer than three '-' parts
                 // throws in both attempts and ends in the outer catch.
                 if (!String.IsNullOrEmpty(policyModel.stringReminderDate))
                 {
@@ -63,7 +65,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string[] date = policyModel.stringReminderDate.Split('-');
                         string dd_mm_yyyy = date[0] + "-" + date[1] + "-" + date[2]; // Client DateTime Format=dd-MM-yyyy
-                        policyModel.ReminderDate = DateTime.Parse(dd_mm_yyyy);
+                        policyModel.ReminderDate = DateTime.TryParseExact(dd_mm_yyyy, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(dd_mm_yyyy);
                     }
                     catch
                     {
@@ -80,7 +82,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string[] date = policyModel.stringDate.Split('-');
                         string dd_mm_yyyy = date[0] + "-" + date[1] + "-" + date[2]; // Client DateTime Format=dd-MM-yyyy
-                        policyModel.Date = DateTime.Parse(dd_mm_yyyy);
+                        policyModel.Date = DateTime.TryParseExact(dd_mm_yyyy, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(dd_mm_yyyy);
                     }
                     catch
                     {
@@ -144,9 +146,9 @@ namespace CalvoVio.Model.Repository
                 if (policyConfiguration.InheritEmployee == true && policyConfiguration.InheritDate == true && policyConfiguration.InheritReminderDate == true)
                 {
                     // This is the only branch that runs when AlwaysInheritPolicy is true. It
-                    // requires all three Inherit flags to be set and fires when ApplyToQuotes is
-                    // not true, so the user's checkbox is not needed in this mode.
-                    if (policyConfiguration.AlwaysInheritPolicy == true && policyObj.ApplyToQuotes != true)
+                    // requires all three Inherit flags to be set and fires whatever ApplyToQuotes
+                    // holds, so the user's checkbox is not needed in this mode.
+                    if (policyConfiguration.AlwaysInheritPolicy == true)
                     {
                         foreach (var quote in policyAssignQuoteList)
                         {
@@ -339,7 +341,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string[] date = policyModel.stringReminderDate.Split('-');
                         string dd_mm_yyyy = date[0] + "-" + date[1] + "-" + date[2]; // Client DateTime Format=dd-MM-yyyy
-                        policyModel.ReminderDate = DateTime.Parse(dd_mm_yyyy);
+                        policyModel.ReminderDate = DateTime.TryParseExact(dd_mm_yyyy, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(dd_mm_yyyy);
                     }
                     catch
                     {
