@@ -286,7 +286,7 @@ namespace CalvoVio.Model.Repository
                         var letterseparate = searchString.Length >= 2 ? searchString.Substring(0, 2) : searchString;
                         if (letterseparate == "P#" || letterseparate == "p#")
                         {
-                            isEmployeeName = 1;
+                            isEmployeeName = 0;
                             searchString = searchString.Substring(2);
                         }
                     }
