@@ -39,19 +39,19 @@ namespace CalvoVio.Model.Repository
                 // model that sets more than one ID reuses at most one rule.
                 if (portaldocumentpermission != null && portaldocumentpermissionModel.UserID != null)
                 {
-                    // A reused rule always gets setting 1, whatever SecuritySettingID the model
-                    // carries. Only a new rule takes the model's value.
-                    portaldocumentpermission.SecuritySettingID = 1;
+                    // A reused rule takes the SecuritySettingID the model carries, as a new rule
+                    // does.
+                    portaldocumentpermission.SecuritySettingID = portaldocumentpermissionModel.SecuritySettingID;
                     this.Update(portaldocumentpermission);
                 }
                 else if (portaldocumentpermissionGroup != null && portaldocumentpermissionModel.GroupID != null)
                 {
-                    portaldocumentpermissionGroup.SecuritySettingID = 1;
+                    portaldocumentpermissionGroup.SecuritySettingID = portaldocumentpermissionModel.SecuritySettingID;
                     this.Update(portaldocumentpermissionGroup);
                 }
                 else if (portaldocumentpermissionRole != null && portaldocumentpermissionModel.RoleID != null)
                 {
-                    portaldocumentpermissionRole.SecuritySettingID = 1;
+                    portaldocumentpermissionRole.SecuritySettingID = portaldocumentpermissionModel.SecuritySettingID;
                     this.Update(portaldocumentpermissionRole);
                 }
                 else
