@@ -263,7 +263,7 @@ namespace CalvoVio.Model.Repository
             {
                 // The first lookup goes through the base repository. The second lookup below reads
                 // the same key directly from the context, and the soft delete runs only when that
-                // second lookup finds nothing.
+                // second lookup finds the row.
                 portaldocumentData = GetBy(cp => cp.PortalDocumentID == portaldocumentId);
 
 
@@ -272,7 +272,7 @@ namespace CalvoVio.Model.Repository
                 {
 
                     data = dataContext.PortalDocuments.Where(cp => cp.PortalDocumentID== portaldocumentData.PortalDocumentID).FirstOrDefault();
-                    if (data == null)
+                    if (data != null)
                     {
                         // A soft delete also deactivates the row, so the document drops out of
                         // both the active and the not-deleted filters.
@@ -359,7 +359,7 @@ namespace CalvoVio.Model.Repository
                              }).Union(
 
                     dataContext.Users.Join(dataContext.PortalDocumentPermissions, users => users.UserID, fp => fp.UserID, (users, fp) => new { users, fp })
-                    .Where(u => u.fp.SecuritySettingID == 2)
+                    .Where(u => u.fp.SecuritySettingID == 2 && u.fp.PortalDocumentID == portalDocumentID)
                     .Select(u => new UserModel
                     {
                         UserID = u.users.UserID,
