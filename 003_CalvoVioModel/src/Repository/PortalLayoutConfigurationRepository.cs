@@ -118,12 +118,13 @@ namespace CalvoVio.Model.Repository
                 // The first argument is left empty and the user is fixed as "System", because no
                 // request user is available at this layer.
                 errorlog.SaveError("", "System", "PortalLayoutConfigurationRepository/AddNewPortalLayoutConfiguration", dbEx.StackTrace.ToString(), dbEx.Message.ToString(), fullErrorMessage);
+                throw;
             }
             catch (Exception ex)
             {
                 throw ex;
             }
-            // As with update, a validation failure is only logged, and the method returns 0 in
+            // A validation failure is logged and rethrown, and the method returns 0 in
             // every case that does not throw, not the new row's ID.
             return 0;
         }
@@ -141,8 +142,8 @@ namespace CalvoVio.Model.Repository
                 portal.PortalWelComeText = potallayoutconfigurationModel.PortalWelComeText;
                 portal.ReschedulingText = potallayoutconfigurationModel.ReschedulingText;
                 portal.LogoPath = potallayoutconfigurationModel.LogoPath;
-                // CreatedAt is set to the current time on every update, as well as UpdatedAt.
-                portal.CreatedAt = DateTime.Now;
+                // CreatedAt keeps the stored value; UpdatedAt is set to the current time.
+                portal.CreatedAt = dataContext.PortalLayoutConfigurations.AsNoTracking().Where(p => p.PortalLayoutConfigurationsID == portal.PortalLayoutConfigurationsID).Select(p => p.CreatedAt).FirstOrDefault();
                 portal.CreatedUser = potallayoutconfigurationModel.CreatedUser;
                 portal.UpdatedAt = DateTime.Now;
                 portal.UpdatedUser = potallayoutconfigurationModel.UpdatedUser;
@@ -181,13 +182,14 @@ namespace CalvoVio.Model.Repository
                 //Save Error
                 ErrorLogHandling errorlog = new ErrorLogHandling();
                 errorlog.SaveError("", "System", "PortalLayoutConfigurationRepository/UpdatePortalLayoutConfiguration", dbEx.StackTrace.ToString(), dbEx.Message.ToString(), fullErrorMessage);
+                return false;
             }
             catch (Exception ex)
             {
                 throw ex;
             }
-            // A validation failure is logged in the catch above and not rethrown, so this method
-            // returns true whether or not the row was saved.
+            // A validation failure is logged in the catch above and not rethrown; that path
+            // returns false, and this line is reached only when the row was saved.
             return true;
         }
     }
