@@ -225,6 +225,8 @@ namespace CalvoVio.Model.Repository
                 ProjectAssignment model = dataContext.ProjectAssignments.Where(pa => pa.ProjectID == projectAssignmentModel.ProjectID && pa.UserID == projectAssignmentModel.UserID).FirstOrDefault();
                 if (model != null && projectAssignmentModel.UserID != null)
                 {
+                    model.UserDesignationID = projectAssignmentModel.UserDesignationID;
+                    model.UpdatedAt = DateTime.Now;
                     this.Update(model);
                     // All three per-project lists depend on assignments, so each is cleared. These
                     // keys must match the ones the read methods build.
