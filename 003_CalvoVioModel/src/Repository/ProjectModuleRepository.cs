@@ -50,9 +50,8 @@ namespace CalvoVio.Model.Repository
             {
                 List<ProjectModuleModel> lstPM = new List<ProjectModuleModel>();
 
-                // No IsDeleted filter is applied here, so modules flagged as deleted are returned
-                // too, sorted by name with the rest.
-                lstPM = dataContext.ProjectModules.Select(projectmodule => new ProjectModuleModel
+                // Only active rows not flagged as deleted are returned, sorted by name.
+                lstPM = dataContext.ProjectModules.Where(projectmodule => projectmodule.IsActive == true && projectmodule.IsDeleted == false).Select(projectmodule => new ProjectModuleModel
                 {
                     ProjectModuleID = projectmodule.ProjectModuleID,
                     ModuleName = projectmodule.ModuleName,
@@ -212,7 +211,7 @@ namespace CalvoVio.Model.Repository
                 {
                     var projectbj = dataContext.ProjectModules.Where(cp => cp.ProjectModuleID == objPM.ProjectModuleID).FirstOrDefault();
 
-                    if (projectbj == null)
+                    if (projectbj != null)
                     {
                         // Deletion only sets flags; the row stays in the table and IsActive is
                         // cleared along with it.
