@@ -258,6 +258,7 @@ namespace CalvoVio.Model.Repository
                 // CreatedUser and CreatedAt. Callers must send the original creation values or
                 // they are replaced.
                 ProjectPhase projectPhase = dataContext.ProjectPhases.FirstOrDefault(pp => pp.ProjectPhaseID == projectPhaseModel.ProjectPhaseID);
+                int? oldProjectID = projectPhase.ProjectID;
                 projectPhase.ProjectPhaseID = projectPhaseModel.ProjectPhaseID;
                 projectPhase.ProjectPhaseName = projectPhaseModel.ProjectPhaseName;
                 // Unlike AddNewProjectPhase, the model's ProjectID is copied as given, with no
@@ -272,8 +273,8 @@ namespace CalvoVio.Model.Repository
                 Update(projectPhase);
                 cacheProvider.Remove("GetAllProjectPhase");
                 // For a nullable ID, "== 0" is false when the value is null. The inner HasValue
-                // check decides which keys are removed, and the keys cleared are those of the
-                // ProjectID after the update.
+                // check decides which keys are removed. The keys of the ProjectID after the update
+                // are cleared, and those of the previous ProjectID when it differed.
                 if (!(projectPhase.ProjectID == 0))
                 {
                     if (projectPhase.ProjectID.HasValue)
@@ -281,6 +282,11 @@ namespace CalvoVio.Model.Repository
                         cacheProvider.Remove("GetProjectPhaseByProjectID_" + projectPhase.ProjectID);
                         cacheProvider.Remove("GetAllProjectPhaseByProjectID_" + projectPhase.ProjectID);
                     }
+                }
+                if (oldProjectID.HasValue && oldProjectID != projectPhase.ProjectID)
+                {
+                    cacheProvider.Remove("GetProjectPhaseByProjectID_" + oldProjectID);
+                    cacheProvider.Remove("GetAllProjectPhaseByProjectID_" + oldProjectID);
                 }
 
                 // True is returned whenever no exception is thrown. Failures surface only as
