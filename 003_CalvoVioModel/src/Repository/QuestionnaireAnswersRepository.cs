@@ -813,7 +813,7 @@ namespace CalvoVio.Model.Repository
                                 questionnaireQuestionAnswers.QuestionaryID = qam.QuestionaryID;
                                 if (!qam.IsQuote.HasValue)
                                 {
-                                    if (qam.QuoteID == questionnaireQuestionAnswersCheck.QuoteID && qam.QuoteVersion == questionnaireQuestionAnswersCheck.QuoteVersion)
+                                    if (questionnaireQuestionAnswersCheck != null && qam.QuoteID == questionnaireQuestionAnswersCheck.QuoteID && qam.QuoteVersion == questionnaireQuestionAnswersCheck.QuoteVersion)
 
                                     {
                                         questionnaireQuestionAnswers.IsQuote = true;
@@ -972,7 +972,7 @@ namespace CalvoVio.Model.Repository
             {
                 var errorLogHandling = new ErrorLogHandling();
                 errorLogHandling.SaveError("", "System", "QuestionnaireAnswers/FinalAddQuestionnaireAnswerMultipleForQuote", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Final Add Questionnaire Answer Multiple For Quote");
-                return questionnaireQuestionAnswerIds;
+                throw;
             }
         }
 
