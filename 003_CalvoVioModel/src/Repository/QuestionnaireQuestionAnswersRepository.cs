@@ -28,10 +28,9 @@ namespace CalvoVio.Model.Repository
         {
             try
             {
-                // The filter is on QuestionnaireAnswersID, so when several rows share that value
-                // the first one the database returns is used. Null is returned when no row
-                // matches.
-                var query = (from qs in dataContext.QuestionnaireQuestionAnswers.Where(qs => qs.QuestionnaireAnswersID == questionnaireQuestionAnswerId)
+                // The filter is on QuestionnaireQuestionsAnswersID, the same key Update uses. Null
+                // is returned when no row matches.
+                var query = (from qs in dataContext.QuestionnaireQuestionAnswers.Where(qs => qs.QuestionnaireQuestionsAnswersID == questionnaireQuestionAnswerId)
                              select new QuestionnaireQuestionAnswerModel
                              {
                                  QuestionnaireAnswersID = qs.QuestionnaireAnswersID,
