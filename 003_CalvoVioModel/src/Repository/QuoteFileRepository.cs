@@ -386,6 +386,11 @@ namespace CalvoVio.Model.Repository
                 qFile.ExportFilePath = "https://player.vimeo.com/video/" + exportFilePath;
 
                 this.Update(qFile);
+
+                //Clear Cache
+                String cacheKey = "GetAllFileByQuoteId" + "_" + qFile.QuoteID;
+                cacheProvider.Remove(cacheKey);
+                //Clear Cache
                 return true;
             }
             catch (DbEntityValidationException ex)
@@ -498,6 +503,16 @@ namespace CalvoVio.Model.Repository
 
                             return output;
                         }
+                    }
+                    else
+                    {
+                        output.EmailAddress = requestfileModel.EmailAddress;
+                        output.CustomMessage = "The field 'KeyValue' is required.";
+                        output.SystemMessage = "";
+                        output.ActionName = "QuoteFileRepository/AddNewFileForWebserviceByQuote";
+                        output.ErrorType = "Custom";
+
+                        return output;
                     }
                 }
                 else if (requestfileModel.KeyField.ToLower().Contains("relationid"))
