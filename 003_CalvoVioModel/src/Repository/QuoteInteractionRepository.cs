@@ -417,14 +417,14 @@ namespace CalvoVio.Model.Repository
         }
 
         /// <summary>
-        /// Builds a new entity from the model and passes it to Update, so fields not set here,
-        /// including the four address fields, go to the store as null. CreatedAt is reset to now,
-        /// and IsFlowmailer is always set to true.
+        /// Builds a new entity from the model and passes it to Update. The four address fields,
+        /// CreatedAt and IsFlowmailer are taken from the stored record when it exists.
         /// </summary>
         public int UpdateQuoteInteractionById(QuoteInteractionModel quoteinteractionModel)
         {
             try
             {
+                var storedinteraction = dataContext.QuoteInteractions.AsNoTracking().Where(q => q.QuoteInteractionID == quoteinteractionModel.QuoteInteractionID).FirstOrDefault();
                 QuoteInteraction quoteinteraction = new QuoteInteraction();
                 quoteinteraction.QuoteInteractionID = quoteinteractionModel.QuoteInteractionID;
                 quoteinteraction.QuoteID = quoteinteractionModel.QuoteID;
@@ -436,9 +436,16 @@ namespace CalvoVio.Model.Repository
                 quoteinteraction.UpdatedUser = quoteinteractionModel.UpdatedUser;
                 quoteinteraction.SubjectText = quoteinteractionModel.SubjectText;
                 quoteinteraction.FlowmailerMessageID = quoteinteractionModel.FlowmailerMessageID;
-                quoteinteraction.CreatedAt = System.DateTime.Now;
+                quoteinteraction.CreatedAt = storedinteraction != null ? storedinteraction.CreatedAt : System.DateTime.Now;
                 quoteinteraction.FileAttachmentName = quoteinteractionModel.FileAttachmentName;
-                quoteinteraction.IsFlowmailer = true;
+                quoteinteraction.IsFlowmailer = storedinteraction != null ? storedinteraction.IsFlowmailer : true;
+                if (storedinteraction != null)
+                {
+                    quoteinteraction.QuoteToEmail = storedinteraction.QuoteToEmail;
+                    quoteinteraction.QuoteCCEmail = storedinteraction.QuoteCCEmail;
+                    quoteinteraction.QuoteBCCEmail = storedinteraction.QuoteBCCEmail;
+                    quoteinteraction.QuoteFromEmail = storedinteraction.QuoteFromEmail;
+                }
                 Update(quoteinteraction);
                 var quoteid = quoteinteraction.QuoteID;
                 cacheProvider.Remove("GetAllQuoteInteraction_" + quoteinteraction.QuoteID);
