@@ -230,14 +230,14 @@ namespace CalvoVio.Model.Repository
                     else
                     {
                         // This loop appends to QuestionIDList, which may already hold IDs from the
-                        // stored-settings pass above. As a result, an ID can appear twice. For
+                        // stored-settings pass above. IDs already present are skipped. For
                         // example, pass one gives "3," and active permissions 3 and 5 give
-                        // "3,3,5".
+                        // "3,5".
                         foreach (var settingPermission in quoteQuestionnairePermissionAll)
                         {
                             int questionnaireId = Convert.ToInt32(settingPermission.QuestionaryID);
                             var existQuestionnaire = dataContext.Questionnaires.Where(a => a.QuestionaryID == questionnaireId && a.IsActive == true).FirstOrDefault();
-                            if (existQuestionnaire != null)
+                            if (existQuestionnaire != null && !QuestionIDList.Split(',').Contains(questionnaireId.ToString()))
                             {
                                 QuestionIDList = QuestionIDList + questionnaireId.ToString() + ",";
                             }
@@ -327,7 +327,7 @@ namespace CalvoVio.Model.Repository
                         AllQuestionList = settingdata.QuestionaryIDs.Split(',');
                     }
                     // One entry is produced per stored ID, in the stored order. It is added only
-                    // when that questionnaire has at least one mapping data row.
+                    // when that questionnaire is active and has at least one mapping data row.
                     foreach (var item in AllQuestionList)
                     {
                         int questionnaireId = Convert.ToInt32(item);
@@ -346,7 +346,7 @@ namespace CalvoVio.Model.Repository
                         var existQuestionnaire = dataContext.QuestionnaireMappingDatas.Where(q =>
                              q.QuestionaryID == questionnaireId).ToList();
 
-                        if (existQuestionnaire.Count != 0)
+                        if (existQuestionnaire.Count != 0 && quoteQuestionnaireSettingModel != null)
                         {
                             quoteQuestionnaireSettingModelList.Add(quoteQuestionnaireSettingModel);
                         }
@@ -376,16 +376,15 @@ namespace CalvoVio.Model.Repository
             {
                 QuoteQuestionnaireSettingModel quoteQuestionnaireSettingModel = new QuoteQuestionnaireSettingModel();
 
-                // The method expects a settings row to exist for the pair. Without one,
-                // FirstOrDefault returns null, the member access below throws, and the error is
-                // logged and rethrown.
+                // When no settings row exists for the pair, FirstOrDefault returns null and an
+                // empty setting is used in its place.
                 quoteQuestionnaireSettingModel = dataContext.QuoteQuestionnaireSettings.Where(log => log.QuoteCategoryID == quotecategoryId && log.QuoteKindID == quotekindId).Select(a => new QuoteQuestionnaireSettingModel
                 {
                     QuoteQuestionnaireSettingID = a.QuoteQuestionnaireSettingID,
                     QuoteCategoryID = a.QuoteCategoryID,
                     QuoteKindID = a.QuoteKindID,
                     QuestionaryIDs = a.QuestionaryIDs
-                }).FirstOrDefault();
+                }).FirstOrDefault() ?? new QuoteQuestionnaireSettingModel();
                 string[] AllQuestionList = new string[] { };
                 if (quoteQuestionnaireSettingModel.QuestionaryIDs != null)
                 {
@@ -430,8 +429,8 @@ namespace CalvoVio.Model.Repository
         {
             try
             {
-                // A settings row must exist for the pair, for the same reason as in the wizard
-                // method above.
+                // A settings row must exist for the pair; without one, the member access below
+                // throws.
                 QuoteQuestionnaireSettingModel quoteQuestionnaireSettingModel = dataContext.QuoteQuestionnaireSettings.Where(log => log.QuoteCategoryID == quotecategoryId && log.QuoteKindID == quotekindId).Select(a => new QuoteQuestionnaireSettingModel
                 {
                     QuoteQuestionnaireSettingID = a.QuoteQuestionnaireSettingID,
