@@ -56,6 +56,13 @@ namespace CalvoVio.Tests
             Assert.Equal(r.Relation + "|" + r.Employee + "|" + r.OpenStatus + "|" + r.QuoteType + "|" + r.Category + "|first",
                 Db.Scalar(string.Format(Q, "concat_ws('|', \"RelationID\", \"EmployeeID\", \"StatusID\", \"QuoteType\", \"QuoteCategoryID\", \"Comments\")"), reference));
             Assert.Equal(1, Int("select count(*) from dbo.\"SourceRecordMappings\" where \"KeyField\" = @p0 and \"SecurityKeyID\" = 141", reply.QuoteID));
+
+            // A quote sent without a Date is stored with the current date.
+            string undated = Service.Unique("q");
+            var request = Request(undated, r.OpenStatus);
+            request.Date = null;
+            Assert.Equal("The Quote was added successfully.", Service.Client().AddQuote(request).CustomMessage);
+            Assert.Equal(DateTime.Today, Db.Scalar(string.Format(Q, "\"Date\"::date"), undated));
         }
 
         [Fact]

@@ -280,12 +280,13 @@ namespace CalvoVio.Model.Repository
                             quoteModel.Comments = requestquoteModel.Comments;
                             quoteModel.QuoteCategoryID = requestquoteModel.QuoteCategoryID;
                             // Convert.ToDateTime returns DateTime.MinValue for a null value. A
-                            // request without ReminderDate or Date therefore stores MinValue, not
+                            // request without ReminderDate therefore stores MinValue, not
                             // null.
                             quoteModel.ReminderDate = Convert.ToDateTime(requestquoteModel.ReminderDate);
-                            // This overwrites the DateTime.Now assigned to Date a few lines above,
-                            // so the request's Date is what gets stored.
-                            quoteModel.Date = Convert.ToDateTime(requestquoteModel.Date);
+                            // When the request carries a Date, it overwrites the DateTime.Now
+                            // assigned to Date a few lines above; otherwise the current date is kept.
+                            if (!string.IsNullOrWhiteSpace(Convert.ToString(requestquoteModel.Date)))
+                                quoteModel.Date = Convert.ToDateTime(requestquoteModel.Date);
                             quoteModel.CreatedAt = DateTime.Now;
                             quoteModel.CreatedUser = UserId;
                             quoteModel.IsFinalQuote = false;
