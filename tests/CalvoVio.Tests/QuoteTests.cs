@@ -83,6 +83,11 @@ namespace CalvoVio.Tests
             Assert.Equal("second|2024-07-01", Db.Scalar(string.Format(Q, "concat_ws('|', \"Comments\", \"Date\"::date)"), reference));
             Assert.Equal("price", Db.Scalar("select \"CancellationComment\" from dbo.\"QuoteCancellationReasons\" where \"QuoteID\" = @p0 and \"CancellationReasonID\" = @p1", id, r.Reason));
             Assert.Equal(1, Int("select count(*) from dbo.\"SourceRecordMappings\" where \"KeyField\" = @p0 and \"SecurityKeyID\" = 141", id));
+
+            // An update without a StatusID keeps the stored status.
+            Assert.Equal("The Quote was updated successfully.", Update(new QuoteDetailsRequest { ExternalReference = reference, Comments = "third" }));
+            Assert.Equal("third", Db.Scalar(string.Format(Q, "\"Comments\""), reference));
+            Assert.Equal(r.OpenStatus, Int(string.Format(Q, "\"StatusID\""), reference));
         }
 
         [Fact]

@@ -581,10 +581,12 @@ namespace CalvoVio.Model.Repository
                                 // This reassigns the same reference the quote was found by, so the
                                 // value does not change.
                                 quote.ExternalReference = requestquoteModel.ExternalReference;
-                                // StatusID is always taken from the request, including null or 0.
-                                // Leaving the status out therefore clears the stored status rather
-                                // than keeping it.
-                                quote.StatusID = requestquoteModel.StatusID;
+                                // StatusID is taken from the request only when a new status was
+                                // sent. A null or 0 keeps the stored status.
+                                if (requestquoteModel.StatusID != null && requestquoteModel.StatusID != 0)
+                                {
+                                    quote.StatusID = requestquoteModel.StatusID;
+                                }
                                 // An EmployeeID of null or 0 keeps the stored employee. Only a
                                 // non-zero id replaces it.
                                 if (requestquoteModel.EmployeeID != null)
