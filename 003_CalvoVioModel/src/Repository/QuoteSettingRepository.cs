@@ -86,7 +86,7 @@ namespace CalvoVio.Model.Repository
                 ErrorLogHandling LogHandling = new ErrorLogHandling();
                 LogHandling.SaveError("", "System", "QuoteSettingRepository/GetAllQuoteConfigurationSetting", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Get All Quote Configuration Setting");
 
-                // Reads log and then rethrow, unlike the add and update methods, so the caller
+                // Reads log and then rethrow, as the add method does, so the caller
                 // still sees the failure.
                 throw ex;
             }
@@ -155,8 +155,8 @@ namespace CalvoVio.Model.Repository
             }
             catch (DbEntityValidationException ex)
             {
-                // Validation failures are logged here and not rethrown, so the caller carries on
-                // past the catch.
+                // Validation failures are logged here and rethrown, so the caller sees the
+                // failure.
                 string errorMessages = string.Empty;
                 foreach (var eve in ex.EntityValidationErrors)
                 {
@@ -175,15 +175,17 @@ namespace CalvoVio.Model.Repository
 
                 ErrorLogHandling LogHandling = new ErrorLogHandling();
                 LogHandling.SaveError("", "System", "QuoteSettingRepository/AddNewQuoteConfigurationSetting", ex.StackTrace.ToString(), ex.Message.ToString(), errorMessages);
+                throw;
 
             }
 
             catch (Exception ex)
             {
-                // Any other exception is logged with a fixed description and swallowed, the same
+                // Any other exception is logged with a fixed description and rethrown, the same
                 // as validation errors.
                 ErrorLogHandling LogHandling = new ErrorLogHandling();
                 LogHandling.SaveError("", "System", "QuoteSettingRepository/AddNewQuoteConfigurationSetting", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at AddNewQuoteConfigurationSetting");
+                throw;
 
             }
 
@@ -274,14 +276,16 @@ namespace CalvoVio.Model.Repository
 
                 ErrorLogHandling LogHandling = new ErrorLogHandling();
                 LogHandling.SaveError("", "System", "QuoteSettingRepository/UpdateQuoteConfigurationSetting", ex.StackTrace.ToString(), ex.Message.ToString(), errorMessages);
+                return false;
 
             }
             catch (Exception ex)
             {
-                // Non-validation errors are logged and swallowed, and control falls through to the
-                // return below.
+                // Non-validation errors are logged and swallowed, and the method reports failure
+                // by returning false.
                 ErrorLogHandling LogHandling = new ErrorLogHandling();
                 LogHandling.SaveError("", "System", "QuoteSettingRepository/UpdateQuoteConfigurationSetting", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at UpdateQuoteConfigurationSetting");
+                return false;
 
             }
             return true;
