@@ -16,8 +16,7 @@ namespace CalvoVio.Model.Repository
 {
     /// <summary>
     /// Repository for the plans attached to a quote version. It mirrors
-    /// QuoteVersionPackageRepository, except that DeleteQuoteVersionPlan reports true even when it
-    /// fails.
+    /// QuoteVersionPackageRepository.
     /// </summary>
     public class QuoteVersionPlanRepository : BaseRepository<QuoteVersionPlan, CalvoVioDBContext>, IQuoteVersionPlanRepository
     {
@@ -144,9 +143,9 @@ namespace CalvoVio.Model.Repository
             {
                 var errorLogHandling = new ErrorLogHandling();
                 errorLogHandling.SaveError("", "System", "QuoteVersionPlanRepository/DeleteQuoteVersionPlan", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Delete Quote Version Plan");
-                // Exceptions are logged and then reported as true. Callers cannot tell a failed
+                // Exceptions are logged and then reported as false, so callers can tell a failed
                 // delete from a successful one by the return value.
-                return true;
+                return false;
             }
 
         }
