@@ -94,6 +94,16 @@ namespace CalvoVio.Tests
             Assert.Equal(2, Db.Scalar("SELECT \"Amount\" FROM dbo.\"QuoteVersionItems\" WHERE \"QuoteVersionID\" = @p0", first.QuoteVersionID));
             Assert.Equal(20m, Db.Scalar("SELECT \"PlanPrice\" FROM dbo.\"QuoteVersionPlans\" WHERE \"QuoteVersionID\" = @p0", first.QuoteVersionID));
             Assert.Equal(30m, Db.Scalar("SELECT \"PackagePrice\" FROM dbo.\"QuoteVersionPackages\" WHERE \"QuoteVersionID\" = @p0", first.QuoteVersionID));
+
+            // A version reference already in use is refused and leaves no version; an empty one names none.
+            var again = Request(quote, c);
+            again.ExternalReferenceVersion = (string)Version(first.QuoteVersionID, "ExternalReferenceVersion");
+            Assert.Equal("The ExternelReferenceVersion already exist.", Service.Client().AddQuoteVersion(again).CustomMessage);
+            var unnamed = Request(quote, c);
+            unnamed.ExternalReferenceVersion = "";
+            var third = Service.Client().AddQuoteVersion(unnamed);
+            Assert.Equal(Added, third.CustomMessage);
+            Assert.Equal("1.0.2", Version(third.QuoteVersionID, "QuoteVersionName"));
         }
 
         [Fact]

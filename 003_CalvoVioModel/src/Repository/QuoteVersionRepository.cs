@@ -458,7 +458,8 @@ namespace CalvoVio.Model.Repository
                                         quoteVersionModel.SumPlans = addQuoteVersionRequest.SumPlans;
                                         quoteVersionModel.SumPrice = addQuoteVersionRequest.SumPrice;
                                         quoteVersionModel.PriceScaleTypeID = addQuoteVersionRequest.PriceScaleTypeID;
-                                        quoteVersionModel.EquipmentPrice = quoteVersionModel.EquipmentPrice;
+                                        priceCalculationModel.PriceScaleTypeId = Convert.ToInt32(addQuoteVersionRequest.PriceScaleTypeID);
+                                        quoteVersionModel.EquipmentPrice = quoteversion.NewPrimaryEquipmentPrice;
                                         priceCalculationModel.quoteversionModel = quoteVersionModel;
 
                                         priceCalculationModel.policyversionModel = new PolicyVersionModel();
@@ -775,8 +776,8 @@ namespace CalvoVio.Model.Repository
                     }
                     #endregion check QuoteExternalReference
 
-                    var quoteversion1 = dataContext.QuoteVersions.FirstOrDefault(quoteObj => quoteObj.ExternalReferenceVersion == addQuoteVersionRequest.ExternalReferenceVersion);
-                    if (quoteversion1 == null)
+                    var quoteversion1 = dataContext.QuoteVersions.FirstOrDefault(quoteObj => quoteObj.ExternalReferenceVersion == addQuoteVersionRequest.ExternalReferenceVersion && quoteObj.QuoteVersionID != quoteversion.QuoteVersionID);
+                    if (quoteversion1 != null && quoteversion.ExternalReferenceVersion != null)
                     {
                         addQuoteVersionWebserviceModel.EmailAddress = addQuoteVersionRequest.EmailAddress;
                         addQuoteVersionWebserviceModel.CustomMessage = "The ExternelReferenceVersion already exist.";
