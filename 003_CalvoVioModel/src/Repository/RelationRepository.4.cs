@@ -6,6 +6,7 @@ using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace CalvoVio.Model.Repository
@@ -257,11 +258,13 @@ namespace CalvoVio.Model.Repository
                 {
                     try
                     {
-                        // The first attempt keeps the parts in their given order. Only the first
-                        // three parts are used, and any extra dash-separated text is ignored.
+                        // The first attempt keeps the parts in their given order, reading them day
+                        // first when they fit that form. Only the first three parts are used, and
+                        // any extra dash-separated text is ignored.
                         string[] DateInfo = relationModel.StringDateOfBirth.Split('-');
                         string Date1 = DateInfo[0] + "-" + DateInfo[1] + "-" + DateInfo[2];
-                        relationModel.DateOfBirth = DateTime.Parse(Date1);
+                        DateTime parsedDate;
+                        relationModel.DateOfBirth = DateTime.TryParseExact(Date1, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out parsedDate) ? parsedDate : DateTime.Parse(Date1);
                     }
                     catch
                     {
