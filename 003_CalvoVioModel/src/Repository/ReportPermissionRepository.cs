@@ -123,24 +123,23 @@ namespace CalvoVio.Model.Repository
                 var existingRoleReportpermission = dataContext.ReportPemissions.Where(rp => rp.ReportID == reportpermissionModel.ReportID && rp.RoleID == reportpermissionModel.RoleID).FirstOrDefault();
 
                 // User, group and role are checked in that order, and only the first one that
-                // matches is re-enabled. So a model carrying both a UserID and a GroupID never
+                // matches is updated. So a model carrying both a UserID and a GroupID never
                 // touches the group grant when a user grant already exists.
                 if (existingUserReportpermission != null && reportpermissionModel.UserID != null)
                 {
-                    // An existing grant is re-enabled by setting SecuritySettingID to 1 rather
-                    // than to the model's SecuritySettingID. Only the insert path uses the value
-                    // from the model.
-                    existingUserReportpermission.SecuritySettingID = 1;
+                    // An existing grant takes the model's SecuritySettingID, as the insert path
+                    // does.
+                    existingUserReportpermission.SecuritySettingID = reportpermissionModel.SecuritySettingID;
                     Update(existingUserReportpermission);
                 }
                 else if (existingGroupReportpermission != null && reportpermissionModel.GroupID != null)
                 {
-                    existingGroupReportpermission.SecuritySettingID = 1;
+                    existingGroupReportpermission.SecuritySettingID = reportpermissionModel.SecuritySettingID;
                     Update(existingGroupReportpermission);
                 }
                 else if (existingRoleReportpermission != null && reportpermissionModel.RoleID != null)
                 {
-                    existingRoleReportpermission.SecuritySettingID = 1;
+                    existingRoleReportpermission.SecuritySettingID = reportpermissionModel.SecuritySettingID;
                     Update(existingRoleReportpermission);
                 }
                 else
