@@ -472,8 +472,8 @@ namespace CalvoVio.Model.Repository
 
         #region GetRoadmapEmailByRelationID
         /// <summary>
-        /// Returns a RoadmapModel with only RelationID and EmailAddress filled. It is null when the
-        /// relation row itself is not found.
+        /// Returns a RoadmapModel with only RelationID and EmailAddress filled. It is null when no
+        /// roadmap uses the relation or the relation row itself is not found.
         /// </summary>
         public RoadmapModel GetRoadmapEmailByRelationID(int relationId)
         {
@@ -481,6 +481,10 @@ namespace CalvoVio.Model.Repository
             try
             {
                 var roadmap = dataContext.Roadmaps.Where(r => r.RelationID == relationId).FirstOrDefault();
+                if (roadmap == null)
+                {
+                    return null;
+                }
                 // The roadmap was found by this relationId, so rId carries the same value. The
                 // roadmap lookup only decides whether some roadmap uses the relation before its
                 // email is read.
