@@ -9,6 +9,7 @@ using System.Web;
 using CalvoVio.ErrorHanddling;
 using Newtonsoft.Json;
 using CalvoVio.Model.Helper;
+using System.Globalization;
 
 namespace CalvoVio.Model.Repository
 {
@@ -147,21 +148,22 @@ namespace CalvoVio.Model.Repository
             {
                 // The date arrives as text split on '-'. The three parts are first parsed in the
                 // order received. If that parse throws, the first two parts are swapped and parsed
-                // again. This lets both day-first and month-first input load, whichever the server
-                // culture accepts. A third failure escapes to the outer handler.
+                // again. Both parses read day-first, whatever the server culture, so day-first
+                // input loads as sent and month-first input loads through the swap. A third
+                // failure escapes to the outer handler.
                 if (!string.IsNullOrEmpty(roadmapStepModel.stringPlanDate))
                 {
                     try
                     {
                         string[] arrPlanDate = roadmapStepModel.stringPlanDate.Split('-');
                         string validdate = arrPlanDate[0] + "-" + arrPlanDate[1] + "-" + arrPlanDate[2];
-                        roadmapStepModel.PlanDate = DateTime.Parse(validdate);
+                        roadmapStepModel.PlanDate = DateTime.Parse(validdate, new CultureInfo("nl-NL"));
                     }
                     catch
                     {
                         string[] arrPlanDate = roadmapStepModel.stringPlanDate.Split('-');
                         string validdate = arrPlanDate[1] + "-" + arrPlanDate[0] + "-" + arrPlanDate[2];
-                        roadmapStepModel.PlanDate = DateTime.Parse(validdate);
+                        roadmapStepModel.PlanDate = DateTime.Parse(validdate, new CultureInfo("nl-NL"));
                     }
                 }
                 RoadmapStep roadmapstepEntity = dataContext.RoadmapSteps.FirstOrDefault(roleobj => roleobj.RoadmapstepID == roadmapStepModel.RoadmapstepID);
