@@ -621,10 +621,9 @@ namespace CalvoVio.Model.Repository
                     // null model Type resets it to "ExternalPage".
                     if (securityTokensModel.Type == null) { Obj.Type = "ExternalPage"; } else { Obj.Type = Obj.Type; }
                     if (securityTokensModel.KeyField == null) { Obj.KeyField = "QuoteVersionID"; } else { Obj.KeyField = securityTokensModel.KeyField; }
-                    // The test reads the stored BaseURL, not the model's. A stored null is
-                    // replaced by the ExternalPageBaseUrl setting. Otherwise the model's BaseURL
-                    // is written, even when it is null.
-                    if (Obj.BaseURL == null) { Obj.BaseURL = System.Configuration.ConfigurationManager.AppSettings["ExternalPageBaseUrl"]; } else { Obj.BaseURL = securityTokensModel.BaseURL; }
+                    // A null model BaseURL is replaced by the ExternalPageBaseUrl setting.
+                    // Otherwise the model's BaseURL is written.
+                    if (securityTokensModel.BaseURL == null) { Obj.BaseURL = System.Configuration.ConfigurationManager.AppSettings["ExternalPageBaseUrl"]; } else { Obj.BaseURL = securityTokensModel.BaseURL; }
                     Obj.Email = securityTokensModel.Email;
                     Obj.IsActive = securityTokensModel.IsActive;
                     Obj.TemplateID = securityTokensModel.TemplateID;
@@ -859,10 +858,10 @@ namespace CalvoVio.Model.Repository
             SecurityToken securityToken = new SecurityToken();
             try
             {
-                // Roadmap tokens are found by KeyField and KeyValue, not by Id. Rows created with
-                // a null model KeyField are stored as "RoadmapID", so later calls must pass that
-                // value to find them again.
-                var dbObject = dataContext.SecurityTokens.Where(c => c.KeyField == securityTokensModel.KeyField && c.KeyValue == securityTokensModel.KeyValue).FirstOrDefault();
+                // Roadmap tokens are found by KeyField and KeyValue, not by Id. A null model
+                // KeyField is looked up as "RoadmapID", the value such rows are stored under.
+                var keyField = securityTokensModel.KeyField ?? "RoadmapID";
+                var dbObject = dataContext.SecurityTokens.Where(c => c.KeyField == keyField && c.KeyValue == securityTokensModel.KeyValue).FirstOrDefault();
                 if (dbObject == null)
                 {
                     var obj = new SecurityToken();
@@ -1224,10 +1223,9 @@ namespace CalvoVio.Model.Repository
                     // null model Type resets it to "DocumentSharePage".
                     if (securityTokensModel.Type == null) { Obj.Type = "DocumentSharePage"; } else { Obj.Type = Obj.Type; }
                     if (securityTokensModel.KeyField == null) { Obj.KeyField = "DoucumentID"; } else { Obj.KeyField = securityTokensModel.KeyField; }
-                    // The test reads the stored BaseURL. A stored null takes the
-                    // DocumentSharingPageBaseUrl setting, and otherwise the model's BaseURL is
-                    // written even when it is null.
-                    if (Obj.BaseURL == null) { Obj.BaseURL = System.Configuration.ConfigurationManager.AppSettings["DocumentSharingPageBaseUrl"]; } else { Obj.BaseURL = securityTokensModel.BaseURL; }
+                    // A null model BaseURL takes the DocumentSharingPageBaseUrl setting, and
+                    // otherwise the model's BaseURL is written.
+                    if (securityTokensModel.BaseURL == null) { Obj.BaseURL = System.Configuration.ConfigurationManager.AppSettings["DocumentSharingPageBaseUrl"]; } else { Obj.BaseURL = securityTokensModel.BaseURL; }
                     Obj.Email = securityTokensModel.Email;
                     Obj.IsActive = securityTokensModel.IsActive;
                     Obj.TemplateID = securityTokensModel.TemplateID;
