@@ -131,10 +131,17 @@ namespace CalvoVio.Tests
             string code = Service.Unique("SR");
             Add(code, r.WebForm, r.Open);
 
+            // An open record may move to a final status.
             var reply = Update(new SourceRecordDetailRequest { ResponseCode = code, WebFormID = r.WebForm, Status = r.Final });
 
+            Assert.Equal("The SourceRecord was update successfully.", reply.CustomMessage);
+            Assert.Equal(r.Final, Int(string.Format(Row, "\"Status\""), code));
+
+            // Once its stored status is final, the record is no longer changed.
+            reply = Update(new SourceRecordDetailRequest { ResponseCode = code, WebFormID = r.OtherWebForm, Status = r.Open });
+
             Assert.Equal("This SoureceRecord can no longer be updated.", reply.CustomMessage);
-            Assert.Equal(r.Open, Int(string.Format(Row, "\"Status\""), code));
+            Assert.Equal(r.WebForm + "|" + r.Final, Db.Scalar(string.Format(Row, "concat_ws('|', \"WebFormID\", \"Status\")"), code));
         }
 
         [Fact]

@@ -290,7 +290,7 @@ namespace CalvoVio.Model.Repository
         #region UpdateSourceRecordForWebservice
         /// <summary>
         /// Updates an existing record found by its response code. The code is required and must
-        /// match a stored record, and the web form must exist. The status sent in the request must
+        /// match a stored record, and the web form must exist. The status already stored must
         /// not be final. Creation and last-update fields are kept separate: only UpdatedAt and
         /// UpdatedUser are set here.
         /// </summary>
@@ -324,10 +324,10 @@ namespace CalvoVio.Model.Repository
                             }
 
                             int? Status = requestSourceRecordModel.Status;
-                            // The final-status check uses the status sent in the request, not the
-                            // status already stored. A status that is not flagged for web forms is
+                            // The final-status check uses the status already stored, not the
+                            // status sent in the request. A status that is not flagged for web forms is
                             // not treated as final here, so it passes.
-                            bool ifStatusexists = IsStatusFinal(requestSourceRecordModel.Status);
+                            bool ifStatusexists = IsCheckDeleteSourceRecord(requestSourceRecordModel.ResponseCode);
                             if (ifStatusexists)
                             {
                                 responseSourceRecordForWebServices.EmailAddress = requestSourceRecordModel.EmailAddress;
