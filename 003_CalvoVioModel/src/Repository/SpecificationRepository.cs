@@ -70,8 +70,11 @@ namespace CalvoVio.Model.Repository
                             }
                             catch {
                                 var value = specificationCustomFieldValue.CustomFieldFilledValue.Split('-');
-                                string my_var = value[1] + "-" + value[0] + "-" + value[2];
-                                specificationCustomFieldValue.CustomFieldFilledValue = my_var;
+                                if (value.Length > 2)
+                                {
+                                    string my_var = value[1] + "-" + value[0] + "-" + value[2];
+                                    specificationCustomFieldValue.CustomFieldFilledValue = my_var;
+                                }
                             }
                         }
                         _Specification.EntityTypeID = entityTypeId;
@@ -106,8 +109,11 @@ namespace CalvoVio.Model.Repository
                             catch
                             {
                                 var value = specificationCustomFieldValue.CustomFieldFilledValue.Split('-');
-                                string my_var = value[1] + "-" + value[0] + "-" + value[2];
-                                specificationCustomFieldValue.CustomFieldFilledValue = my_var;
+                                if (value.Length > 2)
+                                {
+                                    string my_var = value[1] + "-" + value[0] + "-" + value[2];
+                                    specificationCustomFieldValue.CustomFieldFilledValue = my_var;
+                                }
                             }
                         }
                         specificationItem.EntityTypeID = entityTypeId;
