@@ -30,7 +30,7 @@ namespace CalvoVio.Model.Repository
                 // query. GroupID is nullable, hence List<int?>; a permission row with a null
                 // GroupID excludes no group.
                 List<int?> statusPermissions = dataContext.StatusPermissions
-                                             .Where(statusPermission => statusPermission.StatusID == statusID)
+                                             .Where(statusPermission => statusPermission.StatusID == statusID && statusPermission.SecurityKeyID == securityKeyId)
                                              .Select(statusPermission => statusPermission.GroupID)
                                              .ToList();
 
@@ -52,7 +52,6 @@ namespace CalvoVio.Model.Repository
                                                 });
 
                 // Groups holding security setting 2 on any status are added, not just on statusID.
-                // The securityKeyId parameter is never used here; the 2 is fixed.
                 IQueryable<GroupModel> groupLocalList = 
                         dataContext.Groups.Join
                                                   (
