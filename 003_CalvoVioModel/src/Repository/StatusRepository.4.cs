@@ -5,6 +5,7 @@ using CalvoVio.Model.Repository.Interface;
 using CalvoVio.ErrorHanddling;
 using System;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Linq;
 using CalvoVio.Model.Helper;
 using System.Data.Entity.Validation;
@@ -28,13 +29,13 @@ namespace CalvoVio.Model.Repository
                 cacheKey = "GetAllLeadStatusses";
                 bool disablecache = CommanMethods.IsDisableCache();
                 var DisableCacheByKey = System.Configuration.ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                // The cache key does not include SessionHelper.UserID, so a cached list is
-                // returned to every user until it expires.
-                if (cacheProvider.IsSet(cacheKey))
+                // The cached entry holds one list per SessionHelper.UserID, so each user gets
+                // their own list until it expires or the entry is removed.
+                var userLists = cacheProvider.Get(cacheKey) as ConcurrentDictionary<int, List<StatusModel>>;
+                List<StatusModel> cachedModel = null;
+                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out cachedModel))
                 {
-                    // The cast only works while every Set under this key stores a
-                    // List<StatusModel>.
-                    model = (List<StatusModel>)cacheProvider.Get(cacheKey);
+                    model = cachedModel;
                 }
                 else
                 {
@@ -78,7 +79,14 @@ namespace CalvoVio.Model.Repository
                     // DisableCacheByKey setting contains this key. The check ignores case and
                     // matches substrings. An entry lives 1440 minutes, which is 24 hours.
                     if ((!disablecache) && (!DisableCacheByKey.ToLower().Contains(cacheKey.ToLower())))
-                        cacheProvider.Set(cacheKey, model, 1440);
+                    {
+                        if (userLists == null)
+                        {
+                            userLists = new ConcurrentDictionary<int, List<StatusModel>>();
+                            cacheProvider.Set(cacheKey, userLists, 1440);
+                        }
+                        userLists[SessionHelper.UserID] = model;
+                    }
                 }
 
                 return model;
@@ -104,9 +112,12 @@ namespace CalvoVio.Model.Repository
                 cacheKey = "GetAllIsFinalLeadStatusses";
                 bool disablecache = CommanMethods.IsDisableCache();
                 var DisableCacheByKey = System.Configuration.ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                if (cacheProvider.IsSet(cacheKey))
+                // One list per SessionHelper.UserID, as in GetAllLeadStatusses.
+                var userLists = cacheProvider.Get(cacheKey) as ConcurrentDictionary<int, List<StatusModel>>;
+                List<StatusModel> cachedModel = null;
+                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out cachedModel))
                 {
-                    model = (List<StatusModel>)cacheProvider.Get(cacheKey);
+                    model = cachedModel;
                 }
                 else
                 {
@@ -144,7 +155,14 @@ namespace CalvoVio.Model.Repository
                     // This key differs from GetAllLeadStatusses, so the two lists are cached and
                     // disabled separately.
                     if ((!disablecache) && (!DisableCacheByKey.ToLower().Contains(cacheKey.ToLower())))
-                        cacheProvider.Set(cacheKey, model, 1440);
+                    {
+                        if (userLists == null)
+                        {
+                            userLists = new ConcurrentDictionary<int, List<StatusModel>>();
+                            cacheProvider.Set(cacheKey, userLists, 1440);
+                        }
+                        userLists[SessionHelper.UserID] = model;
+                    }
                 }
 
                 return model;
