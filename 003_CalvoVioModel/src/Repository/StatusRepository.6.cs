@@ -4,6 +4,7 @@ using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
@@ -29,19 +30,22 @@ namespace CalvoVio.Model.Repository
                 // filters again. The key must stay identical to the one removed in
                 // UpdateIsDeletedStatus, or a deleted status will keep appearing until the entry
                 // expires.
-                if (cacheProvider.IsSet(stringcache))
+                string userKey = Convert.ToString(Model.Helper.SessionHelper.UserID);
+                ConcurrentDictionary<string, List<StatusModel>> byUser = cacheProvider.IsSet(stringcache) ? cacheProvider.Get(stringcache) as ConcurrentDictionary<string, List<StatusModel>> : null;
+                List<StatusModel> cached;
+                if (byUser != null && byUser.TryGetValue(userKey, out cached))
                 {
-                    // The cast to List<StatusModel> depends on Set storing the list built by
-                    // ToList below, so both must stay the same type.
-                    lstStatus = (List<StatusModel>)cacheProvider.Get(stringcache);
+                    // The entry holds one list per user id, each built by ToList below, so both
+                    // must stay the same type.
+                    lstStatus = cached;
 
                     return lstStatus;
                 }
                 else
                 {
                     // GetStatusBySecurityKeyID is called with the session user id and the value
-                    // 35. The visible rows depend on that user, while the cache key below does
-                    // not.
+                    // 35. The visible rows depend on that user, so the cache entry below keeps
+                    // one list per user.
                     var abc = this.dataContext.GetStatusPermissions.SqlQuery("GetStatusBySecurityKeyID @p0,@p1", Model.Helper.SessionHelper.UserID, 35).ToList();
 
 
@@ -83,7 +87,12 @@ namespace CalvoVio.Model.Repository
                     {
                         // The entry is stored for 1440 minutes, which is one day. It is removed
                         // early only by the cache clearing in UpdateIsDeletedStatus.
-                        cacheProvider.Set(stringcache, lstStatus, 1440);
+                        if (byUser == null)
+                        {
+                            byUser = new ConcurrentDictionary<string, List<StatusModel>>();
+                            cacheProvider.Set(stringcache, byUser, 1440);
+                        }
+                        byUser[userKey] = (List<StatusModel>)lstStatus;
                     }
                     return lstStatus;
                 }
@@ -111,9 +120,12 @@ namespace CalvoVio.Model.Repository
                 stringcache = "GetAllIssueTrackerStatusses";
                 bool IsdisableCache = CommanMethods.IsDisableCache();
                 string disablecachebykey = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                if (cacheProvider.IsSet(stringcache))
+                string userKey = Convert.ToString(Model.Helper.SessionHelper.UserID);
+                ConcurrentDictionary<string, List<StatusModel>> byUser = cacheProvider.IsSet(stringcache) ? cacheProvider.Get(stringcache) as ConcurrentDictionary<string, List<StatusModel>> : null;
+                List<StatusModel> cached;
+                if (byUser != null && byUser.TryGetValue(userKey, out cached))
                 {
-                    lstStatus = (List<StatusModel>)cacheProvider.Get(stringcache);
+                    lstStatus = cached;
 
                     return lstStatus;
                 }
@@ -155,7 +167,12 @@ namespace CalvoVio.Model.Repository
                     // own key.
                     if (!IsdisableCache && !(!String.IsNullOrEmpty(disablecachebykey) && disablecachebykey.ToLower().Contains(stringcache.ToLower())))
                     {
-                        cacheProvider.Set(stringcache, lstStatus, 1440);
+                        if (byUser == null)
+                        {
+                            byUser = new ConcurrentDictionary<string, List<StatusModel>>();
+                            cacheProvider.Set(stringcache, byUser, 1440);
+                        }
+                        byUser[userKey] = (List<StatusModel>)lstStatus;
                     }
                     return lstStatus;
                 }
@@ -182,9 +199,12 @@ namespace CalvoVio.Model.Repository
                 stringcache = "GetAllIsFinalIssueTrackerStatusses";
                 bool IsdisableCache = CommanMethods.IsDisableCache();
                 string disablecachebykey = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                if (cacheProvider.IsSet(stringcache))
+                string userKey = Convert.ToString(Model.Helper.SessionHelper.UserID);
+                ConcurrentDictionary<string, List<StatusModel>> byUser = cacheProvider.IsSet(stringcache) ? cacheProvider.Get(stringcache) as ConcurrentDictionary<string, List<StatusModel>> : null;
+                List<StatusModel> cached;
+                if (byUser != null && byUser.TryGetValue(userKey, out cached))
                 {
-                    lstStatus = (List<StatusModel>)cacheProvider.Get(stringcache);
+                    lstStatus = cached;
 
                     return lstStatus;
                 }
@@ -223,7 +243,12 @@ namespace CalvoVio.Model.Repository
                     // "GetAllIsFinalIssueTrackerStatusses".
                     if (!IsdisableCache && !(!String.IsNullOrEmpty(disablecachebykey) && disablecachebykey.ToLower().Contains(stringcache.ToLower())))
                     {
-                        cacheProvider.Set(stringcache, lstStatus, 1440);
+                        if (byUser == null)
+                        {
+                            byUser = new ConcurrentDictionary<string, List<StatusModel>>();
+                            cacheProvider.Set(stringcache, byUser, 1440);
+                        }
+                        byUser[userKey] = (List<StatusModel>)lstStatus;
                     }
                     return lstStatus;
                 }
