@@ -6,6 +6,7 @@ using CalvoVio.Model.DTO;
 using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
@@ -88,11 +89,12 @@ namespace CalvoVio.Model.Repository
                 key = "GetAllNotFinalAndSuccesfulQuoteStatusses";
                 bool IsDisableCache = CommanMethods.IsDisableCache();
                 string cacheKeys = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                // The cache key does not include the user id, so a cached list built for one user
-                // is returned to every user until it expires.
-                if (cacheProvider.IsSet(key))
+                // The lists are cached per user id inside the one entry under the key that the
+                // status edits clear, so each user gets the list built for that user until it
+                // expires or is cleared.
+                var userLists = cacheProvider.Get(key) as ConcurrentDictionary<int, List<StatusModel>>;
+                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out statusses))
                 {
-                    statusses = (List<StatusModel>)cacheProvider.Get(key);
                     return statusses;
                 }
                 // The stored procedure filters by user and security key 141. The Where clause then
@@ -133,7 +135,12 @@ namespace CalvoVio.Model.Repository
                 if (IsDisableCache == false && !cacheKeys.ToLower().Contains(key.ToLower()))
                 {
                     // The expiry is 1440, which is one day if the unit is minutes.
-                    cacheProvider.Set(key, statusses, 1440);
+                    if (userLists == null)
+                    {
+                        userLists = new ConcurrentDictionary<int, List<StatusModel>>();
+                        cacheProvider.Set(key, userLists, 1440);
+                    }
+                    userLists[SessionHelper.UserID] = statusses;
                 }
                 return statusses;
 
@@ -163,9 +170,9 @@ namespace CalvoVio.Model.Repository
                 key = "GetAllIsFinalSalesStatusses";
                 bool IsDisableCache = CommanMethods.IsDisableCache();
                 string cacheKeys = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                if (cacheProvider.IsSet(key))
+                var userLists = cacheProvider.Get(key) as ConcurrentDictionary<int, List<StatusModel>>;
+                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out statusses))
                 {
-                    statusses = (List<StatusModel>)cacheProvider.Get(key);
                     return statusses;
                 }
                 var GetStatus = dataContext.GetStatusPermissions.SqlQuery("GetStatusBySecurityKeyID @p0,@p1", SessionHelper.UserID, 141).Where(log => (log.ModuleSales == true) && log.IsFinal == false && (log.StatusPermissionId != 2 || log.StatusPermissionId == null) && (log.StatusPermissionId != 5 || log.StatusPermissionId == null));
@@ -197,7 +204,12 @@ namespace CalvoVio.Model.Repository
 
                 if (IsDisableCache == false && !cacheKeys.ToLower().Contains(key.ToLower()))
                 {
-                    cacheProvider.Set(key, statusses, 1440);
+                    if (userLists == null)
+                    {
+                        userLists = new ConcurrentDictionary<int, List<StatusModel>>();
+                        cacheProvider.Set(key, userLists, 1440);
+                    }
+                    userLists[SessionHelper.UserID] = statusses;
                 }
                 return statusses;
 
