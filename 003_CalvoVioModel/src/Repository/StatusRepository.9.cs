@@ -30,7 +30,7 @@ namespace CalvoVio.Model.Repository
                 var StatusPermissionUserList = 
                             (from users in dataContext.Users 
                             join rp in dataContext.StatusPermissions on users.UserID equals rp.UserID
-                            where rp.SecuritySettingID == 2
+                            where rp.SecuritySettingID == 2 && !statusPermissions.Contains(users.UserID)
                             select new { users, rp } into h
                             select new UserModel
                             {
