@@ -307,7 +307,7 @@ namespace CalvoVio.Model.Repository
                 if (synergyportaldocument != null)
                 {
                     var docTagExists = dataContext.SynergyPortalDocuments.Where(cp => cp.SynergyPortalDocumentID == synergyportaldocument.SynergyPortalDocumentID).FirstOrDefault();
-                    if (docTagExists == null)
+                    if (docTagExists != null)
                     {
                         // Deletion is soft. The row is kept, with IsDeleted set and IsActive
                         // cleared.
@@ -395,7 +395,7 @@ namespace CalvoVio.Model.Repository
                 .Union(
                   from users in this.dataContext.Users
                   join fp in this.dataContext.DocumentPermissions on (int?)users.UserID equals fp.UserID
-                  where fp.SecuritySettingID == 2
+                  where fp.SecuritySettingID == 2 && fp.SynergyPortalDocumentID == synergyPortalDocumentID
                   select new UserModel
                   {
                       UserID = users.UserID,
@@ -494,7 +494,7 @@ namespace CalvoVio.Model.Repository
                  .Union(
                   from groups in this.dataContext.Groups
                   join rp in this.dataContext.DocumentPermissions on (int?)groups.GroupID equals rp.GroupID
-                  where rp.SecuritySettingID == 2
+                  where rp.SecuritySettingID == 2 && rp.SynergyPortalDocumentID == synergyPortalDocumentID
                   select new GroupModel
                   {
                       GroupID = groups.GroupID,
@@ -573,7 +573,7 @@ namespace CalvoVio.Model.Repository
                 }).Union(
                   from role in this.dataContext.Roles
                   join rp in this.dataContext.DocumentPermissions on (int?)role.RoleID equals rp.RoleID
-                  where rp.SecuritySettingID == 2
+                  where rp.SecuritySettingID == 2 && rp.SynergyPortalDocumentID == synergyPortalDocumentID
                   select new RoleModel
                   {
                       RoleID = role.RoleID,
