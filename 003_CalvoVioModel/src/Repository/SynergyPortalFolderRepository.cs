@@ -260,6 +260,7 @@ namespace CalvoVio.Model.Repository
                 // If the ID does not match a row, objFolder is null and the next line throws.
                 SynergyPortalFolder objFolder = dataContext.SynergyPortalFolders.FirstOrDefault(folderobj => folderobj.SynergyPortalFolderID == synergyportalfolderModel.SynergyPortalFolderID);
                 objFolder.SynergyPortalFolderID = synergyportalfolderModel.SynergyPortalFolderID;
+                string oldFolderDBPath = objFolder.FolderPath;
 
                 string uncFolderBasePath = string.Empty;
                 string uncFolderCreatePath = string.Empty;
@@ -298,6 +299,7 @@ namespace CalvoVio.Model.Repository
                             {
                                 uncFolderDBPath = objParentFolder.FolderPath + synergyportalfolderModel.FolderName + @"\";
                                 uncFolderCreatePath = uncFolderBasePath + synergyportalfolderModel.FolderName + @"\";
+                                MoveExistingFolder(objSynergyPortalSettingModel.UNCPath, oldFolderDBPath, uncFolderCreatePath);
 
                                 if (!System.IO.Directory.Exists(uncFolderCreatePath))
                                 {
@@ -311,6 +313,7 @@ namespace CalvoVio.Model.Repository
                             {
                                 uncFolderDBPath = objParentFolder.FolderPath + synergyportalfolderModel.FolderName + @"\";
                                 uncFolderCreatePath = uncFolderBasePath + synergyportalfolderModel.FolderName + @"\";
+                                MoveExistingFolder(objSynergyPortalSettingModel.UNCPath, oldFolderDBPath, uncFolderCreatePath);
 
                                 if (!System.IO.Directory.Exists(uncFolderCreatePath))
                                 {
@@ -329,8 +332,9 @@ namespace CalvoVio.Model.Repository
                         uncFolderCreatePath = objSynergyPortalSettingModel.UNCPath + synergyportalfolderModel.FolderName;
                         EnsurePathWithinBase(objSynergyPortalSettingModel.UNCPath, uncFolderCreatePath);
 
-                        // A rename creates the new directory only. The old directory and its
-                        // contents stay on the share.
+                        // A rename moves the existing directory, with its contents, to the new
+                        // path before the existence check.
+                        MoveExistingFolder(objSynergyPortalSettingModel.UNCPath, oldFolderDBPath, uncFolderCreatePath);
                         if (!System.IO.Directory.Exists(uncFolderCreatePath))
                         {
                             System.IO.Directory.CreateDirectory(uncFolderCreatePath);
@@ -341,8 +345,17 @@ namespace CalvoVio.Model.Repository
                 objFolder.FolderName = synergyportalfolderModel.FolderName;
                 objFolder.IsActive = synergyportalfolderModel.IsActive;
                 objFolder.ParentFolderID = synergyportalfolderModel.ParentFolderID;
-                // FolderPath is recomputed from the new name and parent. Descendants keep their
-                // stored paths, which still start with the old path.
+                // FolderPath is recomputed from the new name and parent. Descendant paths that
+                // start with the old path are rewritten to start with the new one.
+                if (!string.IsNullOrEmpty(oldFolderDBPath) && oldFolderDBPath.Trim('\\').Length > 0 && !string.IsNullOrEmpty(uncFolderDBPath) && oldFolderDBPath != uncFolderDBPath)
+                {
+                    var currentFolderId = synergyportalfolderModel.SynergyPortalFolderID;
+                    foreach (SynergyPortalFolder objChildFolder in dataContext.SynergyPortalFolders.Where(f => f.SynergyPortalFolderID != currentFolderId && f.FolderPath.StartsWith(oldFolderDBPath)).ToList())
+                    {
+                        objChildFolder.FolderPath = uncFolderDBPath + objChildFolder.FolderPath.Substring(oldFolderDBPath.Length);
+                        Update(objChildFolder);
+                    }
+                }
                 objFolder.FolderPath = uncFolderDBPath;
                 // CreatedUser is overwritten from the model. The model must carry the original
                 // creator or the value is lost.
@@ -406,6 +419,25 @@ namespace CalvoVio.Model.Repository
             if (!fullPath.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase))
             {
                 throw new ArgumentException("The folder name must refer to a folder inside the base folder.");
+            }
+        }
+
+        /// <summary>
+        /// Moves the folder's existing directory, with its contents, to the new path when the
+        /// stored path names a directory that exists and the new path does not exist yet.
+        /// </summary>
+        private static void MoveExistingFolder(string basePath, string oldFolderDBPath, string newFolderPath)
+        {
+            if (string.IsNullOrEmpty(oldFolderDBPath) || oldFolderDBPath.Trim('\\').Length == 0)
+            {
+                return;
+            }
+            char[] separators = { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar };
+            string oldFolderPath = (basePath + oldFolderDBPath).TrimEnd(separators);
+            string newPath = newFolderPath.TrimEnd(separators);
+            if (System.IO.Directory.Exists(oldFolderPath) && !System.IO.Directory.Exists(newPath))
+            {
+                System.IO.Directory.Move(oldFolderPath, newPath);
             }
         }
 
