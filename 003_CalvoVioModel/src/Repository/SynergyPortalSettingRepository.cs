@@ -126,13 +126,14 @@ namespace CalvoVio.Model.Repository
                 //Error Handling code      
                 ErrorLogHandling _error = new ErrorLogHandling();
                 _error.SaveError("", "System", "SynergyPortalSettingRepository/AddNewSynergyPortalSetting", dbEx.StackTrace.ToString(), dbEx.Message.ToString(), properties);
+                throw;
             }
             catch (Exception ex)
             {
                 throw ex;
             }
-            // The return is always 0 whether the insert succeeded or failed validation; the new
-            // SynergyPortalSettingID is not returned.
+            // The return is always 0 when the insert succeeds; a validation failure is rethrown
+            // after logging, and the new SynergyPortalSettingID is not returned.
             return 0;
         }
 
@@ -188,6 +189,7 @@ namespace CalvoVio.Model.Repository
                 //Error Handling code      
                 ErrorLogHandling _error = new ErrorLogHandling();
                 _error.SaveError("", "System", "SynergyPortalSettingRepository/UpdateSynergyPortalSetting", dbEx.StackTrace.ToString(), dbEx.Message.ToString(), properties);
+                return false;
             }
             catch (Exception ex)
             {
