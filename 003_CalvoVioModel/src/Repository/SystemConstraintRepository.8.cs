@@ -122,11 +122,11 @@ namespace CalvoVio.Model.Repository
                     // The null check repeats the outer guard and is always true at this point.
                     if (isDaylightSavings && lstSystemConstraintModelList != null)
                     {
-                        // The stored offset is parsed as a time of day, so one hour is added to a
-                        // clock time and written back as HH:mm:ss. For example, 01:00:00 becomes
-                        // 02:00:00, and 23:30:00 wraps to 00:30:00 without a day carry.
-                        DateTime ApplyUTCOffset = Convert.ToDateTime(lstSystemConstraintModelList.UTCOffset).AddHours(1);
-                        lstSystemConstraintModelList.UTCOffset = Convert.ToString(ApplyUTCOffset.ToString("HH:mm:ss"));
+                        // The stored offset is parsed as a signed duration, so one hour is added and
+                        // the result is written back as HH:mm:ss with a leading minus when negative.
+                        // For example, 01:00:00 becomes 02:00:00, and 23:30:00 wraps to 00:30:00 without a day carry.
+                        TimeSpan ApplyUTCOffset = TimeSpan.Parse(lstSystemConstraintModelList.UTCOffset).Add(TimeSpan.FromHours(1));
+                        lstSystemConstraintModelList.UTCOffset = (ApplyUTCOffset < TimeSpan.Zero ? "-" : "") + ApplyUTCOffset.ToString("hh\\:mm\\:ss");
                     }
                 }
                 #endregion
