@@ -47,7 +47,7 @@ namespace CalvoVio.Model.Repository
                                             EnableSearchField = systemConstraint.EnableSearchField,
                                             EnablePaging = systemConstraint.EnablePaging,
                                             EnableRefreshButton = systemConstraint.EnableRefreshButton,
-                                            EnableToolbar = systemConstraint.EnableSearchField,
+                                            EnableToolbar = systemConstraint.EnableToolbar,
                                             EnableCollapseToolbar = systemConstraint.EnableCollapseToolbar,
                                             ViewReportButtonAlignment = systemConstraint.ViewReportButtonAlignment,
                                             IsBackButton = systemConstraint.IsBackButton,
