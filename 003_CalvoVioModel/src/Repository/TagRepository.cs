@@ -183,7 +183,7 @@ namespace CalvoVio.Model.Repository
                 Tag tagdata = GetBy(cp => cp.TagID == tagId);
                 if (tagdata != null)
                 {
-                    Tag tags = dataContext.Tags.Where(cp => cp.TagID == tagdata.TagID).FirstOrDefault();
+                    Tag tags = dataContext.Tags.Where(cp => cp.TagID == tagdata.TagID && cp.IsDeleted == true).FirstOrDefault();
                     if (tags == null)
                     {
                         // Soft delete: the row stays in the table and is hidden from GetAllTag by
