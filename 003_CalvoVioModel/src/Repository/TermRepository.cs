@@ -202,7 +202,7 @@ namespace CalvoVio.Model.Repository
                 if (result != null)
                 {
                     Term term = dataContext.Terms.Where(cp => cp.TermID == result.TermID).FirstOrDefault();
-                    if (term == null)
+                    if (term != null)
                     {
                         result.IsDeleted = true;
                         result.IsActive = false;
