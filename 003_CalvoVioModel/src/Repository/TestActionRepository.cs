@@ -26,7 +26,7 @@ namespace CalvoVio.Model.Repository
 
 
                     // IsFinal is true here when the action's status row exists and its IsFinal
-                    // flag is false. The other readers copy the flag directly.
+                    // flag is true. The other readers copy the flag directly.
                     var test1 = dataContext.TestActions.Where(testAction => testAction.TestCaseID == testCaseId).Select(testAction => new TestActionModel
                     {
                         TestActionID = testAction.TestActionID,
@@ -39,7 +39,7 @@ namespace CalvoVio.Model.Repository
                         ExternalReference = testAction.ExternalReference,
                         ResponsibleReference = testAction.ResponsibleReference,
                         Status = testAction.Status,
-                        IsFinal = dataContext.Status.Any(s => s.Id == testAction.Status && s.IsFinal == false),
+                        IsFinal = dataContext.Status.Any(s => s.Id == testAction.Status && s.IsFinal == true),
                         Comment = testAction.Comment,
                         Sequence = testAction.Sequence,
                         Notification = testAction.Notification,
