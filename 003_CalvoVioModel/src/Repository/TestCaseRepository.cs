@@ -152,9 +152,7 @@ namespace CalvoVio.Model.Repository
                 testCase.Description = testCaseModel.Description;
                 testCase.ExternalReference = testCaseModel.ExternalReference;
                 testCase.CreatedUser = testCaseModel.CreatedUser;
-                // Every update resets CreatedAt to the current time, and CreatedUser is taken from
-                // the model.
-                testCase.CreatedAt = DateTime.Now;
+                // CreatedAt keeps its stored value, and CreatedUser is taken from the model.
                 testCase.UpdatedUser = testCaseModel.UpdatedUser;
                 testCase.UpdatedAt = testCaseModel.UpdatedAt;
                 this.Update(testCase);
@@ -307,11 +305,13 @@ namespace CalvoVio.Model.Repository
                 }
                 ErrorLogHandling errorLog = new ErrorLogHandling();
                 errorLog.SaveError("", "System", "TestCaseRepository/ImportTestCase", DBEx.StackTrace.ToString(), DBEx.Message.ToString(), errorMessages);
+                throw;
             }
             catch (Exception ex)
             {
                 ErrorLogHandling errorLog = new ErrorLogHandling();
                 errorLog.SaveError("", "System", "TestCaseRepository/ImportTestCase", ex.StackTrace.ToString(), ex.Message.ToString(), ex.InnerException != null ? ex.InnerException.Message : "");
+                throw;
             }
         }
 
@@ -718,9 +718,8 @@ namespace CalvoVio.Model.Repository
 
                             if (CountOfAddedScenarios > 0)
                             {
-                                // ImportTestCase logs its own exceptions and does not rethrow
-                                // them, so a failed save here still leaves the result status as
-                                // "success".
+                                // ImportTestCase logs its own exceptions and rethrows them, so a
+                                // failed save here reaches the outer catch.
                                 ImportTestCase(importTestScenarioModel);
 
                             }
@@ -1046,20 +1045,37 @@ namespace CalvoVio.Model.Repository
 
                                 }
 
-                                // Only the first match from the last query is queued for deletion,
-                                // and it is filed by the last column's table code. Other matching
-                                // records are left in place.
+                                // All matches from the last query are queued for deletion, filed
+                                // by the last column's table code. A matched case or action also
+                                // queues the scenario that holds it, because the row is imported
+                                // again as a whole scenario. A row whose last lookup failed is
+                                // counted as failed and not imported.
+                                if ((c == 1 && testScenarioresultModel == null) || (c == 2 && testCaseresultCasesModel == null) || (c == 3 && testActionresultActionsModel == null))
+                                {
+                                    countoffailedrecords++;
+                                    continue;
+                                }
                                 if (c == 1)
                                 {
-                                    testScenariosresultModel.Add(testScenarioresultModel.FirstOrDefault());
+                                    testScenariosresultModel.AddRange(testScenarioresultModel);
                                 }
                                 if (c == 2)
                                 {
-                                    testCasesresultCasesModel.Add(testCaseresultCasesModel.FirstOrDefault());
+                                    testCasesresultCasesModel.AddRange(testCaseresultCasesModel);
+                                    foreach (TestCase matchedCase in testCaseresultCasesModel)
+                                    {
+                                        var matchedCaseId = matchedCase.TestCaseID;
+                                        testScenariosresultModel.AddRange(dataContext.TestScenarios.Where(s => s.TestCase.Any(tc => tc.TestCaseID == matchedCaseId)).ToList());
+                                    }
                                 }
                                 if (c == 3)
                                 {
-                                    testActionsresultActionsModel.Add(testActionresultActionsModel.FirstOrDefault());
+                                    testActionsresultActionsModel.AddRange(testActionresultActionsModel);
+                                    foreach (TestAction matchedAction in testActionresultActionsModel)
+                                    {
+                                        var matchedActionId = matchedAction.TestActionID;
+                                        testScenariosresultModel.AddRange(dataContext.TestScenarios.Where(s => s.TestCase.Any(tc => tc.TestAction.Any(ta => ta.TestActionID == matchedActionId))).ToList());
+                                    }
                                 }
 
                                 // A matched row is still imported again. It is counted only as
