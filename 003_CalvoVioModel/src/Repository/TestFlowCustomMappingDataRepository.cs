@@ -47,15 +47,19 @@ namespace CalvoVio.Model.Repository
                 string DeleteCommand = "delete from TestFlowCustomMappingDatas where TestFlowCustomMappingKeyID = {0}";
                 // Existing rows for this key are removed first so the new list replaces them
                 // rather than adding duplicates; an empty list leaves the mapping with no rows.
-                dataContext.Database.ExecuteSqlCommand(DeleteCommand, CustomDataKeyId);
-                foreach (var row in CustommappingData)
+                using (var transaction = dataContext.Database.BeginTransaction())
                 {
-                    TestFlowCustomMappingData test = new TestFlowCustomMappingData();
-                    test.TestFlowCustomMappingKeyID = CustomDataKeyId;
-                    test.CrmField = row.CrmFields;
-                    test.CsvField = row.CsvColumnFields;
-                    test.DefaultValueField = row.DefaultValue;
-                    AddNew(test);
+                    dataContext.Database.ExecuteSqlCommand(DeleteCommand, CustomDataKeyId);
+                    foreach (var row in CustommappingData)
+                    {
+                        TestFlowCustomMappingData test = new TestFlowCustomMappingData();
+                        test.TestFlowCustomMappingKeyID = CustomDataKeyId;
+                        test.CrmField = row.CrmFields;
+                        test.CsvField = row.CsvColumnFields;
+                        test.DefaultValueField = row.DefaultValue;
+                        AddNew(test);
+                    }
+                    transaction.Commit();
                 }
                 return true;
             }
