@@ -323,7 +323,7 @@ namespace CalvoVio.Model.Repository
                 {
                     foreach (var time in Times)
                     {
-                        if (fromTime > toTime) { return (ErrorMsg = "from Time must be greater than to Time"); }
+                        if (fromTime < time.ToTime && toTime > time.FromTime) { return (ErrorMsg = "Time record already exists for this time range"); }
                     }
                 }
                 else
