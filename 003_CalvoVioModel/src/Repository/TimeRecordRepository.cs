@@ -640,7 +640,7 @@ namespace CalvoVio.Model.Repository
                                     try
                                     {
                                         var hrs = totalTime.Substring(0, totalTime.IndexOf("."));
-                                        var mts = totalTime.Substring(2);
+                                        var mts = totalTime.Substring(totalTime.IndexOf(".") + 1);
 
                                         if (mts == "25")
                                         { TotalMt = Convert.ToDecimal(15); }
@@ -680,7 +680,7 @@ namespace CalvoVio.Model.Repository
                                 else if (totalTime.Contains(","))
                                 {
                                     var hrs = totalTime.Substring(0, totalTime.IndexOf(","));
-                                    var mts = totalTime.Substring(2);
+                                    var mts = totalTime.Substring(totalTime.IndexOf(",") + 1);
 
                                     if (mts == "25")
                                     { TotalMt = Convert.ToDecimal(15); }
