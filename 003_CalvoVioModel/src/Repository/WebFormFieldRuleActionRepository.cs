@@ -142,8 +142,8 @@ namespace CalvoVio.Model.Repository
         }
 
         /// <summary>
-        /// Copies every field from the model onto the stored action and saves it. CreatedAt is set
-        /// to the current time here as well.
+        /// Copies every field from the model onto the stored action and saves it. UpdatedAt is set
+        /// to the current time here.
         /// </summary>
         public bool UpdateWebFormFieldRuleAction(WebFormFieldRuleActionModel webFormFieldRuleActionModel)
         {
@@ -157,7 +157,7 @@ namespace CalvoVio.Model.Repository
                 webFormFieldRuleActionObj.WebFormFieldID = webFormFieldRuleActionModel.WebFormFieldID;
                 webFormFieldRuleActionObj.CreatedUser = webFormFieldRuleActionModel.CreatedUser;
                 webFormFieldRuleActionObj.UpdatedUser = webFormFieldRuleActionModel.UpdatedUser;
-                webFormFieldRuleActionObj.CreatedAt = DateTime.Now;
+                webFormFieldRuleActionObj.UpdatedAt = DateTime.Now;
                 webFormFieldRuleActionObj.ActionID = webFormFieldRuleActionModel.ActionID;
                 webFormFieldRuleActionObj.ValidationCallback = webFormFieldRuleActionModel.ValidationCallback;
 
