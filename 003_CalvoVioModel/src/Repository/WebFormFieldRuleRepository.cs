@@ -34,7 +34,7 @@ namespace CalvoVio.Model.Repository
                                                 WebFormFieldRuleID = webFromFieldRule.WebFormFieldRuleID,
                                                 ValidationTypeID = webFromFieldRule.ValidationTypeID,
                                                 ValidationValue = webFromFieldRule.ValidationValue,
-                                                Label = (from w in this.dataContext.WebFormFields where w.WebFormFieldID == webFromFieldRule.WebFormFieldTypeID select w.Label).FirstOrDefault(),
+                                                Label = (from w in this.dataContext.WebFormFields where w.WebFormFieldID == webFromFieldRule.WebFormFieldID select w.Label).FirstOrDefault(),
                                                 WebFormFieldTypeID = webFromFieldRule.WebFormFieldTypeID,
                                                 CreatedAt = webFromFieldRule.CreatedAt,
                                                 CreatedUser = webFromFieldRule.CreatedUser,
