@@ -260,7 +260,7 @@ namespace CalvoVio.Model.Repository
                 {
 
                     var query = dataContext.WebFormTypes.Where(cp => cp.WebFormTypeID == webFormTypedata.WebFormTypeID).FirstOrDefault();
-                    if (query == null)
+                    if (query != null)
                     {
                         // Deletion is soft: the row stays, is marked deleted and made inactive, so
                         // it drops out of both list methods.
