@@ -205,8 +205,8 @@ namespace CalvoVio.Model.Repository
 
         /// <summary>
         /// Loads the button twice, once through GetBy and once straight from the context. It only
-        /// marks the row deleted and inactive when the first lookup finds it and the second does
-        /// not; every other case returns false.
+        /// marks the row deleted and inactive when both lookups find it; every other case returns
+        /// false.
         /// </summary>
         public bool DeleteWebFormButtons(int webformbuttonId)
         {
@@ -217,7 +217,7 @@ namespace CalvoVio.Model.Repository
                 if (webformbuttonModel != null)
                 {
                     var webformbuttonbyID = dataContext.WebformButtons.Where(cp => cp.WebformButtonID == webformbuttonId).FirstOrDefault();
-                    if (webformbuttonbyID == null)
+                    if (webformbuttonbyID != null)
                     {
                         webformbuttonModel.IsDeleted = true;
                         webformbuttonModel.IsActive = false;
