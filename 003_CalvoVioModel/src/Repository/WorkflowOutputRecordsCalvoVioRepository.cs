@@ -131,9 +131,9 @@ namespace CalvoVio.Model.Repository
         {
             try
             {
-                // The argument list is identical to the insert call except for "update" in @p0.
-                // @p1 is 0 here too, so this method passes no record ID of its own.
-                dataContext.Database.ExecuteSqlCommand("dbo.AddWorkflowOutputRecordsCalvoVio @p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7,@p8,@p9,@p10,@p11", "update", 0, workflowOutputRecordsCalvoVioModel.WorkflowTaskStepType, workflowOutputRecordsCalvoVioModel.KeyField, workflowOutputRecordsCalvoVioModel.KeyValue, workflowOutputRecordsCalvoVioModel.StatusID, workflowOutputRecordsCalvoVioModel.ReminderDate, workflowOutputRecordsCalvoVioModel.Remarks, workflowOutputRecordsCalvoVioModel.CancellationReasonID, workflowOutputRecordsCalvoVioModel.CancellationComment, workflowOutputRecordsCalvoVioModel.CreatedUser, workflowOutputRecordsCalvoVioModel.UpdatedUser);
+                // The argument list is identical to the insert call except for "update" in @p0
+                // and the model's record ID in @p1.
+                dataContext.Database.ExecuteSqlCommand("dbo.AddWorkflowOutputRecordsCalvoVio @p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7,@p8,@p9,@p10,@p11", "update", workflowOutputRecordsCalvoVioModel.WorkflowOutputRecordCalvoVioID, workflowOutputRecordsCalvoVioModel.WorkflowTaskStepType, workflowOutputRecordsCalvoVioModel.KeyField, workflowOutputRecordsCalvoVioModel.KeyValue, workflowOutputRecordsCalvoVioModel.StatusID, workflowOutputRecordsCalvoVioModel.ReminderDate, workflowOutputRecordsCalvoVioModel.Remarks, workflowOutputRecordsCalvoVioModel.CancellationReasonID, workflowOutputRecordsCalvoVioModel.CancellationComment, workflowOutputRecordsCalvoVioModel.CreatedUser, workflowOutputRecordsCalvoVioModel.UpdatedUser);
                 dataContext.SaveChanges();
                 return true;
             }
