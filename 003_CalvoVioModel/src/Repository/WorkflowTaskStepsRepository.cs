@@ -270,7 +270,7 @@ namespace CalvoVio.Model.Repository
             {
 
                 var splitparameters = new string[] { };
-                if (ParameterAndData != null && ParameterAndData.Contains(','))
+                if (ParameterAndData != null)
                 {
                     splitparameters = ParameterAndData.Split(',');
                 }
