@@ -79,9 +79,9 @@ namespace CalvoVio.Model.Repository
             {
                 List<WorkflowTriggerModel> workflowTriggerModelList = new List<WorkflowTriggerModel>();
                
-                // This filters on IsActive only and does not check IsDeleted, so the result can
-                // differ from GetAllWorkflowTriggers in both directions.
-                IQueryable<WorkflowTriggerModel> workflowTriggers = dataContext.WorkflowTriggers.Where(workflowTrigger => workflowTrigger.IsActive == true).Select(workflowTrigger => new WorkflowTriggerModel
+                // This filters on IsActive and leaves out soft-deleted rows, so the result is a
+                // subset of GetAllWorkflowTriggers.
+                IQueryable<WorkflowTriggerModel> workflowTriggers = dataContext.WorkflowTriggers.Where(workflowTrigger => workflowTrigger.IsActive == true && workflowTrigger.IsDeleted == false).Select(workflowTrigger => new WorkflowTriggerModel
                 {
                         WorkflowTriggerID = workflowTrigger.WorkflowTriggerID,
                         WorkflowTriggerName = workflowTrigger.WorkflowTriggerName,                      
@@ -318,12 +318,13 @@ namespace CalvoVio.Model.Repository
                 // Update WorkflowTrigger
                 WorkflowTrigger workflowTrigger = dataContext.WorkflowTriggers.FirstOrDefault(workflowTriggerobj => workflowTriggerobj.WorkflowTriggerID == workflowTriggerModel.WorkflowTriggerID);
 
-                // IsInsert is left as stored on the row; only the procedure below gets the model's
-                // IsInsert. IsDeleted is forced back to false, so saving an edit also restores a
+                // IsInsert and IsUpdate are taken from the model, as the procedure below gets
+                // them. IsDeleted is forced back to false, so saving an edit also restores a
                 // soft-deleted row.
                 workflowTrigger.WorkflowTriggerID = workflowTriggerModel.WorkflowTriggerID;
                 workflowTrigger.WorkflowTriggerName = workflowTriggerModel.WorkflowTriggerName;
                 workflowTrigger.IsActive = workflowTriggerModel.IsActive;
+                workflowTrigger.IsInsert = workflowTriggerModel.IsInsert;
                 workflowTrigger.IsUpdate = workflowTriggerModel.IsUpdate;
                 workflowTrigger.WorkflowTriggerTypeId = workflowTriggerModel.WorkflowTriggerTypeId;              
                 workflowTrigger.UpdatedUser = workflowTriggerModel.UpdatedUser;
@@ -495,8 +496,8 @@ namespace CalvoVio.Model.Repository
                 // A missing id gives false, not an exception.
                 if (workflowTrigger != null)
                 {
-                    // This soft-deletes the rule without changing IsActive, so a deleted rule that
-                    // is still active still appears in GetAllActiveWorkflowTriggers.
+                    // This soft-deletes the rule without changing IsActive; GetAllActiveWorkflowTriggers
+                    // leaves deleted rules out.
                     workflowTrigger.IsDeleted = true;                   
 
                     Update(workflowTrigger);
