@@ -104,6 +104,9 @@ namespace CalvoVio.Tests
             var noPolicyKey = client.AddFile(Request("PolicyExternalReference", ""));
             Assert.Equal("The field 'KeyValue' is required.", noPolicyKey.CustomMessage);
             Assert.Equal("Custom", noPolicyKey.ErrorType);
+            var noLeadKey = client.AddFile(Request("LeadExternalReference", ""));
+            Assert.Equal("The field 'KeyValue' is required.", noLeadKey.CustomMessage);
+            Assert.Equal("Custom", noLeadKey.ErrorType);
         }
 
         [Fact]

@@ -779,6 +779,15 @@ namespace CalvoVio.Model.Repository
                             return obj;
                         }
                     }
+                    else
+                    {
+                        obj.EmailAddress = requestfileModel.EmailAddress;
+                        obj.CustomMessage = "The field 'KeyValue' is required.";
+                        obj.SystemMessage = "";
+                        obj.ActionName = "LeadFileRepository/AddNewLeadFileForWebservice";
+                        obj.ErrorType = "Custom";
+                        return obj;
+                    }
                 }
                 else if (requestfileModel.KeyField.ToLower().Contains("externalid"))
                 {
