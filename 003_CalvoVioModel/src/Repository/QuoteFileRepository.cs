@@ -821,6 +821,7 @@ namespace CalvoVio.Model.Repository
                                     }
                                     quotefile.DocumentName = requestfileModel.DocumentName;
                                     this.AddNew(quotefile);
+                                    cacheProvider.Remove("GetAllFileByQuoteId" + "_" + quotefile.QuoteID);
                                     // The generated id is read from the entity after AddNew, so
                                     // AddNew must have saved it for FileID to be meaningful.
                                     output.FileID = quotefile.QuoteFileID;
