@@ -183,15 +183,14 @@ namespace CalvoVio.Model.Repository
             try
             {
                 // GetBy and the lookup below read the same ID, so flexButtonObj is non-null
-                // whenever flexButton is. The soft-delete branch is therefore reached only when
-                // the second read finds nothing, and the method otherwise returns false without
-                // changing anything.
+                // whenever flexButton is, and a found button is marked deleted and inactive.
+                // An unknown ID returns false without changing anything.
                 FlexButton flexButton = GetBy(fc => fc.FlexButtonID
                                         == FlexButtonID);
                 if (flexButton != null)
                 {
                     FlexButton flexButtonObj = dataContext.FlexButtons.Where(f => f.FlexButtonID == flexButton.FlexButtonID).FirstOrDefault();
-                    if (flexButtonObj == null)
+                    if (flexButtonObj != null)
                     {
                         flexButton.IsDeleted = true;
                         flexButton.IsActive = false;
