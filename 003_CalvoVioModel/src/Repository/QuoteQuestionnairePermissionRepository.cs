@@ -58,9 +58,9 @@ namespace CalvoVio.Model.Repository
             {
                 // The permission rows are fetched as a list first so the following Contains can be
                 // translated into an IN filter on the questionnaire query.
-                var quoteQuestionnaire = dataContext.QuoteQuestionnairePermissions.Where(q => q.QuestionaryID == questionaryID && q.RelationTypeID == 7).Select(q => q.QuestionaryID).ToList();
-                // Only questionnaires with a permission row of relation type 7 for this
-                // questionaryID are excluded; when none exist, every questionnaire is returned.
+                var quoteQuestionnaire = dataContext.QuoteQuestionnairePermissions.Where(q => q.RelationTypeID == 7).Select(q => q.QuestionaryID).ToList();
+                // Every questionnaire with a permission row of relation type 7 is excluded; when
+                // none exist, every questionnaire is returned.
                 var repos = dataContext.Questionnaires.Where(gro => !quoteQuestionnaire.Contains(gro.QuestionaryID)).Select(gro =>
                new QuestionnaireModel()
                {
