@@ -61,7 +61,8 @@ namespace CalvoVio.Model.Repository
                                                                                  Password = systemConstraint.Password,
                                                                                  Domain = systemConstraint.Domain,
                                                                                  DomainGUID = systemConstraint.DomainGUID,
-                                                                                 ExternalProgramID = systemConstraint.ExternalProgramID
+                                                                                 ExternalProgramID = systemConstraint.ExternalProgramID,
+                                                                                 TimeZoneID = systemConstraint.TimeZoneID
                                                                              }).OrderBy(b => b.SystemConstraintName).FirstOrDefault();
             }
             catch (Exception ex)
