@@ -401,11 +401,11 @@ namespace CalvoVio.Model.Repository
                     .Select(users => new UserModel { UserID = users.UserID, UserName = users.UserName, DisplayName = users.DisplayName });
 
                 // Union works as a SQL UNION, so a user found by both queries is returned only
-                // once. It also adds every user joined to a permission row whose SecuritySettingID
-                // is 2.
+                // once. It also adds every user joined to a permission row for this help text whose
+                // SecuritySettingID is 2.
                 userList = user.Union(from users in dataContext.Users
                                 join rp in dataContext.HelpTextPemissions on users.UserID equals rp.UserID
-                                where rp.SecuritySettingID == 2
+                                where rp.SecuritySettingID == 2 && rp.HelpTextID == helpTextID
                                 select new UserModel
                                 {
                                     UserID = users.UserID,
@@ -512,7 +512,7 @@ namespace CalvoVio.Model.Repository
                 // Sorting by name happens after the union.
                 groupList = group.Union(from groups in dataContext.Groups
                     join rp in dataContext.HelpTextPemissions on groups.GroupID equals rp.GroupID
-                    where rp.SecuritySettingID == 2
+                    where rp.SecuritySettingID == 2 && rp.HelpTextID == helpTextID
                              select new GroupModel
                              {
                                  GroupID = groups.GroupID,
@@ -628,7 +628,7 @@ namespace CalvoVio.Model.Repository
                 // union.
                 roleList = roles.Union(from role in dataContext.Roles
                             join rp in dataContext.HelpTextPemissions on role.RoleID equals rp.RoleID
-                            where rp.SecuritySettingID == 2
+                            where rp.SecuritySettingID == 2 && rp.HelpTextID == helpTextID
                              select new RoleModel
                              {
                                  RoleID = role.RoleID,
