@@ -495,7 +495,7 @@ namespace CalvoVio.Model.Repository
                                         users => users.UserID,
                                         cp => cp.UserID,
                                         (users, cp) => new { users, cp })
-                                                .Where(cp => cp.cp.SecuritySettingID == 2)
+                                                .Where(cp => cp.cp.SecuritySettingID == 2 && !customViewPermissions.Contains(cp.users.UserID))
                                                 .Select(users => new UserModel()
                                                 {
                                                     UserID = users.users.UserID,
@@ -542,7 +542,7 @@ namespace CalvoVio.Model.Repository
                                            groups => groups.GroupID,
                                            rp => rp.GroupID,
                                            (groups, rp) => new { groups, rp })
-                                                        .Where(rp => rp.rp.SecuritySettingID == 2)
+                                                        .Where(rp => rp.rp.SecuritySettingID == 2 && !customViewPermissions.Contains(rp.groups.GroupID))
                                                         .Select(groups => new GroupModel()
                                                         {
                                                             GroupID = groups.groups.GroupID,
@@ -587,7 +587,7 @@ namespace CalvoVio.Model.Repository
                                            role => role.RoleID,
                                            rp => rp.RoleID,
                                            (role, rp) => new { role, rp })
-                                                        .Where(rp => rp.rp.SecuritySettingID == 2)
+                                                        .Where(rp => rp.rp.SecuritySettingID == 2 && !customViewPermissions.Contains(rp.role.RoleID))
                                                         .Select(role => new RoleModel()
                                                         {
                                                             RoleID = role.role.RoleID,
