@@ -36,19 +36,18 @@ namespace CalvoVio.Model.Repository
                 //Allow User Role and Group
                 if (existinguserpermission != null && customTablePermissionModel.UserID != null)
                 {
-                    // An existing row is set to SecuritySettingID 1 whatever value the model
-                    // carries. Only a new row takes the model's SecuritySettingID.
-                    existinguserpermission.SecuritySettingID = 1;
+                    // An existing row takes the model's SecuritySettingID, as a new row does.
+                    existinguserpermission.SecuritySettingID = customTablePermissionModel.SecuritySettingID;
                     Update(existinguserpermission);
                 }
                 else if (existinggrouppermission != null && customTablePermissionModel.GroupID != null)
                 {
-                    existinggrouppermission.SecuritySettingID = 1;
+                    existinggrouppermission.SecuritySettingID = customTablePermissionModel.SecuritySettingID;
                     Update(existinggrouppermission);
                 }
                 else if (existingrolepermission != null && customTablePermissionModel.RoleID != null)
                 {
-                    existingrolepermission.SecuritySettingID = 1;
+                    existingrolepermission.SecuritySettingID = customTablePermissionModel.SecuritySettingID;
                     Update(existingrolepermission);
                 }
                 else
