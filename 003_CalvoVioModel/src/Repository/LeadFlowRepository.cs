@@ -159,7 +159,7 @@ namespace CalvoVio.Model.Repository
                 }
 
                 string[] questionnaireIDs = new string[] { };
-                if (leadFlowModel.LeadFlowQuestionnaireIDs != null && leadFlowModel.LeadFlowQuestionnaireIDs != "null")
+                if (!string.IsNullOrEmpty(leadFlowModel.LeadFlowQuestionnaireIDs) && leadFlowModel.LeadFlowQuestionnaireIDs != "null")
                 {
                     leadFlowModel.LeadFlowQuestionnaireIDs = leadFlowModel.LeadFlowQuestionnaireIDs.TrimEnd(',');
                     questionnaireIDs = leadFlowModel.LeadFlowQuestionnaireIDs.Split(',');
