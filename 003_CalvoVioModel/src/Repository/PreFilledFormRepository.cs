@@ -1016,6 +1016,7 @@ namespace CalvoVio.Model.Repository
                                             customColumn.UpdatedAt = column.UpdatedAt;
                                             customColumn.Label = column.Label;
                                             string finalXpath = xpathQuery + "/" + node.Name + "/" + column.Xpath;
+                                            column.FormFilledValue = null;
                                             foreach (XmlNode childNode in node.ChildNodes)
                                             {
                                                 if (childNode.Name == column.Xpath)
@@ -1025,7 +1026,7 @@ namespace CalvoVio.Model.Repository
                                                     {
                                                         column.FormFilledValue = res.InnerText;
                                                     }
-                                                    column.FormFilledValue = res.InnerText;
+                                                    column.FormFilledValue = res != null ? res.InnerText : null;
                                                 }
                                             }
                                             customColumn.FormFilledValue = column.FormFilledValue;
