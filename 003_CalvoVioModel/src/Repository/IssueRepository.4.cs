@@ -190,6 +190,8 @@ namespace CalvoVio.Model.Repository
                 }
                 if (string.IsNullOrEmpty(subscriptionId) || subscriptionId == "null")
                 { subscriptionId = null; }
+                if (string.IsNullOrEmpty(releaseId) || releaseId == "null")
+                { releaseId = null; }
                 if (sortName != null)
                 {
                     // Trailing commas are trimmed from the sort name before it is passed to the
