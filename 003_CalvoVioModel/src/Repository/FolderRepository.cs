@@ -209,6 +209,7 @@ namespace CalvoVio.Model.Repository
                 // If the ID matches no row, folder is null and the next line throws.
                 DAL.Entity.Folder folder = dataContext.Folders.Where(folderobj => folderobj.FolderID == folderModel.FolderID).FirstOrDefault();
                 folder.FolderID = folderModel.FolderID;
+                string oldFolderPath = folder.FolderPath;
                 string folderuncPath = "", folderfullPath = "", foldermainpath = "";
                 PortalLayoutConfigurationModel portallayoutconfigurationmodel = portallayoutconfigurationrepository.GetAllPortalLayoutConfiguration().FirstOrDefault();
                 if (portallayoutconfigurationmodel != null)
@@ -226,8 +227,7 @@ namespace CalvoVio.Model.Repository
                             }).FirstOrDefault();
                             folderuncPath = portallayoutconfigurationmodel.FolderUNCPath + foldermodel.FolderPath;
                             // The path rules are the same as in AddNewFolder. On a rename or move,
-                            // a directory is created at the new path; the old directory is not
-                            // moved or removed here.
+                            // the old directory, with its contents, is moved to the new path.
                             if (!Directory.Exists(folderuncPath))
                             {
                                 Directory.CreateDirectory(folderuncPath);
@@ -236,6 +236,7 @@ namespace CalvoVio.Model.Repository
                                     foldermainpath = foldermodel.FolderPath + folderModel.FolderName + "\\";
                                     folderfullPath = folderuncPath + folderModel.FolderName + "\\";
                                     EnsureWithinFolder(portallayoutconfigurationmodel.FolderUNCPath, folderfullPath);
+                                    MoveFolder(portallayoutconfigurationmodel.FolderUNCPath, oldFolderPath, folderfullPath);
                                     if (!Directory.Exists(folderfullPath))
                                     {
                                         Directory.CreateDirectory(folderfullPath);
@@ -250,6 +251,7 @@ namespace CalvoVio.Model.Repository
                                     foldermainpath = foldermodel.FolderPath + folderModel.FolderName + "\\";
                                     folderfullPath = folderuncPath + folderModel.FolderName + "\\";
                                     EnsureWithinFolder(portallayoutconfigurationmodel.FolderUNCPath, folderfullPath);
+                                    MoveFolder(portallayoutconfigurationmodel.FolderUNCPath, oldFolderPath, folderfullPath);
                                     if (!Directory.Exists(folderfullPath))
                                     {
                                         Directory.CreateDirectory(folderfullPath);
@@ -267,6 +269,7 @@ namespace CalvoVio.Model.Repository
                             // check behaves the same either way.
                             folderfullPath = portallayoutconfigurationmodel.FolderUNCPath + folderModel.FolderName;
                             EnsureWithinFolder(portallayoutconfigurationmodel.FolderUNCPath, folderfullPath);
+                            MoveFolder(portallayoutconfigurationmodel.FolderUNCPath, oldFolderPath, folderfullPath);
                             if (!Directory.Exists(folderfullPath))
                             {
                                 Directory.CreateDirectory(folderfullPath);
@@ -280,6 +283,16 @@ namespace CalvoVio.Model.Repository
                 folder.FolderName = folderModel.FolderName;
                 folder.IsActive = folderModel.IsActive;
                 folder.ParentFolderID = folderModel.ParentFolderID;
+                // Descendant paths that start with the old path are rewritten to start with the
+                // new one.
+                if (!string.IsNullOrEmpty(oldFolderPath) && oldFolderPath.Trim('\\').Length > 0 && !string.IsNullOrEmpty(foldermainpath) && oldFolderPath != foldermainpath)
+                {
+                    foreach (DAL.Entity.Folder childFolder in dataContext.Folders.Where(f => f.FolderID != folder.FolderID && f.FolderPath.StartsWith(oldFolderPath)).ToList())
+                    {
+                        childFolder.FolderPath = foldermainpath + childFolder.FolderPath.Substring(oldFolderPath.Length);
+                        Update(childFolder);
+                    }
+                }
                 folder.FolderPath = foldermainpath;
                 folder.CreatedUser = folderModel.CreatedUser;
                 folder.UpdatedUser = folderModel.UpdatedUser;
@@ -697,6 +710,24 @@ namespace CalvoVio.Model.Repository
                 throw ex;
             }
             return parentfolderlist;
+        }
+
+        /// <summary>
+        /// Moves the folder's old directory, with its contents, to the new path when the old
+        /// directory exists and the new path does not.
+        /// </summary>
+        private static void MoveFolder(string basePath, string oldFolderPath, string newFolderPath)
+        {
+            if (string.IsNullOrEmpty(oldFolderPath) || oldFolderPath.Trim('\\').Length == 0)
+            {
+                return;
+            }
+            string oldFullPath = (basePath + oldFolderPath).TrimEnd('\\', '/');
+            string newFullPath = newFolderPath.TrimEnd('\\', '/');
+            if (Directory.Exists(oldFullPath) && !Directory.Exists(newFullPath))
+            {
+                Directory.Move(oldFullPath, newFullPath);
+            }
         }
 
         /// <summary>
