@@ -40,23 +40,23 @@ namespace CalvoVio.Model.Repository
 
                 // Checks run in a fixed order: user, then group, then role. Only the first branch
                 // that applies updates a row, so a model carrying both a user and a group
-                // re-enables at most the user grant.
+                // updates at most the user grant.
                 if (objHpTextPerToUser != null && helptextpermissionModel.UserID != null)
                 {
                     //update permission                        
-                    objHpTextPerToUser.SecuritySettingID = 1;
+                    objHpTextPerToUser.SecuritySettingID = helptextpermissionModel.SecuritySettingID;
                     Update(objHpTextPerToUser);
                 }
                 else if (objHpTextPerToGroup != null && helptextpermissionModel.GroupID != null)
                 {
                     //update permission                        
-                    objHpTextPerToGroup.SecuritySettingID = 1;
+                    objHpTextPerToGroup.SecuritySettingID = helptextpermissionModel.SecuritySettingID;
                     Update(objHpTextPerToGroup);
                 }
                 else if (objHpTextPerToRole != null && helptextpermissionModel.RoleID != null)
                 {
                     //update permission                        
-                    objHpTextPerToRole.SecuritySettingID = 1;
+                    objHpTextPerToRole.SecuritySettingID = helptextpermissionModel.SecuritySettingID;
                     Update(objHpTextPerToRole);
                 }
                 else
