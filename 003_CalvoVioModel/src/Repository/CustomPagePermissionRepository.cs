@@ -39,9 +39,9 @@ namespace CalvoVio.Model.Repository
                 {
                     if (custompagepermissionModel.UserID != null)
                     {
-                        // An existing grant is set to security setting 1 regardless of the
-                        // SecuritySettingID in the model. Only a new row takes the model's value.
-                        custompagepermission1.SecuritySettingID = 1;                        
+                        // An existing grant takes the SecuritySettingID in the model, as a new
+                        // row does.
+                        custompagepermission1.SecuritySettingID = custompagepermissionModel.SecuritySettingID;                        
                         this.Update(custompagepermission1);
                         return true;
                     }
@@ -51,7 +51,7 @@ namespace CalvoVio.Model.Repository
                 {
                     if (custompagepermissionModel.GroupID != null)
                     {
-                        custompagepermission2.SecuritySettingID = 1;                       
+                        custompagepermission2.SecuritySettingID = custompagepermissionModel.SecuritySettingID;                       
                         this.Update(custompagepermission2);
                         return true;
                     }
@@ -62,7 +62,7 @@ namespace CalvoVio.Model.Repository
                 {
                     if (custompagepermissionModel.RoleID != null)
                     {
-                        custompagepermission3.SecuritySettingID = 1;                        
+                        custompagepermission3.SecuritySettingID = custompagepermissionModel.SecuritySettingID;                        
                         this.Update(custompagepermission3);
                         return true;
                     }
