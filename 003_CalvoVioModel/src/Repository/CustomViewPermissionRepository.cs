@@ -30,24 +30,23 @@ namespace CalvoVio.Model.Repository
                 CustomViewPermission roleid = dataContext.CustomViewPermissions.Where(rp => rp.CustomViewID == customviewpermissionModel.CustomViewID && rp.RoleID == customviewpermissionModel.RoleID).FirstOrDefault();
                 // The null check on the model's ID is what keeps a match on a missing user from
                 // being treated as a user grant; the order user, group, role decides which
-                // existing row is re-enabled when several match.
+                // existing row is updated when several match.
                 if (userid != null && customviewpermissionModel.UserID != null)
                 {
-                    // An existing grant is re-enabled by setting SecuritySettingID to 1 rather
-                    // than copying the model's value; CreatedAt and UpdatedAt are left unchanged
-                    // on this path.
-                    userid.SecuritySettingID = 1;
+                    // An existing grant takes the model's SecuritySettingID; CreatedAt and
+                    // UpdatedAt are left unchanged on this path.
+                    userid.SecuritySettingID = customviewpermissionModel.SecuritySettingID;
                     this.Update(userid);
 
                 }
                 else if (groupid != null && customviewpermissionModel.GroupID != null)
                 {
-                    groupid.SecuritySettingID = 1;
+                    groupid.SecuritySettingID = customviewpermissionModel.SecuritySettingID;
                     this.Update(groupid);
                 }
                 else if (roleid != null && customviewpermissionModel.RoleID != null)
                 {
-                    roleid.SecuritySettingID = 1;
+                    roleid.SecuritySettingID = customviewpermissionModel.SecuritySettingID;
                     this.Update(roleid);
                 }
                 else
