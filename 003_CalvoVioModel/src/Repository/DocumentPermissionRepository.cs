@@ -35,10 +35,9 @@ namespace CalvoVio.Model.Repository
                     // this guard keeps such a row from being reactivated by mistake.
                     if (documentpermissionModel.UserID != null)
                     {
-                        // Setting SecuritySettingID to 1 reactivates the existing row instead of
-                        // inserting a duplicate; the requested SecuritySettingID is not applied on
-                        // this path.
-                        deletedUserPermission.SecuritySettingID = 1;
+                        // The existing row takes the requested SecuritySettingID instead of a
+                        // duplicate being inserted.
+                        deletedUserPermission.SecuritySettingID = documentpermissionModel.SecuritySettingID;
                         Update(deletedUserPermission);
                         return true;
                     }
@@ -47,7 +46,7 @@ namespace CalvoVio.Model.Repository
                 {
                     if (documentpermissionModel.GroupID != null)
                     {
-                        deletedGroupPermission.SecuritySettingID = 1;
+                        deletedGroupPermission.SecuritySettingID = documentpermissionModel.SecuritySettingID;
                         Update(deletedGroupPermission);
                         return true;
                     }
@@ -56,7 +55,7 @@ namespace CalvoVio.Model.Repository
                 {
                     if (documentpermissionModel.RoleID != null)
                     {
-                        deletedRolePermission.SecuritySettingID = 1;
+                        deletedRolePermission.SecuritySettingID = documentpermissionModel.SecuritySettingID;
                         Update(deletedRolePermission);
                         return true;
                     }
