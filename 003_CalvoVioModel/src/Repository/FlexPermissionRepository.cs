@@ -43,21 +43,20 @@ namespace CalvoVio.Model.Repository
                 // is reactivated per call.
                 if (fpermuser != null && flexpermissionModel.UserID != null)
                 {
-                    // An existing grant is always reset to SecuritySettingID 1, ignoring the
-                    // SecuritySettingID passed in the model.
-                    fpermuser.SecuritySettingID = 1;
+                    // An existing grant takes the SecuritySettingID passed in the model.
+                    fpermuser.SecuritySettingID = flexpermissionModel.SecuritySettingID;
 
                     Update(fpermuser);
                 }
                 else if (fpermgroup != null && flexpermissionModel.GroupID != null)
                 {
-                    fpermgroup.SecuritySettingID = 1;
+                    fpermgroup.SecuritySettingID = flexpermissionModel.SecuritySettingID;
 
                     Update(fpermgroup);
                 }
                 else if (fpermrole != null && flexpermissionModel.RoleID != null)
                 {
-                    fpermrole.SecuritySettingID = 1;
+                    fpermrole.SecuritySettingID = flexpermissionModel.SecuritySettingID;
 
                     Update(fpermrole);
                 }
