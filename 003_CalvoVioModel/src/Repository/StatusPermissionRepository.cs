@@ -56,28 +56,27 @@ namespace CalvoVio.Model.Repository
                 var GroupStatusPermission = dataContext.StatusPermissions.Where(rp => rp.StatusID == statuspermissionModel.StatusID && rp.GroupID == statuspermissionModel.GroupID && rp.SecurityKeyID == statuspermissionModel.SecurityKeyID).FirstOrDefault();
                 var RoleStatusPermission = dataContext.StatusPermissions.Where(rp => rp.StatusID == statuspermissionModel.StatusID && rp.RoleID == statuspermissionModel.RoleID && rp.SecurityKeyID == statuspermissionModel.SecurityKeyID).FirstOrDefault();
 
-                // Only the first matching owner is re-enabled, checked in the order user, group,
+                // Only the first matching owner is updated, checked in the order user, group,
                 // role. A model carrying both a UserID and a GroupID with an existing user row
                 // never touches the group row.
                 if (userStatusPermission != null
                     && statuspermissionModel.UserID.HasValue)
                 {
-                    // Re-enabling an existing row always sets SecuritySettingID to 1, ignoring the
-                    // SecuritySettingID passed in the model. Only a newly created row takes the
-                    // model's value.
-                    userStatusPermission.SecuritySettingID = 1;
+                    // An existing row takes the SecuritySettingID passed in the model, as a newly
+                    // created row does.
+                    userStatusPermission.SecuritySettingID = statuspermissionModel.SecuritySettingID;
                     Update(userStatusPermission);
                 }
                 else if (GroupStatusPermission != null
                     && statuspermissionModel.GroupID.HasValue)
                 {
-                    GroupStatusPermission.SecuritySettingID = 1;
+                    GroupStatusPermission.SecuritySettingID = statuspermissionModel.SecuritySettingID;
                     Update(GroupStatusPermission);
                 }
                 else if (RoleStatusPermission != null
                     && statuspermissionModel.RoleID.HasValue)
                 {
-                    RoleStatusPermission.SecuritySettingID = 1;
+                    RoleStatusPermission.SecuritySettingID = statuspermissionModel.SecuritySettingID;
                     Update(RoleStatusPermission);
                 }
                 else
