@@ -492,11 +492,10 @@ namespace CalvoVio.Model.Repository
                     UserName = users.UserName,
                     DisplayName =  users.DisplayName
                 });
-                // This join has no CustomPageID condition. It matches permission rows by
-                // SecuritySettingID alone, across all pages.
+                // This join matches permission rows with SecuritySettingID 2 on this page only.
                 var ReportPermission = (from usr in dataContext.Users
                                         join fp in dataContext.CustomPagePermissions on usr.UserID equals fp.UserID
-                                        where fp.SecuritySettingID == 2
+                                        where fp.SecuritySettingID == 2 && fp.CustomPageID == customPageID
                                         select new UserModel
                                         {
                                             UserID = usr.UserID,
@@ -504,9 +503,7 @@ namespace CalvoVio.Model.Repository
                                             DisplayName = usr.DisplayName
                                         }).AsQueryable();
                // Union removes duplicate rows, so a user who is both mapped to this page and
-               // picked up by the second query appears only once. The second query is not limited
-               // to customPageID: it adds every user who has a permission row with
-               // SecuritySettingID 2 on any page.
+               // picked up by the second query appears only once.
                var reportPermissionData = user.Union(ReportPermission); 
                 modelResult = reportPermissionData.OrderBy(u => u.DisplayName).ToList();
 
@@ -544,16 +541,16 @@ namespace CalvoVio.Model.Repository
 
                 var ReportPermission = (from usr in dataContext.Users
                                         join cp in dataContext.CustomPagePermissions on usr.UserID equals cp.UserID
-                                        where cp.SecuritySettingID == 2
+                                        where cp.SecuritySettingID == 2 && !customPagePermissions.Contains(usr.UserID)
                                         select new UserModel
                                         {
                                             UserID = usr.UserID,
                                             UserName = usr.UserName,
                                             DisplayName = usr.DisplayName
                                         }).AsQueryable();
-                // Union takes the users with no permission row for this page and adds every user
-                // with a SecuritySettingID 2 row on any page. A user can therefore be returned
-                // here and also by GetUserAssignToCustomPage for the same page.
+                // Union takes the users with no permission row for this page; the second query
+                // adds only users without such a row, so no user is returned here and also by
+                // GetUserAssignToCustomPage for the same page.
                 var reportPermissionData = user.Union(ReportPermission);
 
                 modelResult = reportPermissionData.OrderBy(u => u.DisplayName).ToList();
@@ -592,7 +589,7 @@ namespace CalvoVio.Model.Repository
 
                 var ReortPermissions = (from grp in dataContext.Groups
                                         join rp in dataContext.CustomPagePermissions on grp.GroupID equals rp.GroupID
-                                        where rp.SecuritySettingID == 2
+                                        where rp.SecuritySettingID == 2 && rp.CustomPageID == customPageID
                                         select new GroupModel
                                         {
                                             GroupID = grp.GroupID,
@@ -600,7 +597,7 @@ namespace CalvoVio.Model.Repository
                                         }).AsQueryable();
 
               // Union merges the groups mapped to this page with every group that has a
-              // SecuritySettingID 2 row on any page, and removes duplicates.
+              // SecuritySettingID 2 row on this page, and removes duplicates.
               var reportPermissionData = groupModel.Union(ReortPermissions);
                 modelResult = reportPermissionData.OrderBy(g => g.GroupName).ToList();
 
@@ -637,15 +634,15 @@ namespace CalvoVio.Model.Repository
                 });
                 var ReortPermissions = (from grp in dataContext.Groups
                                         join rp in dataContext.CustomPagePermissions on grp.GroupID equals rp.GroupID
-                                        where rp.SecuritySettingID == 2
+                                        where rp.SecuritySettingID == 2 && !customPagePermissions.Contains(grp.GroupID)
                                         select new GroupModel
                                         {
                                             GroupID = grp.GroupID,
                                             GroupName = grp.GroupName
                                         }).AsQueryable();
 
-                // The result holds the groups that have no permission row for this page, plus
-                // every group with a SecuritySettingID 2 row on any page.
+                // The result holds the groups that have no permission row for this page; the
+                // second query adds no other group.
                 var reportPermissionData = groupModel.Union(ReortPermissions);
                 modelResult = reportPermissionData.OrderBy(g => g.GroupName).ToList();
 
@@ -681,7 +678,7 @@ namespace CalvoVio.Model.Repository
 
                 var ReortPermissions = (from role in dataContext.Roles
                                         join rp in dataContext.CustomPagePermissions on role.RoleID equals rp.RoleID
-                                        where rp.SecuritySettingID == 2
+                                        where rp.SecuritySettingID == 2 && rp.CustomPageID == customPageID
                                         select new RoleModel
                                         {
                                             RoleID = role.RoleID,
@@ -689,7 +686,7 @@ namespace CalvoVio.Model.Repository
                                         }).AsQueryable();
 
                 // Union merges the roles mapped to this page with every role that has a
-                // SecuritySettingID 2 row on any page, and removes duplicates.
+                // SecuritySettingID 2 row on this page, and removes duplicates.
                 var reportPermissionData = roleModel.Union(ReortPermissions);
 
                 modelResult = reportPermissionData.OrderBy(r => r.RoleName).ToList();
@@ -727,15 +724,15 @@ namespace CalvoVio.Model.Repository
                 });
                 var ReortPermissions = (from role in dataContext.Roles
                                         join rp in dataContext.CustomPagePermissions on role.RoleID equals rp.RoleID
-                                        where rp.SecuritySettingID == 2
+                                        where rp.SecuritySettingID == 2 && !customPagePermissions.Contains(role.RoleID)
                                         select new RoleModel
                                         {
                                             RoleID = role.RoleID,
                                             RoleName = role.RoleName
                                         }).AsQueryable();
 
-                // The result holds the roles that have no permission row for this page, plus every
-                // role with a SecuritySettingID 2 row on any page.
+                // The result holds the roles that have no permission row for this page; the
+                // second query adds no other role.
                 var reportPermissionData = roleModel.Union(ReortPermissions);
 
                 modelResult = reportPermissionData.OrderBy(r => r.RoleName).ToList();
