@@ -426,14 +426,14 @@ namespace CalvoVio.Model.Repository
                     IsDimensionUser = users.IsDimensionUser,
                 });
 
-                // The second set is not filtered by reportID. Any user who has a permission row
-                // with SecuritySettingID 2 on any report is added. Union compares the projected
+                // The second set adds any user who has a permission row with SecuritySettingID 2
+                // on this report. Union compares the projected
                 // UserModel values, so a user found by both queries is listed once. Sorting
                 // happens after the union, so the whole combined list is ordered by DisplayName.
                 return userList.Union(
                     from users in dataContext.Users
                     join reportPermission in dataContext.ReportPemissions on users.UserID equals reportPermission.UserID
-                    where reportPermission.SecuritySettingID == 2
+                    where reportPermission.SecuritySettingID == 2 && reportPermission.ReportID == reportID
                     select new UserModel()
                     {
                         UserID = users.UserID,
@@ -493,13 +493,12 @@ namespace CalvoVio.Model.Repository
                     IsDimensionUser = users.IsDimensionUser,
                 });
                 // The first set leaves out every user who has any permission row for this report.
-                // The union then adds back every user with a SecuritySettingID 2 row on any
-                // report, including this one. Such a user can appear here and also in
-                // GetUserAssignToReport.
+                // The union then adds back every user with a SecuritySettingID 2 row on this
+                // report. Such a user can appear here and also in GetUserAssignToReport.
                 return userList.Union(
                     from users in dataContext.Users
                     join reportPermission in dataContext.ReportPemissions on users.UserID equals reportPermission.UserID
-                    where reportPermission.SecuritySettingID == 2
+                    where reportPermission.SecuritySettingID == 2 && reportPermission.ReportID == reportID
                     select new UserModel()
                     {
                         UserID = users.UserID,
@@ -592,12 +591,12 @@ namespace CalvoVio.Model.Repository
                     IsDimensionsGroup = groups.IsDimensionsGroup
                 });
 
-                // As with users, groups holding a SecuritySettingID 2 row on any report are added
-                // back after the exclusion, whatever report that row belongs to.
+                // As with users, groups holding a SecuritySettingID 2 row on this report are added
+                // back after the exclusion.
                 return groupList.Union(
                     from groups in dataContext.Groups
                     join reportPermission in dataContext.ReportPemissions on groups.GroupID equals reportPermission.GroupID
-                    where reportPermission.SecuritySettingID == 2
+                    where reportPermission.SecuritySettingID == 2 && reportPermission.ReportID == reportID
                     select new GroupModel()
                     {
                         GroupID = groups.GroupID,
@@ -683,12 +682,12 @@ namespace CalvoVio.Model.Repository
                     IsDimensionsRole = role.IsDimensionsRole
                 });
 
-                // Roles with a SecuritySettingID 2 row on any report are added back after the
-                // exclusion, whatever report that row belongs to.
+                // Roles with a SecuritySettingID 2 row on this report are added back after the
+                // exclusion.
                 return roles.Union(
                     from role in dataContext.Roles
                     join reportPermission in dataContext.ReportPemissions on role.RoleID equals reportPermission.RoleID
-                    where reportPermission.SecuritySettingID == 2
+                    where reportPermission.SecuritySettingID == 2 && reportPermission.ReportID == reportID
                     select new RoleModel()
                     {
                         RoleID = role.RoleID,
