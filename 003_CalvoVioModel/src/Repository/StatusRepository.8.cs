@@ -58,12 +58,12 @@ namespace CalvoVio.Model.Repository
                                               IsDimensionUser = users.IsDimensionUser
                                           };
 
-                // Any permission row with SecuritySettingID 2 counts, whatever its status or key.
-                // A user with several such rows shows up more than once here until the Union
+                // Any permission row with SecuritySettingID 2 for this status and key counts. A
+                // user with several such rows shows up more than once here until the Union
                 // merges them.
                 var securitySetttingDefault = from users in dataContext.Users
                                               join rp in dataContext.StatusPermissions on (int?)users.UserID equals rp.UserID
-                                              where rp.SecuritySettingID == 2
+                                              where rp.SecuritySettingID == 2 && rp.StatusID == statusID && rp.SecurityKeyID == securityKeyId
                                               select new DTO.UserModel()
                                               {
                                                   UserID = users.UserID,
