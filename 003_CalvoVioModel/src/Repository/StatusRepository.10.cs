@@ -25,9 +25,8 @@ namespace CalvoVio.Model.Repository
                                          where (statusPermission.StatusID == statusID && statusPermission.SecurityKeyID == securityKeyId)
                                          select statusPermission.RoleID).ToList();
                 // Union runs as a SQL UNION, so a role found by both queries, or joined to many
-                // permission rows, appears once. The second query ignores statusID and
-                // securityKeyId and takes every role holding any permission row with
-                // SecuritySettingID 2.
+                // permission rows, appears once. The second query takes every role holding a
+                // permission row with SecuritySettingID 2 for this statusID and securityKeyId.
                 var roleList = (from role in dataContext.Roles
                                 where (statusPermissions.Contains(role.RoleID))
                                 select new RoleModel()
@@ -41,7 +40,7 @@ namespace CalvoVio.Model.Repository
                                     IsDimensionsRole = role.IsDimensionsRole,
                                 }).Union(from role in dataContext.Roles
                                                join sp in dataContext.StatusPermissions on role.RoleID equals sp.RoleID
-                                               where (sp.SecuritySettingID == 2)
+                                               where (sp.SecuritySettingID == 2 && sp.StatusID == statusID && sp.SecurityKeyID == securityKeyId)
                                                     select new RoleModel()
                                                     {
                                                         RoleID = role.RoleID,
