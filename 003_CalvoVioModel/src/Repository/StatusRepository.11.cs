@@ -29,8 +29,8 @@ namespace CalvoVio.Model.Repository
 
 
                 // Union works as a set, so a role that appears in both queries is returned once.
-                // The second query adds roles with an Invisible status permission even if they
-                // already hold a permission.
+                // The second query adds roles with an Invisible status permission only when they
+                // hold no permission for this status and key.
                 var roleList = dataContext.Roles.Where(role => !statusPermissions.Contains(role.RoleID)).Select(role => new RoleModel 
                         {
                             RoleID = role.RoleID,
@@ -44,7 +44,7 @@ namespace CalvoVio.Model.Repository
                        from role in dataContext.Roles
                        join rp in dataContext.StatusPermissions
                            on role.RoleID equals rp.RoleID
-                       where rp.SecuritySettingID == (int)SecuritySettingValue.Invisible
+                       where rp.SecuritySettingID == (int)SecuritySettingValue.Invisible && !statusPermissions.Contains(role.RoleID)
                        select new RoleModel
                        {
                            RoleID = role.RoleID,
