@@ -299,11 +299,10 @@ namespace CalvoVio.Model.Repository
                 if (comment != null)
                 {
                     // The lookup uses the same table and key as the GetBy call above, so for any
-                    // comment found there this returns a row and the method returns false without
-                    // marking it deleted.
+                    // comment found there this returns a row and the comment is marked deleted.
                     ManageComment checkIfRelationshipExists = dataContext.ManageComments.Where(c => c.CommentID == comment.CommentID).FirstOrDefault();
 
-                    if (checkIfRelationshipExists == null)
+                    if (checkIfRelationshipExists != null)
                     {
                         // Deleting is a soft delete: the row is kept and only its flags change, so
                         // its name still counts in IsCommentExists.
