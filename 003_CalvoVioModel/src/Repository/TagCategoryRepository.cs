@@ -198,10 +198,9 @@ namespace CalvoVio.Model.Repository
                 if (tagcategory != null)
                 {
                     // Looks up the same key as the category just found, so for any category that
-                    // exists this query returns a row and the method returns false without marking
-                    // it deleted.
+                    // exists this query returns a row and the category is marked deleted.
                     TagCategory ifDependency = dataContext.TagCategories.Where(cp => cp.TagCategoryID == tagcategory.TagCategoryID).FirstOrDefault();
-                    if (ifDependency == null)
+                    if (ifDependency != null)
                     {
                         // Soft delete sets both flags so the row drops out of GetAllTagCategory
                         // and is also inactive.
