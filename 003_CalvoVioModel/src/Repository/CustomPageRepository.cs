@@ -371,12 +371,13 @@ namespace CalvoVio.Model.Repository
                 if (custompage != null)
                 {
                     // This looks up the same CustomPages row that GetBy just returned, matched on
-                    // the same CustomPageID.
+                    // the same CustomPageID, so only the header template mapping below can stop
+                    // the delete.
                     var recordExistInMapping = dataContext.CustomPages.Where(cp => cp.CustomPageID == custompage.CustomPageID).FirstOrDefault();
                     // This finds any header template mapping for the page. If one exists, the soft
                     // delete does not happen and the method returns false.
                     var headerTemplateData = dataContext.HeaderTemplateToCustomPages.Where(t => t.CustomPageID == custompage.CustomPageID).FirstOrDefault();
-                    if (recordExistInMapping == null)
+                    if (recordExistInMapping != null)
                     {
                         if (headerTemplateData == null)
                         {
