@@ -242,7 +242,7 @@ namespace CalvoVio.Model.Repository
                 IQueryable<UserModel> userlist = from users in dataContext.Users
                                                  join fp in dataContext.DashboardPermissions
                                                   on users.UserID equals fp.UserID
-                                                 where fp.SecuritySettingID == 2
+                                                 where fp.SecuritySettingID == 2 && fp.DashboardConfigurationID == dashboardconfigurationId
                                                  select new UserModel()
                                                  {
                                                      UserID = users.UserID,
@@ -340,12 +340,12 @@ namespace CalvoVio.Model.Repository
                                                        GroupName = x.GroupName
                                                    });
 
-                 // The join is not restricted to this dashboard, so any group with a qualifying
-                 // row on any dashboard is included.
+                 // The join is restricted to this dashboard, so only a group with a qualifying
+                 // row on this dashboard is included.
                  IQueryable<GroupModel> grouplist = from groups in  dataContext.Groups
                                                      join rp in dataContext.DashboardPermissions
                                                     on groups.GroupID equals rp.GroupID 
-                                                       where rp.SecuritySettingID == 2
+                                                       where rp.SecuritySettingID == 2 && rp.DashboardConfigurationID == dashboardconfigurationId
                                                     select new GroupModel()
                                                     {
                                                         GroupID = groups.GroupID,
@@ -391,7 +391,7 @@ namespace CalvoVio.Model.Repository
                   IQueryable<GroupModel> grouplist = from groups in dataContext.Groups
                                                      join rp in dataContext.DashboardPermissions
                                                      on groups.GroupID equals rp.GroupID 
-                                                     where rp.SecuritySettingID == 2
+                                                     where rp.SecuritySettingID == 2 && !dashboardConfigurationPermissiondatas.Contains(groups.GroupID)
                                                      select new GroupModel()
                                                      {
                                                          GroupID = groups.GroupID,
@@ -433,12 +433,12 @@ namespace CalvoVio.Model.Repository
                                                        RoleName = x.RoleName
                                                    });
 
-                // The join matches only on RoleID, so qualifying rows from other dashboards count
-                // too.
+                // The join is restricted to this dashboard, so qualifying rows from other
+                // dashboards do not count.
                 IQueryable<RoleModel> rolelist = from role in dataContext.Roles
                                                  join rp in dataContext.DashboardPermissions
                                                  on role.RoleID equals rp.RoleID
-                                                 where rp.SecuritySettingID == 2
+                                                 where rp.SecuritySettingID == 2 && rp.DashboardConfigurationID == dashboardconfigurationId
                                                  select new RoleModel()
                                                  {
                                                      RoleID = role.RoleID,
@@ -481,7 +481,7 @@ namespace CalvoVio.Model.Repository
                 IQueryable<RoleModel> rolelist = from role in dataContext.Roles
                                                  join rp in dataContext.DashboardPermissions
                                                  on role.RoleID equals rp.RoleID
-                                                 where rp.SecuritySettingID == 2
+                                                 where rp.SecuritySettingID == 2 && !dashboardConfigurationPermissiondatas.Contains(role.RoleID)
                                                  select new RoleModel()
                                                  {
                                                      RoleID =role.RoleID,
