@@ -467,7 +467,7 @@ namespace CalvoVio.Model.Repository
                               }).Union(
 
                     dataContext.Groups.Join(dataContext.PortalDocumentPermissions, groups => groups.GroupID, rp => rp.GroupID, (groups, rp) => new { groups, rp })
-                    .Where(g => g.rp.SecuritySettingID == 2)
+                    .Where(g => g.rp.SecuritySettingID == 2 && g.rp.PortalDocumentID == portalDocumentID)
                     .Select(g => new GroupModel
                     {
                         GroupID = g.groups.GroupID,
@@ -559,7 +559,7 @@ namespace CalvoVio.Model.Repository
                              }).Union(
 
             dataContext.Roles.Join(dataContext.PortalDocumentPermissions, role => role.RoleID, rp => rp.RoleID, (role, rp) => new { role, rp })
-            .Where(r => r.rp.SecuritySettingID == 2)
+            .Where(r => r.rp.SecuritySettingID == 2 && r.rp.PortalDocumentID == portalDocumentID)
             .Select(r => new RoleModel
             {
                 RoleID = r.role.RoleID,
