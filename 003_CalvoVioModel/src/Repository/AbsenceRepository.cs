@@ -163,7 +163,7 @@ namespace CalvoVio.Model.Repository
                         {
                             split[0] = "17";
                         }
-                        string finalstring = Formats[0] + "-" + Formats[1] + "-" + Date + " " + split[0] + ":" + split[1];
+                        string finalstring = Formats[1] + "-" + Formats[0] + "-" + Date + " " + split[0] + ":" + split[1];
                         absenceModel.ToDate = DateTime.Parse(finalstring);
                     }
                 }
@@ -287,7 +287,7 @@ namespace CalvoVio.Model.Repository
                             {
                                 split[0] = "17";
                             }
-                            string finalstring = Formats[0] + "-" + Formats[1] + "-" + Date + " " + split[0] + ":" + split[1];
+                            string finalstring = Formats[1] + "-" + Formats[0] + "-" + Date + " " + split[0] + ":" + split[1];
                             absenceModel.ToDate = DateTime.Parse(finalstring);
                         }
                     }
