@@ -278,11 +278,10 @@ namespace CalvoVio.Model.Repository
                 if (branddata != null)
                 {
                     // This looks the brand up again by the ID that was just found, so it is
-                    // non-null whenever branddata is non-null. The soft-delete branch is then not
-                    // reached, and an existing brand returns false while a missing brand returns
-                    // true.
+                    // non-null whenever branddata is non-null, and the existing brand is
+                    // soft-deleted. A missing brand returns true.
                     var chkBrandUsed = dataContext.Brands.Where(cp => cp.BrandID == branddata.BrandID).FirstOrDefault();
-                    if (chkBrandUsed == null)
+                    if (chkBrandUsed != null)
                     {
                         branddata.IsDeleted = true;
                         branddata.IsActive = false;
