@@ -269,7 +269,7 @@ namespace CalvoVio.Model.Repository
                     #region Check For Relationship
                     var vatrate = dataContext.VATRates.Where(cp => cp.VATRateID == vatratedata.VATRateID).FirstOrDefault();
 
-                    if (vatrate == null)
+                    if (vatrate != null)
                     {
                         // This is a soft delete that also deactivates the rate, so it drops out of
                         // GetAllVATRateList. Both cached lists are cleared.
@@ -281,7 +281,7 @@ namespace CalvoVio.Model.Repository
                     }
                     else
                     {
-                        // false means the relationship check found a row, and the rate is not
+                        // false means the relationship check found no row, and the rate is not
                         // marked deleted.
                         return false;
                     }
