@@ -17,8 +17,8 @@ namespace CalvoVio.Model.Repository
     {
         /// <summary>
         /// Returns the sales-module statuses visible to the signed-in user, ordered by name.
-        /// Permission ids 2 and 5 are excluded, while a null permission id is kept. Cached under
-        /// the key the status edits clear.
+        /// Permission ids 2 and 5 are excluded, while a null permission id is kept. Cached per
+        /// user under the key the status edits clear.
         /// </summary>
         public IList<StatusModel> GetAllQuoteStatusses()
         {
@@ -29,9 +29,9 @@ namespace CalvoVio.Model.Repository
                 string key = "GetAllQuoteStatusses";
                 bool IsDisableCache = CommanMethods.IsDisableCache();
                 string cacheKeys = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                if (cacheProvider.IsSet(key))
+                var userLists = cacheProvider.Get(key) as ConcurrentDictionary<int, List<StatusModel>>;
+                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out statusses))
                 {
-                    statusses = (List<StatusModel>)cacheProvider.Get(key);
                     return statusses;
                 }
                 var GetStatus = dataContext.GetStatusPermissions.SqlQuery("GetStatusBySecurityKeyID @p0,@p1", SessionHelper.UserID, 141).Where(log => (log.ModuleSales == true) && (log.StatusPermissionId != 2 || log.StatusPermissionId == null) && (log.StatusPermissionId != 5 || log.StatusPermissionId == null));
@@ -61,7 +61,12 @@ namespace CalvoVio.Model.Repository
 
                 if (IsDisableCache == false && !cacheKeys.ToLower().Contains(key.ToLower()))
                 {
-                    cacheProvider.Set(key, statusses, 1440);
+                    if (userLists == null)
+                    {
+                        userLists = new ConcurrentDictionary<int, List<StatusModel>>();
+                        cacheProvider.Set(key, userLists, 1440);
+                    }
+                    userLists[SessionHelper.UserID] = statusses;
                 }
                 return statusses;
             }
