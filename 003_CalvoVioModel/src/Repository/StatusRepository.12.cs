@@ -45,10 +45,10 @@ namespace CalvoVio.Model.Repository
                 )
                 .Union(from groups in dataContext.Groups
                        join rp in dataContext.StatusPermissions on groups.GroupID equals rp.GroupID
-                       where rp.SecuritySettingID == 2
+                       where rp.SecuritySettingID == 2 && rp.StatusID == statusID && rp.SecurityKeyID == securityKeyId
                        select new GroupModel
                        {
-                           // This half ignores statusID and matches permission rows on any status.
+                           // This half matches permission rows of this status and key only.
                            GroupID = groups.GroupID,
                            GroupName = groups.GroupName,
                            CreatedUser = groups.CreatedUser,
