@@ -28,7 +28,7 @@ namespace CalvoVio.Model.Repository
                 // Only the group IDs are loaded here, so the next query can send them to the
                 // database as a fixed list; if the status has no permission rows, the first half
                 // of the union returns nothing.
-                List<int?> statusPermissions = dataContext.StatusPermissions.Where(statusPermission => statusPermission.StatusID == statusID).Select(statusPermission => statusPermission.GroupID).ToList();
+                List<int?> statusPermissions = dataContext.StatusPermissions.Where(statusPermission => statusPermission.StatusID == statusID && statusPermission.SecurityKeyID == securityKeyId).Select(statusPermission => statusPermission.GroupID).ToList();
 
                 // Union removes duplicate rows, so a group that both matches the status and holds
                 // setting 2 appears once, as does a group joined through several permission rows.
