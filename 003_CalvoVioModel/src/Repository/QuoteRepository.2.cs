@@ -6,6 +6,7 @@ using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Data;
 using System.Data.Entity;
+using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Data.SqlClient;
@@ -80,15 +81,16 @@ namespace CalvoVio.Model.Repository
                 {
                     try
                     {
-                        // The string is split on '-' and rejoined in the given order; if
-                        // DateTime.Parse rejects it, the catch retries with the first two parts
-                        // swapped, e.g. "13-05-2024" becomes "05-13-2024". Fewer than three parts
+                        // The string is split on '-' and rejoined in the given order and read as
+                        // day-month-year, or by DateTime.Parse when it does not fit that form; if
+                        // that rejects it too, the catch retries with the first two parts
+                        // swapped, e.g. "05-13-2024" becomes "13-05-2024". Fewer than three parts
                         // throws IndexOutOfRangeException from both branches, which reaches the
                         // outer catch.
                         var str = quoteModel.stringReminderDate.Split('-');
 
                         string ReminderDateNew = str[0] + "-" + str[1] + "-" + str[2];
-                        quoteModel.ReminderDate = DateTime.Parse(ReminderDateNew);
+                        quoteModel.ReminderDate = DateTime.TryParseExact(ReminderDateNew, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(ReminderDateNew);
                     }
                     catch
                     {
@@ -111,7 +113,7 @@ namespace CalvoVio.Model.Repository
                         var str = quoteModel.stringDate.Split('-');
 
                         string DateNew = str[0] + "-" + str[1] + "-" + str[2];
-                        quoteModel.Date = DateTime.Parse(DateNew);
+                        quoteModel.Date = DateTime.TryParseExact(DateNew, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(DateNew);
                     }
                     catch
                     {
@@ -192,7 +194,7 @@ namespace CalvoVio.Model.Repository
                         var str = quoteModel.stringReminderDate.Split('-');
 
                         string ReminderDateNew = str[0] + "-" + str[1] + "-" + str[2];
-                        quoteModel.ReminderDate = DateTime.Parse(ReminderDateNew);
+                        quoteModel.ReminderDate = DateTime.TryParseExact(ReminderDateNew, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(ReminderDateNew);
                     }
                     catch
                     {
