@@ -6,6 +6,7 @@ using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity.Validation;
+using System.Globalization;
 using System.Linq;
 using System.Transactions;
 
@@ -188,11 +189,11 @@ namespace CalvoVio.Model.Repository
                         // outer handler, where it is logged and rethrown.
                         var stringDateArry = leadModel.stringDate.Split('-');
                         var stringDateResult = stringDateArry[0] + "-" + stringDateArry[1] + "-" + stringDateArry[2];
-                        // DateTime.Parse uses the current culture. If this order fails to parse,
-                        // the catch block retries with the first two parts swapped, so a value
-                        // such as "13-05-2020" that fails as month-first is tried again as
-                        // "05-13-2020".
-                        leadModel.Startdate = DateTime.Parse(stringDateResult);
+                        // The value is read as day-month-year, or by DateTime.Parse under the
+                        // current culture when it does not fit that form. If that fails too, the
+                        // catch block retries with the first two parts swapped, so a value such
+                        // as "05-13-2020" that fails as day-first is tried again as "13-05-2020".
+                        leadModel.Startdate = DateTime.TryParseExact(stringDateResult, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(stringDateResult);
                     }
                     catch
                     {
@@ -360,7 +361,7 @@ namespace CalvoVio.Model.Repository
                     {
                         var stringReminderDateTimeArry = leadModel.stringReminderDateTime.Split('-');
                         var stringReminderDateTimeResult = stringReminderDateTimeArry[0] + "-" + stringReminderDateTimeArry[1] + "-" + stringReminderDateTimeArry[2];
-                        leadModel.ReminderTime = DateTime.Parse(stringReminderDateTimeResult);
+                        leadModel.ReminderTime = DateTime.TryParseExact(stringReminderDateTimeResult, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(stringReminderDateTimeResult);
                     }
                     catch
                     {
@@ -377,8 +378,8 @@ namespace CalvoVio.Model.Repository
                     {
                         var stringReminderDateArry = leadModel.stringReminderDate.Split('-');
                         var stringReminderDateResult = stringReminderDateArry[0] + "-" + stringReminderDateArry[1] + "-" + stringReminderDateArry[2];
-                        leadModel.ReminderDate = DateTime.Parse(stringReminderDateResult);
-                        leadModel.ReminderTime = DateTime.Parse(stringReminderDateResult);
+                        leadModel.ReminderDate = DateTime.TryParseExact(stringReminderDateResult, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(stringReminderDateResult);
+                        leadModel.ReminderTime = leadModel.ReminderDate;
                     }
                     catch
                     {
@@ -396,7 +397,7 @@ namespace CalvoVio.Model.Repository
                     {
                         var stringDateArry = leadModel.stringDate.Split('-');
                         var stringDateResult = stringDateArry[0] + "-" + stringDateArry[1] + "-" + stringDateArry[2];
-                        leadModel.Startdate = DateTime.Parse(stringDateResult);
+                        leadModel.Startdate = DateTime.TryParseExact(stringDateResult, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(stringDateResult);
                     }
                     catch
                     {
