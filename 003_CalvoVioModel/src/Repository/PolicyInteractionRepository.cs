@@ -7,6 +7,7 @@ using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
 using System.Data.Entity.Validation;
 using System;
+using System.Globalization;
 using System.Configuration;
 using CalvoVio.ErrorHanddling;
 using System.Text.RegularExpressions;
@@ -297,7 +298,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string[] strArr = policyinteractionModel.stringReminderDate.Split('-');
                         string strReminderDate = strArr[0] + "-" + strArr[1] + "-" + strArr[2];
-                        policyinteractionModel.ReminderDate = Convert.ToDateTime(strReminderDate);
+                        policyinteractionModel.ReminderDate = DateTime.TryParseExact(strReminderDate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : Convert.ToDateTime(strReminderDate);
                     }
                     catch
                     {
@@ -312,7 +313,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string[] pDate = policyinteractionModel.strDate.Split('-');
                         string strpDate = pDate[0] + "-" + pDate[1] + "-" + pDate[2];
-                        policyinteractionModel.Date = Convert.ToDateTime(strpDate);
+                        policyinteractionModel.Date = DateTime.TryParseExact(strpDate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : Convert.ToDateTime(strpDate);
                     }
                     catch
                     {
