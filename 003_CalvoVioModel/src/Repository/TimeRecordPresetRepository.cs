@@ -2,6 +2,7 @@ namespace CalvoVio.Model.Repository
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
 
     using CalvoVio.DAL;
@@ -70,7 +71,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string[] strDate = timerecordpresetModel.stringBookingDate.Split('-');
                         string resultDate = strDate[0] + '-' + strDate[1] + '-' + strDate[2];
-                        timerecordpresetModel.BookingDate = DateTime.Parse(resultDate);
+                        timerecordpresetModel.BookingDate = DateTime.TryParseExact(resultDate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(resultDate);
                     }
                     catch
                     {
@@ -150,7 +151,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string[] strDate = timerecordpresetModel.stringBookingDate.Split('-');
                         string resultDate = strDate[0] + '-' + strDate[1] + '-' + strDate[2];
-                        timerecordpresetModel.BookingDate = DateTime.Parse(resultDate);
+                        timerecordpresetModel.BookingDate = DateTime.TryParseExact(resultDate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(resultDate);
                     }
                     catch
                     {
@@ -231,7 +232,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string[] strDate = bookingDate.Split('-');
                         string resultDate = strDate[0] + '-' + strDate[1] + '-' + strDate[2];
-                        newBookingDate = DateTime.Parse(resultDate);
+                        newBookingDate = DateTime.TryParseExact(resultDate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(resultDate);
                     }
                     catch
                     {
@@ -300,7 +301,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string[] strDate = bookingDate.Split('-');
                         string resultDate = strDate[0] + '-' + strDate[1] + '-' + strDate[2];
-                        newBookingDate = DateTime.Parse(resultDate);
+                        newBookingDate = DateTime.TryParseExact(resultDate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(resultDate);
                     }
                     catch
                     {
