@@ -345,8 +345,7 @@ namespace CalvoVio.Model.Repository
             try
             {
                 // A null RelationList returns an empty list. Each entry must be a numeric string,
-                // otherwise Convert.ToInt32 throws. The general catch then logs it and returns the
-                // ids collected so far.
+                // otherwise Convert.ToInt32 throws. The general catch then logs it and rethrows.
                 if (questionnaireQuestionAnswerModel.RelationList != null)
                 {
                     foreach (string relationresult in questionnaireQuestionAnswerModel.RelationList)
@@ -445,7 +444,7 @@ namespace CalvoVio.Model.Repository
             {
                 var errorLogHandling = new ErrorLogHandling();
                 errorLogHandling.SaveError("", "System", "QuestionnaireAnswers/AddQuestionnaireAnswerMultiple", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Add Questionnaire Answer Multiple");
-                return questionnaireQuestionAnswerIds;
+                throw;
             }
         }
 
@@ -503,7 +502,7 @@ namespace CalvoVio.Model.Repository
             {
                 var errorLogHandling = new ErrorLogHandling();
                 errorLogHandling.SaveError("", "System", "QuestionnaireAnswers/AddQuestionnaireAnswerMultiple", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Add Questionnaire Answer Multiple");
-                return questionnaireQuestionAnswerIds;
+                throw;
             }
         }
 
@@ -649,7 +648,7 @@ namespace CalvoVio.Model.Repository
             {
                 var errorLogHandling = new ErrorLogHandling();
                 errorLogHandling.SaveError("", "System", "QuestionnaireAnswers/AddQuestionnaireAnswerMultiple", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Add Questionnaire Answer Multiple");
-                return questionnaireQuestionAnswerIds;
+                throw;
             }
         }
         /// <summary>
@@ -1120,7 +1119,7 @@ namespace CalvoVio.Model.Repository
             {
                 var errorLogHandling = new ErrorLogHandling();
                 errorLogHandling.SaveError("", "System", "QuestionnaireAnswers/FinalAddQuoteQuestionnaireAnswerMultiple", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Final Add Quote Questionnaire Answer Multiple");
-                return questionnaireQuestionAnswerIds;
+                throw;
             }
         }
 
@@ -1261,7 +1260,7 @@ namespace CalvoVio.Model.Repository
             {
                 var errorLogHandling = new ErrorLogHandling();
                 errorLogHandling.SaveError("", "System", "QuestionnaireAnswers/FinalAddLeadQuestionnaireAnswerMultiple", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Final Add Lead Questionnaire Answer Multiple");
-                return questionnaireQuestionAnswerIds;
+                throw;
             }
         }
 
@@ -1559,7 +1558,7 @@ namespace CalvoVio.Model.Repository
             {
                 var errorLogHandling = new ErrorLogHandling();
                 errorLogHandling.SaveError("", "System", "QuestionnaireAnswers/FinalAddAssignemntQuestionnaireAnswerMultiple", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at FinalAddAssignemntQuestionnaireAnswerMultiple");
-                return questionnaireQuestionAnswerIds;
+                throw;
             }
         }
 
