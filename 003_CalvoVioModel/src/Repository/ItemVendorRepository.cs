@@ -137,10 +137,9 @@ namespace CalvoVio.Model.Repository
                 // first update, while UpdatedUser is still copied from the model.
                 itemvendorObj.CreatedAt = DateTime.Now;
                 this.AddNew(itemvendorObj);
-                // Returns the supplier's VendorID, not the new link's ItemVendorID, so callers
-                // cannot use the result to fetch the link just added. A return of 0 means
-                // validation failed and nothing was stored.
-                return itemvendorObj.VendorID;
+                // Returns the new link's ItemVendorID. A return of 0 means validation failed and
+                // nothing was stored.
+                return itemvendorObj.ItemVendorID;
             }
             catch (DbEntityValidationException dbEx)
             {
