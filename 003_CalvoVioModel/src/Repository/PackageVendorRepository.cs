@@ -150,10 +150,8 @@ namespace CalvoVio.Model.Repository
                 packagevendor.CreatedAt = System.DateTime.Now;
                 
                 AddNew(packagevendor);
-                // Returns the VendorID copied from the model, not the key of the new row, so
-                // callers cannot use this value to find the added link; 0 is returned only on a
-                // validation failure.
-                return packagevendor.VendorID;
+                // Returns the key of the new row; 0 is returned only on a validation failure.
+                return packagevendor.PackageVendorID;
             }
             catch (DbEntityValidationException dbEx)
             {
