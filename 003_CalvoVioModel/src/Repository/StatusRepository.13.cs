@@ -51,7 +51,8 @@ namespace CalvoVio.Model.Repository
                                                     IsDimensionsGroup = groups.IsDimensionsGroup
                                                 });
 
-                // Groups holding security setting 2 on any status are added, not just on statusID.
+                // Groups holding security setting 2 on any status are added, unless they have a
+                // permission row for this status and key.
                 IQueryable<GroupModel> groupLocalList = 
                         dataContext.Groups.Join
                                                   (
@@ -63,7 +64,7 @@ namespace CalvoVio.Model.Repository
                                                           groups,
                                                           rp
                                                       }
-                                                  ).Where(h => h.rp.SecuritySettingID == 2).Select(h => new GroupModel
+                                                  ).Where(h => h.rp.SecuritySettingID == 2 && !statusPermissions.Contains(h.groups.GroupID)).Select(h => new GroupModel
                                                   {
                                                       GroupID = h.groups.GroupID,
                                                       GroupName = h.groups.GroupName,
