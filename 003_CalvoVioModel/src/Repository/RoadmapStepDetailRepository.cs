@@ -12,6 +12,7 @@ using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
 using CalvoVio.ErrorHanddling;
 using System.Data.Entity.Validation;
+using System.Globalization;
 
 namespace CalvoVio.Model.Repository
 {
@@ -117,14 +118,14 @@ namespace CalvoVio.Model.Repository
                     try
                     {
 
-                        // The parts are first parsed in the order given. If DateTime.Parse rejects
-                        // that under the current culture, the catch below swaps the first two
-                        // parts. For example, "12-25-2024" is retried as "25-12-2024".
+                        // The parts are first parsed in the order given, day first whatever the
+                        // server culture. If DateTime.Parse rejects that, the catch below swaps the
+                        // first two parts. For example, "12-25-2024" is retried as "25-12-2024".
                         var plandatestepwise = roadmapstepdetailModel.TempPlanDate.Split('-');
 
                         string plandate = plandatestepwise[0] + "-" + plandatestepwise[1] + "-" + plandatestepwise[2];
 
-                        roadmapstepdetailModel.PlanDate = DateTime.Parse(plandate);
+                        roadmapstepdetailModel.PlanDate = DateTime.Parse(plandate, new CultureInfo("nl-NL"));
                     }
                     catch
                     {
@@ -135,7 +136,7 @@ namespace CalvoVio.Model.Repository
 
                         string plandate = plandatestepwise[1] + "-" + plandatestepwise[0] + "-" + plandatestepwise[2];
 
-                        roadmapstepdetailModel.PlanDate = DateTime.Parse(plandate);
+                        roadmapstepdetailModel.PlanDate = DateTime.Parse(plandate, new CultureInfo("nl-NL"));
                     }
 
                 }
@@ -291,14 +292,14 @@ namespace CalvoVio.Model.Repository
                     {
                         var plandatestepwise = roadmapstepdetailModel.TempPlanDate.Split('-');
                         string plandate = plandatestepwise[0] + "-" + plandatestepwise[1] + "-" + plandatestepwise[2];
-                        roadmapstepdetailModel.PlanDate = DateTime.Parse(plandate);
+                        roadmapstepdetailModel.PlanDate = DateTime.Parse(plandate, new CultureInfo("nl-NL"));
                     }
                     catch
                     {
 
                         var plandatestepwise = roadmapstepdetailModel.TempPlanDate.Split('-');
                         string plandate = plandatestepwise[1] + "-" + plandatestepwise[0] + "-" + plandatestepwise[2];
-                        roadmapstepdetailModel.PlanDate = DateTime.Parse(plandate);
+                        roadmapstepdetailModel.PlanDate = DateTime.Parse(plandate, new CultureInfo("nl-NL"));
                     }
 
                 }
