@@ -39,20 +39,20 @@ namespace CalvoVio.Model.Repository
                 // is also null, and that row must not be touched.
                 if (assignpermissionUser != null && assignmentpermissionModel.UserID.HasValue)
                 {
-                    // An existing row is reused instead of adding a duplicate. SecuritySettingID
-                    // is forced to 1 whatever the model holds, and UpdatedAt is not changed on
-                    // this path.
-                    assignpermissionUser.SecuritySettingID = 1;
+                    // An existing row is reused instead of adding a duplicate. It takes the
+                    // model's SecuritySettingID, as a new row does, and UpdatedAt is not changed
+                    // on this path.
+                    assignpermissionUser.SecuritySettingID = assignmentpermissionModel.SecuritySettingID;
                     Update(assignpermissionUser);
                 }
                 else if (assignpermissionGroup != null && assignmentpermissionModel.GroupID.HasValue)
                 {
-                    assignpermissionGroup.SecuritySettingID = 1;
+                    assignpermissionGroup.SecuritySettingID = assignmentpermissionModel.SecuritySettingID;
                     Update(assignpermissionGroup);
                 }
                 else if (assignpermissionRole != null && assignmentpermissionModel.RoleID.HasValue)
                 {
-                    assignpermissionRole.SecuritySettingID = 1;
+                    assignpermissionRole.SecuritySettingID = assignmentpermissionModel.SecuritySettingID;
                     Update(assignpermissionRole);
                 }
                 else
@@ -60,8 +60,8 @@ namespace CalvoVio.Model.Repository
                     AssignmentPermission assign = new AssignmentPermission();
 
                     assign.AssignmentID = assignmentpermissionModel.AssignmentID;
-                    // A new row takes SecuritySettingID from the model, unlike the reuse branches
-                    // above, which always write 1.
+                    // A new row takes SecuritySettingID from the model, as the reuse branches
+                    // above do.
                     assign.SecuritySettingID = assignmentpermissionModel.SecuritySettingID;
                     assign.UserID = assignmentpermissionModel.UserID;
                     assign.GroupID = assignmentpermissionModel.GroupID;
