@@ -43,23 +43,23 @@ namespace CalvoVio.Model.Repository
 
 
                 // The HasValue checks stop a row matched through a null ID from being reused.
-                // Without them, a group grant could re-enable some user's row on the same
+                // Without them, a group grant could update some user's row on the same
                 // dashboard.
                 if (userpermissiondata != null && dashboardpermissionModel.UserID.HasValue)
                 {
-                    // An existing row keeps all its other fields. Only SecuritySettingID is set to
-                    // 1, and the model's own SecuritySettingID is ignored on this path.
-                    userpermissiondata.SecuritySettingID = 1;
+                    // An existing row keeps all its other fields. Only SecuritySettingID changes,
+                    // to the model's own SecuritySettingID, as a new row takes it.
+                    userpermissiondata.SecuritySettingID = dashboardpermissionModel.SecuritySettingID;
                     Update(userpermissiondata);
                 }
                 else if (grouppermissiondata != null && dashboardpermissionModel.GroupID.HasValue)
                 {
-                    grouppermissiondata.SecuritySettingID = 1;
+                    grouppermissiondata.SecuritySettingID = dashboardpermissionModel.SecuritySettingID;
                     Update(grouppermissiondata);
                 }
                 else if (rolepermissiondata != null && dashboardpermissionModel.RoleID .HasValue)
                 {
-                    rolepermissiondata.SecuritySettingID =1;
+                    rolepermissiondata.SecuritySettingID = dashboardpermissionModel.SecuritySettingID;
                     Update(rolepermissiondata);
                 }
                 else
