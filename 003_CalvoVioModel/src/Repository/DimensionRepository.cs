@@ -351,10 +351,10 @@ namespace CalvoVio.Model.Repository
 
                 #region Join
                 // Besides the users linked to this dimension, the list takes in every user who has
-                // a link row with SecuritySettingID 2, whatever dimension that row names.
+                // a link row with SecuritySettingID 2 for this dimension.
                 var resultData = from users in dataContext.Users
                                  join fp in dataContext.DimensionUsers on users.UserID equals fp.UserID
-                                 where fp.SecuritySettingID == 2
+                                 where fp.SecuritySettingID == 2 && fp.DimensionID == dimensionID
                                  select new UserModel
                                  {
                                      UserID = users.UserID,
@@ -436,12 +436,12 @@ namespace CalvoVio.Model.Repository
                 #endregion
 
                 #region Join
-                // Besides the users with no link to this dimension, the list takes in every user
-                // who has a link row with SecuritySettingID 2, including users linked to this
+                // Besides the users with no link to this dimension, the list takes in users who
+                // have a link row with SecuritySettingID 2, but only those with no link to this
                 // dimension.
                 var resultData = from users in dataContext.Users
                                  join cp in dataContext.DimensionUsers on users.UserID equals cp.UserID
-                                 where cp.SecuritySettingID == 2
+                                 where cp.SecuritySettingID == 2 && !dimensionusers.Contains(users.UserID)
                                  select new UserModel
                                  {
                                      UserID = users.UserID,
@@ -521,10 +521,10 @@ namespace CalvoVio.Model.Repository
 
                 #region Join
                 // Besides the dimensions linked to this user, the list takes in every dimension
-                // that has a link row with SecuritySettingID 2, whoever that row names.
+                // that has a link row with SecuritySettingID 2 for this user.
                 var resultData = from dimension in dataContext.Dimensions
                                  join fp in dataContext.DimensionUsers on dimension.DimensionID equals fp.DimensionID
-                                 where fp.SecuritySettingID == 2
+                                 where fp.SecuritySettingID == 2 && fp.UserID == userID
                                  select new DimensionModel
                                  {
                                      DimensionID = dimension.DimensionID,
@@ -600,11 +600,12 @@ namespace CalvoVio.Model.Repository
                 #endregion
 
                 #region Join
-                // Besides the dimensions with no link to this user, the list takes in every
-                // dimension that has a link row with SecuritySettingID 2.
+                // Besides the dimensions with no link to this user, the list takes in dimensions
+                // that have a link row with SecuritySettingID 2, but only those with no link to
+                // this user.
                 var resultData = from dimension in dataContext.Dimensions
                                  join cp in dataContext.DimensionUsers on dimension.DimensionID equals cp.DimensionID
-                                 where cp.SecuritySettingID == 2
+                                 where cp.SecuritySettingID == 2 && !dimensionusers.Contains(dimension.DimensionID)
                                  select new DimensionModel
                                  {
                                      DimensionID = dimension.DimensionID,
