@@ -219,7 +219,7 @@ namespace CalvoVio.Model.Repository
                 if (connectionStringdata != null)
                 {
                     connectionstringdata1 = (from cp in dataContext.ConnectionStrings where cp.ConnectionStringID == connectionStringdata.ConnectionStringID select cp).FirstOrDefault();
-                    if (connectionstringdata1 == null)
+                    if (connectionstringdata1 != null)
                     {
                         connectionStringdata.IsActive = false;
                         Update(connectionStringdata);
