@@ -124,7 +124,8 @@ namespace CalvoVio.Model.Repository
                                                 {
                                                     if (record1.Value != null)
                                                     {
-                                                        if (Convert.ToBoolean(record1.Value) == true)
+                                                        string bitText = Convert.ToString(record1.Value);
+                                                        if (bitText == "1" || (bitText != "0" && Convert.ToBoolean(record1.Value) == true))
                                                         {
                                                             dbValue = 1 + ",";
                                                         }
