@@ -6,6 +6,7 @@ using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -194,6 +195,23 @@ namespace CalvoVio.Model.Repository
                     }).ToList();
                     List<FlowmailerInteractionModel> listquoteflowmailerinter = null;
                     listquoteflowmailerinter = data;
+                    // When the procedure returns no rows, the two placeholder events are returned
+                    // as if no events were logged.
+                    if (listquoteflowmailerinter.Count == 0)
+                    {
+                        for (int i = 0; i < 2; i++)
+                        {
+                            FlowmailerInteractionModel objquoteflowmailerInter = new FlowmailerInteractionModel();
+                            objquoteflowmailerInter.ClassName = null;
+                            objquoteflowmailerInter.FlowmailerEventID = "";
+                            objquoteflowmailerInter.FlowmailerMessageLogID = i + 1;
+                            objquoteflowmailerInter.FlowmailerMessageID = flowmailerMessageID;
+                            objquoteflowmailerInter.ReceivedAt = null;
+                            objquoteflowmailerInter.status = i == 0 ? "PROCESSED" : "SUBMITTED";
+                            listquoteflowmailerinter.Add(objquoteflowmailerInter);
+                        }
+                        return listquoteflowmailerinter;
+                    }
                     // Select followed by ToList never yields null, so in practice only the branch
                     // that adds the two extra rows runs.
                     if (listquoteflowmailerinter != null)
@@ -204,9 +222,7 @@ namespace CalvoVio.Model.Repository
                             FlowmailerInteractionModel objquoteflowmailerInter = new FlowmailerInteractionModel();
                             objquoteflowmailerInter.ClassName = null;
                             // The event ID, message ID and received time are copied from the first
-                            // row, so this block expects the procedure to return at least one row;
-                            // on an empty result, indexing row zero throws, the catch logs the
-                            // error and the method returns null.
+                            // row; an empty result was answered above, so row zero exists.
                             objquoteflowmailerInter.FlowmailerEventID = listquoteflowmailerinter[0].FlowmailerEventID;
                             // Each synthetic entry takes a log ID one and two below the last row's
                             // ID, so the two added rows get IDs that sit next to the real ones
@@ -284,14 +300,14 @@ namespace CalvoVio.Model.Repository
                 {
                     try
                     {
-                        // The date is first parsed with its first three dash-separated parts in
-                        // their given order. If that throws, the first two parts are swapped, so
-                        // "13-05-2024" fails as month 13 and is then read as day 13 of May. A
-                        // string with fewer than three parts fails both times, and the error goes
-                        // on to the outer handler.
+                        // The date is first read as day-month-year with its first three
+                        // dash-separated parts in their given order, or by DateTime.Parse when it
+                        // does not fit that form. If that throws, the first two parts are swapped,
+                        // so "05-13-2024" is then read as day 13 of May. A string with fewer than
+                        // three parts fails both times, and the error goes on to the outer handler.
                         var datearray = quoteinteractionModel.stringReminderDate.Split('-');
                         var stringReminderDateStart = datearray[0] + "-" + datearray[1] + "-" + datearray[2];
-                        quoteinteractionModel.ReminderDate = DateTime.Parse(stringReminderDateStart);
+                        quoteinteractionModel.ReminderDate = DateTime.TryParseExact(stringReminderDateStart, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(stringReminderDateStart);
                     }
                     catch
                     {
