@@ -8,6 +8,7 @@ using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.Linq;
 using System.Data;
 using System.Data.Entity.Validation;
@@ -292,7 +293,7 @@ namespace CalvoVio.Model.Repository
                     {
                         var dateSplit = leadinteractionModel.stringReminderDate.Split('-');
                         var datestr = dateSplit[0] + "-" + dateSplit[1] + "-" + dateSplit[2];
-                        leadinteractionModel.ReminderDate = DateTime.Parse(datestr);
+                        leadinteractionModel.ReminderDate = DateTime.TryParseExact(datestr, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(datestr);
                     }
                     catch
                     {
@@ -489,6 +490,7 @@ namespace CalvoVio.Model.Repository
         {
             try
             {
+                var storedinteraction = dataContext.LeadInteractions.AsNoTracking().Where(l => l.LeadInteractionID == leadinteractionModel.LeadInteractionID).FirstOrDefault();
                 var leadinteractions = new LeadInteraction();
                 leadinteractions.LeadInteractionID = leadinteractionModel.LeadInteractionID;
                 leadinteractions.LeadID = leadinteractionModel.LeadID;
@@ -506,9 +508,17 @@ namespace CalvoVio.Model.Repository
 
                 leadinteractions.FileAttachmentName = leadinteractionModel.FileAttachmentName;
                 
-                leadinteractions.IsFlowmailer = true;
+                leadinteractions.IsFlowmailer = storedinteraction != null ? storedinteraction.IsFlowmailer : true;
 
-                leadinteractions.CreatedAt = DateTime.Now;
+                leadinteractions.CreatedAt = storedinteraction != null ? storedinteraction.CreatedAt : DateTime.Now;
+
+                if (storedinteraction != null)
+                {
+                    leadinteractions.LeadToEmail = storedinteraction.LeadToEmail;
+                    leadinteractions.LeadCCEmail = storedinteraction.LeadCCEmail;
+                    leadinteractions.LeadBCCEmail = storedinteraction.LeadBCCEmail;
+                    leadinteractions.LeadFromEmail = storedinteraction.LeadFromEmail;
+                }
 
                 Update(leadinteractions);
 
