@@ -69,7 +69,6 @@ namespace CalvoVio.Model.Repository
                 mailImporterObj.MailImporterID = mailImporterModel.MailImporterID;
                 mailImporterObj.SubjectFilter = mailImporterModel.SubjectFilter;
                 mailImporterObj.IsActive = mailImporterModel.IsActive;
-                mailImporterObj.CreatedAt = DateTime.Now;
                 mailImporterObj.CreatedUser = mailImporterModel.CreatedUser;
                 mailImporterObj.UpdatedAt = DateTime.Now;
                 mailImporterObj.UpdatedUser = mailImporterModel.UpdatedUser;
