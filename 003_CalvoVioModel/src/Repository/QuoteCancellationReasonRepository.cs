@@ -141,7 +141,7 @@ namespace CalvoVio.Model.Repository
                         quoteCancellationReason.QuoteID = quoteCancellationReasonModel.QuoteID;
                         quoteCancellationReason.QualityQuote = quoteCancellationReasonModel.QualityQuote;
                         quoteCancellationReason.CreatedUser = quoteCancellationReasonModel.CreatedUser;
-                        quoteCancellationReason.CreatedAt = DateTime.Now; 
+                        quoteCancellationReason.UpdatedAt = DateTime.Now;
                         quoteCancellationReason.UpdatedUser = quoteCancellationReasonModel.UpdatedUser;
                         quoteCancellationReason.CancellationReasonID = quoteCancellationReasonModel.CancellationReasonID;
                         
