@@ -193,10 +193,10 @@ namespace CalvoVio.Model.Repository
                 release.IsActive = versionModel.IsActive;
                 release.CreatedUser = versionModel.CreatedUser;
                 release.UpdatedUser = versionModel.UpdatedUser;
-                // CreatedAt is set to the current time on every update, so after an edit it holds
-                // the time of the latest update, not of creation. CreatedUser is also taken from
-                // the model, so callers must send the original creator back.
-                release.CreatedAt = DateTime.Now;
+                // CreatedAt keeps its stored value and UpdatedAt is set to the current time.
+                // CreatedUser is taken from the model, so callers must send the original creator
+                // back.
+                release.UpdatedAt = DateTime.Now;
                 release.IsDeleted = false;
 
                
