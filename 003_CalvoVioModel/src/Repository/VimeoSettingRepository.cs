@@ -61,9 +61,8 @@ namespace CalvoVio.Model.Repository
                 vimeoObj.ClientID = vimeoSettingModel.ClientID;
                 vimeoObj.ClientToken = vimeoSettingModel.ClientToken;
                 vimeoObj.ClientSecret = vimeoSettingModel.ClientSecret;
-                // CreatedAt and CreatedUser are overwritten on every update, so they end up
-                // matching the latest update rather than the row's creation.
-                vimeoObj.CreatedAt = DateTime.Now;
+                // CreatedAt keeps its stored value; CreatedUser is overwritten on every update, so
+                // it ends up matching the latest update rather than the row's creation.
                 vimeoObj.CreatedUser = vimeoSettingModel.CreatedUser;
                 vimeoObj.UpdatedAt = DateTime.Now;
                 vimeoObj.UpdatedUser = vimeoSettingModel.UpdatedUser;
