@@ -179,10 +179,8 @@ namespace CalvoVio.Model.Repository
                 updateobj.Name = workflowModel.Name;
                 updateobj.Description = workflowModel.Description;
                 updateobj.IsActive = workflowModel.IsActive;
-                // CreatedAt is overwritten with the current time on every update, and CreatedUser
-                // is taken from the incoming model, so callers must send the original creator if
-                // it is to be kept.
-                updateobj.CreatedAt = DateTime.Now;
+                // CreatedAt keeps its stored value, and CreatedUser is taken from the incoming
+                // model, so callers must send the original creator if it is to be kept.
                 updateobj.CreatedUser = workflowModel.CreatedUser;
                 updateobj.ExternalReference = workflowModel.ExternalReference;
                 updateobj.UpdatedAt = DateTime.Now;
