@@ -117,9 +117,7 @@ namespace CalvoVio.Model.Repository
                 newRow.WorkflowTaskID = workflowTaskRecordModel.WorkflowTaskID;
                 newRow.UpdatedAt = DateTime.Now;
                 newRow.UpdatedUser = workflowTaskRecordModel.UpdatedUser;
-                // CreatedAt is reset to the current local time on every status change, so it
-                // matches UpdatedAt rather than the original creation time.
-                newRow.CreatedAt = DateTime.Now;
+                // CreatedAt keeps the original creation time.
                 newRow.CreatedUser = workflowTaskRecordModel.CreatedUser;
                 newRow.Source = workflowTaskRecordModel.Source;
                 newRow.PlannedExecutionDateTime = workflowTaskRecordModel.PlannedExecutionDateTime;
