@@ -732,7 +732,6 @@ namespace CalvoVio.Model.Repository
                 user.UserName = userModel.UserName;
                 user.HashedPassword = hashPassword;
                 user.PasswordSaltKey = hashSalt;
-                user.CreatedAt = DateTime.Now;
                 user.UpdatedAt = DateTime.Now;
                 user.EmailAddress = userModel.EmailAddress;
                 user.DisplayName = userModel.DisplayName;
@@ -790,7 +789,6 @@ namespace CalvoVio.Model.Repository
                 User user = dataContext.Users.FirstOrDefault(u => u.UserID == userModel.UserID);
                 user.UserID = userModel.UserID;
                 user.UserName = userModel.UserName;
-                user.CreatedAt = DateTime.Now;
                 user.UpdatedAt = DateTime.Now;
                 user.EmailAddress = userModel.EmailAddress;
                 user.DisplayName = userModel.DisplayName;
