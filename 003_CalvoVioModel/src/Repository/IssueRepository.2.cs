@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
@@ -79,15 +80,16 @@ namespace CalvoVio.Model.Repository
             {
                 if (!string.IsNullOrEmpty(issueModel.strDueDate))
                 {
-                    // The due date is first read with its dash-separated parts in the order given.
-                    // If that parse throws, the first two parts are swapped and it is read again,
-                    // so both "day-month-year" and "month-day-year" inputs can succeed. Only the
+                    // The due date is first read with its dash-separated parts in the order given,
+                    // as day-month-year, or by DateTime.Parse when it does not fit that form. If
+                    // that parse throws, the first two parts are swapped and it is read again, so
+                    // both "day-month-year" and "month-day-year" inputs can succeed. Only the
                     // first three parts are kept and anything after a third dash is dropped.
                     try
                     {
                         var date = issueModel.strDueDate.Split('-');
                         string dateSting = date[0] + '-' + date[1] + '-' + date[2];
-                        issueModel.DueDate = DateTime.Parse(dateSting);
+                        issueModel.DueDate = DateTime.TryParseExact(dateSting, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(dateSting);
                     }
                     catch
                     {
