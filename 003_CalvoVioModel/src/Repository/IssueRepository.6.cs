@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
@@ -31,8 +32,9 @@ namespace CalvoVio.Model.Repository
                     {
                         try
                         {
-                            // The due date is rebuilt from its first three '-' parts and parsed
-                            // with the current culture. If that throws, the first two parts are
+                            // The due date is rebuilt from its first three '-' parts and read as
+                            // day-month-year, or parsed with the current culture when it does not
+                            // fit that form. If that throws, the first two parts are
                             // swapped and parsed again, so both day-first and month-first strings
                             // are accepted. Fewer than three parts, or a string that fails both
                             // ways, throws from the catch block.
@@ -40,7 +42,7 @@ namespace CalvoVio.Model.Repository
                             string dueDate = dateArr[0] + "-" + dateArr[1] + "-" + dateArr[2];
                             // The parsed date is kept on the model and copied to the issue further
                             // down, under the same non-empty check.
-                            issueModel.DueDate = DateTime.Parse(dueDate);
+                            issueModel.DueDate = DateTime.TryParseExact(dueDate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(dueDate);
                         }
                         catch
                         {
