@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Entity;
 using System.Data.Entity.Validation;
+using System.Globalization;
 using System.Linq;
 using CalvoVio.DAL;
 using CalvoVio.DAL.Entity;
@@ -73,7 +74,7 @@ namespace CalvoVio.Model.Repository
                         #region [For Date Format]
                         var date = timerecordModel.stringBookingDate.Split('-');
                         var newdate = date[0] + "-" + date[1] + "-" + date[2];
-                        timerecordModel.BookingDate = DateTime.Parse(newdate);
+                        timerecordModel.BookingDate = DateTime.TryParseExact(newdate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(newdate);
                         #endregion
                     }
                     catch
@@ -162,7 +163,7 @@ namespace CalvoVio.Model.Repository
                         #region [For Date Format]
                         var date = timerecordModel.stringBookingDate.Split('-');
                         var newdate = date[0] + "-" + date[1] + "-" + date[2];
-                        timerecordModel.BookingDate = DateTime.Parse(newdate);
+                        timerecordModel.BookingDate = DateTime.TryParseExact(newdate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(newdate);
                         #endregion
                     }
                     catch
@@ -297,7 +298,7 @@ namespace CalvoVio.Model.Repository
                         #region [For Date Format]
                         var date = bookingDate.Split('-');
                         var newdate = date[0] + "-" + date[1] + "-" + date[2];
-                        newBookingDate = DateTime.Parse(newdate);
+                        newBookingDate = DateTime.TryParseExact(newdate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(newdate);
                         #endregion
                     }
                     catch
@@ -383,7 +384,7 @@ namespace CalvoVio.Model.Repository
                     #region [For Date Format]
                     var date = bookingDate.Split('-');
                     var newdate = date[0] + "-" + date[1] + "-" + date[2];
-                    BookingDate = DateTime.Parse(newdate);
+                    BookingDate = DateTime.TryParseExact(newdate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(newdate);
                     #endregion
                 }
                 catch
@@ -423,7 +424,7 @@ namespace CalvoVio.Model.Repository
                         #region [For Date Format]
                         var date = bookingDate.Split('-');
                         var newdate = date[0] + "-" + date[1] + "-" + date[2];
-                        newBookingDate = DateTime.Parse(newdate);
+                        newBookingDate = DateTime.TryParseExact(newdate, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(newdate);
                         #endregion
                     }
                     catch
