@@ -56,6 +56,13 @@ namespace CalvoVio.Tests
             Assert.Equal(r.Relation + "|" + r.Employee + "|" + r.OpenStatus + "|" + r.QuoteType + "|" + r.Category + "|first",
                 Db.Scalar(string.Format(Q, "concat_ws('|', \"RelationID\", \"EmployeeID\", \"StatusID\", \"QuoteType\", \"QuoteCategoryID\", \"Comments\")"), reference));
             Assert.Equal(1, Int("select count(*) from dbo.\"SourceRecordMappings\" where \"KeyField\" = @p0 and \"SecurityKeyID\" = 141", reply.QuoteID));
+
+            // A quote sent without a Date is stored with the current date.
+            string undated = Service.Unique("q");
+            var request = Request(undated, r.OpenStatus);
+            request.Date = null;
+            Assert.Equal("The Quote was added successfully.", Service.Client().AddQuote(request).CustomMessage);
+            Assert.Equal(DateTime.Today, Db.Scalar(string.Format(Q, "\"Date\"::date"), undated));
         }
 
         [Fact]
@@ -76,6 +83,11 @@ namespace CalvoVio.Tests
             Assert.Equal("second|2024-07-01", Db.Scalar(string.Format(Q, "concat_ws('|', \"Comments\", \"Date\"::date)"), reference));
             Assert.Equal("price", Db.Scalar("select \"CancellationComment\" from dbo.\"QuoteCancellationReasons\" where \"QuoteID\" = @p0 and \"CancellationReasonID\" = @p1", id, r.Reason));
             Assert.Equal(1, Int("select count(*) from dbo.\"SourceRecordMappings\" where \"KeyField\" = @p0 and \"SecurityKeyID\" = 141", id));
+
+            // An update without a StatusID keeps the stored status.
+            Assert.Equal("The Quote was updated successfully.", Update(new QuoteDetailsRequest { ExternalReference = reference, Comments = "third" }));
+            Assert.Equal("third", Db.Scalar(string.Format(Q, "\"Comments\""), reference));
+            Assert.Equal(r.OpenStatus, Int(string.Format(Q, "\"StatusID\""), reference));
         }
 
         [Fact]

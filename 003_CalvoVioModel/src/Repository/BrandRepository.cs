@@ -94,10 +94,9 @@ namespace CalvoVio.Model.Repository
                 }
                 else
                 {
-                    // This filters on IsActive only, not IsDeleted. DeleteBrand clears IsActive
-                    // together with IsDeleted, but UpdateIsDeletedBrand does not, so a brand
-                    // deleted that way stays in this list.
-                    var Brands = dataContext.Brands.Where(brand => brand.IsActive == true).Select(brand => new BrandModel
+                    // This filters on both IsActive and IsDeleted, so a brand deleted through
+                    // UpdateIsDeletedBrand, which leaves IsActive set, is excluded as well.
+                    var Brands = dataContext.Brands.Where(brand => brand.IsActive == true && brand.IsDeleted == false).Select(brand => new BrandModel
                     {
                         BrandID = brand.BrandID,
                         BrandName = brand.BrandName,
@@ -279,11 +278,10 @@ namespace CalvoVio.Model.Repository
                 if (branddata != null)
                 {
                     // This looks the brand up again by the ID that was just found, so it is
-                    // non-null whenever branddata is non-null. The soft-delete branch is then not
-                    // reached, and an existing brand returns false while a missing brand returns
-                    // true.
+                    // non-null whenever branddata is non-null, and the existing brand is
+                    // soft-deleted. A missing brand returns true.
                     var chkBrandUsed = dataContext.Brands.Where(cp => cp.BrandID == branddata.BrandID).FirstOrDefault();
-                    if (chkBrandUsed == null)
+                    if (chkBrandUsed != null)
                     {
                         branddata.IsDeleted = true;
                         branddata.IsActive = false;

@@ -56,7 +56,7 @@ namespace CalvoVio.Model.Repository
             {
                 connectionStringList = new List<ConnectionStringModel>();
                 connectionStringList = (from connectionString in dataContext.ConnectionStrings
-                                        where connectionString.IsActive == true
+                                        where connectionString.IsActive == true && connectionString.IsDeleted == false
                                         select new ConnectionStringModel
                                         {
                                             ConnectionStringID = connectionString.ConnectionStringID,
@@ -219,7 +219,7 @@ namespace CalvoVio.Model.Repository
                 if (connectionStringdata != null)
                 {
                     connectionstringdata1 = (from cp in dataContext.ConnectionStrings where cp.ConnectionStringID == connectionStringdata.ConnectionStringID select cp).FirstOrDefault();
-                    if (connectionstringdata1 == null)
+                    if (connectionstringdata1 != null)
                     {
                         connectionStringdata.IsActive = false;
                         Update(connectionStringdata);

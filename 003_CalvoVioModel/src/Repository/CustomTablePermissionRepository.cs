@@ -36,19 +36,18 @@ namespace CalvoVio.Model.Repository
                 //Allow User Role and Group
                 if (existinguserpermission != null && customTablePermissionModel.UserID != null)
                 {
-                    // An existing row is set to SecuritySettingID 1 whatever value the model
-                    // carries. Only a new row takes the model's SecuritySettingID.
-                    existinguserpermission.SecuritySettingID = 1;
+                    // An existing row takes the model's SecuritySettingID, as a new row does.
+                    existinguserpermission.SecuritySettingID = customTablePermissionModel.SecuritySettingID;
                     Update(existinguserpermission);
                 }
                 else if (existinggrouppermission != null && customTablePermissionModel.GroupID != null)
                 {
-                    existinggrouppermission.SecuritySettingID = 1;
+                    existinggrouppermission.SecuritySettingID = customTablePermissionModel.SecuritySettingID;
                     Update(existinggrouppermission);
                 }
                 else if (existingrolepermission != null && customTablePermissionModel.RoleID != null)
                 {
-                    existingrolepermission.SecuritySettingID = 1;
+                    existingrolepermission.SecuritySettingID = customTablePermissionModel.SecuritySettingID;
                     Update(existingrolepermission);
                 }
                 else
@@ -235,7 +234,7 @@ namespace CalvoVio.Model.Repository
                 var finalresult = assignusersresult.Union(dataContext.Users.Join(dataContext.CustomTablePermissions,
                     users => users.UserID,
                     fp => fp.UserID,
-                    (users, fp) => new { users, fp }).Where(h1 => h1.fp.SecuritySettingID == 2).Select(fa => new UserModel()
+                    (users, fp) => new { users, fp }).Where(h1 => h1.fp.SecuritySettingID == 2 && h1.fp.CustomTableID == CustomTableID).Select(fa => new UserModel()
                     {
                         UserID = fa.users.UserID,
                         UserName = fa.users.UserName,
@@ -353,7 +352,7 @@ namespace CalvoVio.Model.Repository
                 var finalresult = assigngroupresult.Union(dataContext.Groups.Join(dataContext.CustomTablePermissions,
                     groups => groups.GroupID,
                     rp => rp.GroupID,
-                    (groups, rp) => new { groups, rp }).Where(h1 => h1.rp.SecuritySettingID == 2).Select(fa => new GroupModel()
+                    (groups, rp) => new { groups, rp }).Where(h1 => h1.rp.SecuritySettingID == 2 && h1.rp.CustomTableID == CustomTableID).Select(fa => new GroupModel()
                     {
                         GroupID = fa.groups.GroupID,
                         GroupName = fa.groups.GroupName,
@@ -456,7 +455,7 @@ namespace CalvoVio.Model.Repository
                 var finalresult = roleresult.Union(dataContext.Roles.Join(dataContext.CustomTablePermissions,
                     role => role.RoleID,
                     rp => rp.RoleID,
-                    (role, rp) => new { role, rp }).Where(h1 => h1.rp.SecuritySettingID == 2).Select(fa => new RoleModel()
+                    (role, rp) => new { role, rp }).Where(h1 => h1.rp.SecuritySettingID == 2 && h1.rp.CustomTableID == CustomTableID).Select(fa => new RoleModel()
                     {
                         RoleID = fa.role.RoleID,
                         RoleName = fa.role.RoleName,

@@ -43,23 +43,23 @@ namespace CalvoVio.Model.Repository
 
 
                 // The HasValue checks stop a row matched through a null ID from being reused.
-                // Without them, a group grant could re-enable some user's row on the same
+                // Without them, a group grant could update some user's row on the same
                 // dashboard.
                 if (userpermissiondata != null && dashboardpermissionModel.UserID.HasValue)
                 {
-                    // An existing row keeps all its other fields. Only SecuritySettingID is set to
-                    // 1, and the model's own SecuritySettingID is ignored on this path.
-                    userpermissiondata.SecuritySettingID = 1;
+                    // An existing row keeps all its other fields. Only SecuritySettingID changes,
+                    // to the model's own SecuritySettingID, as a new row takes it.
+                    userpermissiondata.SecuritySettingID = dashboardpermissionModel.SecuritySettingID;
                     Update(userpermissiondata);
                 }
                 else if (grouppermissiondata != null && dashboardpermissionModel.GroupID.HasValue)
                 {
-                    grouppermissiondata.SecuritySettingID = 1;
+                    grouppermissiondata.SecuritySettingID = dashboardpermissionModel.SecuritySettingID;
                     Update(grouppermissiondata);
                 }
                 else if (rolepermissiondata != null && dashboardpermissionModel.RoleID .HasValue)
                 {
-                    rolepermissiondata.SecuritySettingID =1;
+                    rolepermissiondata.SecuritySettingID = dashboardpermissionModel.SecuritySettingID;
                     Update(rolepermissiondata);
                 }
                 else
@@ -242,7 +242,7 @@ namespace CalvoVio.Model.Repository
                 IQueryable<UserModel> userlist = from users in dataContext.Users
                                                  join fp in dataContext.DashboardPermissions
                                                   on users.UserID equals fp.UserID
-                                                 where fp.SecuritySettingID == 2
+                                                 where fp.SecuritySettingID == 2 && fp.DashboardConfigurationID == dashboardconfigurationId
                                                  select new UserModel()
                                                  {
                                                      UserID = users.UserID,
@@ -292,7 +292,7 @@ namespace CalvoVio.Model.Repository
                 IQueryable<UserModel> userlist = from users in dataContext.Users
                                                  join cp in dataContext.DashboardPermissions
                                                   on users.UserID equals cp.UserID
-                                                 where cp.SecuritySettingID == 2
+                                                 where cp.SecuritySettingID == 2 && !dashboardConfigurationPermissions.Contains(users.UserID)
                                                  select new UserModel()
                                                  {
                                                      UserID = users.UserID,
@@ -340,12 +340,12 @@ namespace CalvoVio.Model.Repository
                                                        GroupName = x.GroupName
                                                    });
 
-                 // The join is not restricted to this dashboard, so any group with a qualifying
-                 // row on any dashboard is included.
+                 // The join is restricted to this dashboard, so only a group with a qualifying
+                 // row on this dashboard is included.
                  IQueryable<GroupModel> grouplist = from groups in  dataContext.Groups
                                                      join rp in dataContext.DashboardPermissions
                                                     on groups.GroupID equals rp.GroupID 
-                                                       where rp.SecuritySettingID == 2
+                                                       where rp.SecuritySettingID == 2 && rp.DashboardConfigurationID == dashboardconfigurationId
                                                     select new GroupModel()
                                                     {
                                                         GroupID = groups.GroupID,
@@ -391,7 +391,7 @@ namespace CalvoVio.Model.Repository
                   IQueryable<GroupModel> grouplist = from groups in dataContext.Groups
                                                      join rp in dataContext.DashboardPermissions
                                                      on groups.GroupID equals rp.GroupID 
-                                                     where rp.SecuritySettingID == 2
+                                                     where rp.SecuritySettingID == 2 && !dashboardConfigurationPermissiondatas.Contains(groups.GroupID)
                                                      select new GroupModel()
                                                      {
                                                          GroupID = groups.GroupID,
@@ -433,12 +433,12 @@ namespace CalvoVio.Model.Repository
                                                        RoleName = x.RoleName
                                                    });
 
-                // The join matches only on RoleID, so qualifying rows from other dashboards count
-                // too.
+                // The join is restricted to this dashboard, so qualifying rows from other
+                // dashboards do not count.
                 IQueryable<RoleModel> rolelist = from role in dataContext.Roles
                                                  join rp in dataContext.DashboardPermissions
                                                  on role.RoleID equals rp.RoleID
-                                                 where rp.SecuritySettingID == 2
+                                                 where rp.SecuritySettingID == 2 && rp.DashboardConfigurationID == dashboardconfigurationId
                                                  select new RoleModel()
                                                  {
                                                      RoleID = role.RoleID,
@@ -481,7 +481,7 @@ namespace CalvoVio.Model.Repository
                 IQueryable<RoleModel> rolelist = from role in dataContext.Roles
                                                  join rp in dataContext.DashboardPermissions
                                                  on role.RoleID equals rp.RoleID
-                                                 where rp.SecuritySettingID == 2
+                                                 where rp.SecuritySettingID == 2 && !dashboardConfigurationPermissiondatas.Contains(role.RoleID)
                                                  select new RoleModel()
                                                  {
                                                      RoleID =role.RoleID,

@@ -525,6 +525,7 @@ namespace CalvoVio.Model.Repository
 
 
                                     AddNew(leadfile);
+                                    cacheProvider.Remove("GetAllFileByLeadId_" + leadfile.LeadID);
                                     objResponse.LeadFileID = leadfile.LeadFileID;
                                     objResponse.EmailAddress = requestleadfileModel.EmailAddress;
                                     objResponse.CustomMessage = "The File was added successfully.";
@@ -777,6 +778,15 @@ namespace CalvoVio.Model.Repository
                             obj.ErrorType = "Custom";
                             return obj;
                         }
+                    }
+                    else
+                    {
+                        obj.EmailAddress = requestfileModel.EmailAddress;
+                        obj.CustomMessage = "The field 'KeyValue' is required.";
+                        obj.SystemMessage = "";
+                        obj.ActionName = "LeadFileRepository/AddNewLeadFileForWebservice";
+                        obj.ErrorType = "Custom";
+                        return obj;
                     }
                 }
                 else if (requestfileModel.KeyField.ToLower().Contains("externalid"))

@@ -8,6 +8,7 @@ using CalvoVio.Model.Repository.Interface;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Globalization;
 using System.Linq;
 using System.Data;
 using System.Data.Entity.Validation;
@@ -197,9 +198,20 @@ namespace CalvoVio.Model.Repository
                         subject = qut.subject
                     }).ToList();
 
-                    if (resultDataList == null)
+                    if (resultDataList.Count == 0)
                     {
-                        resultDataList = null;
+                        for (var i = 0; i < 2; i++)
+                        {
+                            var newData = new FlowmailerInteractionModel();
+                            newData.ClassName = null;
+                            newData.FlowmailerEventID = "";
+                            newData.FlowmailerMessageLogID = (i + 1);
+                            newData.FlowmailerMessageID = flowmailerMessageID;
+                            newData.ReceivedAt = null;
+                            newData.status = i == 0 ? "PROCESSED" : "SUBMITTED";
+                            resultDataList.Add(newData);
+                        }
+                        return resultDataList;
                     }
 
                     var resultData = resultDataList;
@@ -281,7 +293,7 @@ namespace CalvoVio.Model.Repository
                     {
                         var dateSplit = leadinteractionModel.stringReminderDate.Split('-');
                         var datestr = dateSplit[0] + "-" + dateSplit[1] + "-" + dateSplit[2];
-                        leadinteractionModel.ReminderDate = DateTime.Parse(datestr);
+                        leadinteractionModel.ReminderDate = DateTime.TryParseExact(datestr, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime parsedDate) ? parsedDate : DateTime.Parse(datestr);
                     }
                     catch
                     {
@@ -478,6 +490,7 @@ namespace CalvoVio.Model.Repository
         {
             try
             {
+                var storedinteraction = dataContext.LeadInteractions.AsNoTracking().Where(l => l.LeadInteractionID == leadinteractionModel.LeadInteractionID).FirstOrDefault();
                 var leadinteractions = new LeadInteraction();
                 leadinteractions.LeadInteractionID = leadinteractionModel.LeadInteractionID;
                 leadinteractions.LeadID = leadinteractionModel.LeadID;
@@ -495,9 +508,17 @@ namespace CalvoVio.Model.Repository
 
                 leadinteractions.FileAttachmentName = leadinteractionModel.FileAttachmentName;
                 
-                leadinteractions.IsFlowmailer = true;
+                leadinteractions.IsFlowmailer = storedinteraction != null ? storedinteraction.IsFlowmailer : true;
 
-                leadinteractions.CreatedAt = DateTime.Now;
+                leadinteractions.CreatedAt = storedinteraction != null ? storedinteraction.CreatedAt : DateTime.Now;
+
+                if (storedinteraction != null)
+                {
+                    leadinteractions.LeadToEmail = storedinteraction.LeadToEmail;
+                    leadinteractions.LeadCCEmail = storedinteraction.LeadCCEmail;
+                    leadinteractions.LeadBCCEmail = storedinteraction.LeadBCCEmail;
+                    leadinteractions.LeadFromEmail = storedinteraction.LeadFromEmail;
+                }
 
                 Update(leadinteractions);
 

@@ -28,7 +28,7 @@ namespace CalvoVio.Model.Repository
                 // Only the group IDs are loaded here, so the next query can send them to the
                 // database as a fixed list; if the status has no permission rows, the first half
                 // of the union returns nothing.
-                List<int?> statusPermissions = dataContext.StatusPermissions.Where(statusPermission => statusPermission.StatusID == statusID).Select(statusPermission => statusPermission.GroupID).ToList();
+                List<int?> statusPermissions = dataContext.StatusPermissions.Where(statusPermission => statusPermission.StatusID == statusID && statusPermission.SecurityKeyID == securityKeyId).Select(statusPermission => statusPermission.GroupID).ToList();
 
                 // Union removes duplicate rows, so a group that both matches the status and holds
                 // setting 2 appears once, as does a group joined through several permission rows.
@@ -45,10 +45,10 @@ namespace CalvoVio.Model.Repository
                 )
                 .Union(from groups in dataContext.Groups
                        join rp in dataContext.StatusPermissions on groups.GroupID equals rp.GroupID
-                       where rp.SecuritySettingID == 2
+                       where rp.SecuritySettingID == 2 && rp.StatusID == statusID && rp.SecurityKeyID == securityKeyId
                        select new GroupModel
                        {
-                           // This half ignores statusID and matches permission rows on any status.
+                           // This half matches permission rows of this status and key only.
                            GroupID = groups.GroupID,
                            GroupName = groups.GroupName,
                            CreatedUser = groups.CreatedUser,

@@ -30,7 +30,7 @@ namespace CalvoVio.Model.Repository
                 // query. GroupID is nullable, hence List<int?>; a permission row with a null
                 // GroupID excludes no group.
                 List<int?> statusPermissions = dataContext.StatusPermissions
-                                             .Where(statusPermission => statusPermission.StatusID == statusID)
+                                             .Where(statusPermission => statusPermission.StatusID == statusID && statusPermission.SecurityKeyID == securityKeyId)
                                              .Select(statusPermission => statusPermission.GroupID)
                                              .ToList();
 
@@ -51,8 +51,8 @@ namespace CalvoVio.Model.Repository
                                                     IsDimensionsGroup = groups.IsDimensionsGroup
                                                 });
 
-                // Groups holding security setting 2 on any status are added, not just on statusID.
-                // The securityKeyId parameter is never used here; the 2 is fixed.
+                // Groups holding security setting 2 on any status are added, unless they have a
+                // permission row for this status and key.
                 IQueryable<GroupModel> groupLocalList = 
                         dataContext.Groups.Join
                                                   (
@@ -64,7 +64,7 @@ namespace CalvoVio.Model.Repository
                                                           groups,
                                                           rp
                                                       }
-                                                  ).Where(h => h.rp.SecuritySettingID == 2).Select(h => new GroupModel
+                                                  ).Where(h => h.rp.SecuritySettingID == 2 && !statusPermissions.Contains(h.groups.GroupID)).Select(h => new GroupModel
                                                   {
                                                       GroupID = h.groups.GroupID,
                                                       GroupName = h.groups.GroupName,
