@@ -372,9 +372,9 @@ namespace CalvoVio.Model.Repository
                                     if (addQuoteVersionRequest.QuoteVersionPackages != null)
                                     {
                                         quoteversion.SumPackage = 0;
-                                        foreach (QuoteVersionPackage wsplans in addQuoteVersionRequest.QuoteVersionPackages)
+                                        foreach (QuoteVersionPackage packages in addQuoteVersionRequest.QuoteVersionPackages)
                                         {
-                                            quoteversion.SumPackage = quoteversion.SumPackage + wsplans.PackagePrice;
+                                            quoteversion.SumPackage = quoteversion.SumPackage + packages.PackagePrice;
                                         }
                                     }
                                     else
