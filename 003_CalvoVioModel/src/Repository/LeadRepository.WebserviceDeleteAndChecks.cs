@@ -259,12 +259,12 @@ namespace CalvoVio.Model.Repository
                 if (leadid != 0)
                 {
                     var leadFile = dataContext.LeadFiles.Where(p => p.LeadID == leadid).FirstOrDefault();
-                    var leadlnt = dataContext.LeadInteractions.Where(t => t.LeadID == leadid).FirstOrDefault();
+                    var leadInteraction = dataContext.LeadInteractions.Where(t => t.LeadID == leadid).FirstOrDefault();
 
                     // A lead counts as locked once it has at least one file or one interaction.
                     // True means "cannot be deleted". False is returned both for a deletable lead
                     // and for a reference that matches no lead.
-                    if (leadFile == null && leadlnt == null)
+                    if (leadFile == null && leadInteraction == null)
                     {
                         isDelete = false;
                     }
