@@ -12,7 +12,7 @@ namespace CalvoVio.Tests
     /// </summary>
     public class QuoteTests
     {
-        private const string Q = "select {0} from dbo.\"Quotes\" where \"ExternalReference\" = @p0";
+        private const string Quote = "select {0} from dbo.\"Quotes\" where \"ExternalReference\" = @p0";
 
         /// <summary>Reference data a quote points at; the relations come from the service's AddRelation.</summary>
         private class Refs
@@ -52,9 +52,9 @@ namespace CalvoVio.Tests
             var reply = Add(reference, r.OpenStatus, codes: r.ResponseCode);
 
             Assert.Equal("The Quote was added successfully.", reply.CustomMessage);
-            Assert.Equal(reply.QuoteID, Int(string.Format(Q, "\"QuoteID\""), reference));
+            Assert.Equal(reply.QuoteID, Int(string.Format(Quote, "\"QuoteID\""), reference));
             Assert.Equal(r.Relation + "|" + r.Employee + "|" + r.OpenStatus + "|" + r.QuoteType + "|" + r.Category + "|first",
-                Db.Scalar(string.Format(Q, "concat_ws('|', \"RelationID\", \"EmployeeID\", \"StatusID\", \"QuoteType\", \"QuoteCategoryID\", \"Comments\")"), reference));
+                Db.Scalar(string.Format(Quote, "concat_ws('|', \"RelationID\", \"EmployeeID\", \"StatusID\", \"QuoteType\", \"QuoteCategoryID\", \"Comments\")"), reference));
             Assert.Equal(1, Int("select count(*) from dbo.\"SourceRecordMappings\" where \"KeyField\" = @p0 and \"SecurityKeyID\" = 141", reply.QuoteID));
 
             // A quote sent without a Date is stored with the current date.
@@ -62,7 +62,7 @@ namespace CalvoVio.Tests
             var request = Request(undated, r.OpenStatus);
             request.Date = null;
             Assert.Equal("The Quote was added successfully.", Service.Client().AddQuote(request).CustomMessage);
-            Assert.Equal(DateTime.Today, Db.Scalar(string.Format(Q, "\"Date\"::date"), undated));
+            Assert.Equal(DateTime.Today, Db.Scalar(string.Format(Quote, "\"Date\"::date"), undated));
         }
 
         [Fact]
@@ -80,14 +80,14 @@ namespace CalvoVio.Tests
             });
 
             Assert.Equal("The Quote was updated successfully.", reply.CustomMessage);
-            Assert.Equal("second|2024-07-01", Db.Scalar(string.Format(Q, "concat_ws('|', \"Comments\", \"Date\"::date)"), reference));
+            Assert.Equal("second|2024-07-01", Db.Scalar(string.Format(Quote, "concat_ws('|', \"Comments\", \"Date\"::date)"), reference));
             Assert.Equal("price", Db.Scalar("select \"CancellationComment\" from dbo.\"QuoteCancellationReasons\" where \"QuoteID\" = @p0 and \"CancellationReasonID\" = @p1", id, r.Reason));
             Assert.Equal(1, Int("select count(*) from dbo.\"SourceRecordMappings\" where \"KeyField\" = @p0 and \"SecurityKeyID\" = 141", id));
 
             // An update without a StatusID keeps the stored status.
             Assert.Equal("The Quote was updated successfully.", Update(new QuoteDetailsRequest { ExternalReference = reference, Comments = "third" }));
-            Assert.Equal("third", Db.Scalar(string.Format(Q, "\"Comments\""), reference));
-            Assert.Equal(r.OpenStatus, Int(string.Format(Q, "\"StatusID\""), reference));
+            Assert.Equal("third", Db.Scalar(string.Format(Quote, "\"Comments\""), reference));
+            Assert.Equal(r.OpenStatus, Int(string.Format(Quote, "\"StatusID\""), reference));
         }
 
         [Fact]
@@ -99,7 +99,7 @@ namespace CalvoVio.Tests
             var reply = Service.Client().DeleteQuote(new DeleteQuoteRequest { ExternalReference = reference });
 
             Assert.Equal("The Quote was deleted successfully.", reply.CustomMessage);
-            Assert.Equal(0, Int(string.Format(Q, "count(*)"), reference));
+            Assert.Equal(0, Int(string.Format(Quote, "count(*)"), reference));
         }
 
         [Fact]
@@ -110,7 +110,7 @@ namespace CalvoVio.Tests
 
             Assert.Equal("An ExternalReference is required.", Add(" ", null).CustomMessage);
             Assert.Equal("There already exists a Quote for this\u00A0ExternalReference.", Add(reference, null).CustomMessage);
-            Assert.Equal(1, Int(string.Format(Q, "count(*)"), reference));
+            Assert.Equal(1, Int(string.Format(Quote, "count(*)"), reference));
         }
 
         [Fact]
@@ -133,7 +133,7 @@ namespace CalvoVio.Tests
                 Assert.Equal(c.Key, reply.CustomMessage);
                 Assert.Equal("Custom", reply.ErrorType);
             }
-            Assert.Equal(0, Int(string.Format(Q, "count(*)"), reference));
+            Assert.Equal(0, Int(string.Format(Quote, "count(*)"), reference));
         }
 
         [Fact]
@@ -149,7 +149,7 @@ namespace CalvoVio.Tests
             // The relation exists, but it is not of the employee relation type.
             Assert.Equal("This Employee External Reference is not available in the database.", Update(new QuoteDetailsRequest { ExternalReference = reference, EmployeeExternalReference = r.RelationRef }));
             Assert.Equal("This StatusID is not available in the database.", Update(new QuoteDetailsRequest { ExternalReference = reference, StatusID = r.OtherModuleStatus }));
-            Assert.Equal("first", Db.Scalar(string.Format(Q, "\"Comments\""), reference));
+            Assert.Equal("first", Db.Scalar(string.Format(Quote, "\"Comments\""), reference));
         }
 
         [Fact]
@@ -175,7 +175,7 @@ namespace CalvoVio.Tests
             Assert.Equal("An CancellationReasonId is required.", Update(new QuoteDetailsRequest { ExternalReference = reference, StatusID = r.LostStatus }));
             Assert.Equal("The update was not applied because no Cancellation Reason was added", Update(new QuoteDetailsRequest { ExternalReference = reference, StatusID = r.LostStatus, CancellationReasonID = -1 }));
             Assert.Equal("he update was not applied because a cancellation comment is required.", Update(new QuoteDetailsRequest { ExternalReference = reference, StatusID = r.LostStatus, CancellationReasonID = r.ReasonNeedingComment }));
-            Assert.Equal(r.OpenStatus, Int(string.Format(Q, "\"StatusID\""), reference));
+            Assert.Equal(r.OpenStatus, Int(string.Format(Quote, "\"StatusID\""), reference));
             Assert.Equal(0, Int("select count(*) from dbo.\"QuoteCancellationReasons\" where \"QuoteID\" = @p0", id));
         }
 
@@ -188,7 +188,7 @@ namespace CalvoVio.Tests
             Assert.Equal("An ExternalReference is required.", Delete(""));
             Assert.Equal("This Quote does not yet exist. The ExternalReference can't be found.", Delete(Service.Unique("none")));
             Assert.Equal("This Quote can no longer be deleted.", Delete(used));
-            Assert.Equal(1, Int(string.Format(Q, "count(*)"), used));
+            Assert.Equal(1, Int(string.Format(Quote, "count(*)"), used));
         }
 
         private static QuoteDetailsRequest Request(string reference, int? status)
