@@ -13,7 +13,7 @@ using Xunit;
 namespace CalvoVio.Tests
 {
     /// <summary>
-    /// Issue 10: the credentials check (UserRepository.GetWebServiceUserLogin) and the call log
+    /// The credentials check (UserRepository.GetWebServiceUserLogin) and the call log
     /// (CustomMessageInspector, WebServiceLogRepository, ErrorLogHandling.SaveWebServiceLog) on every
     /// operation. Each call carries its own X-Forwarded-For value, which the service logs as the
     /// caller's address (CommanHelper.GetIPAddress), so the rows of that call can be found.
@@ -25,7 +25,7 @@ namespace CalvoVio.Tests
         [Fact]
         public void GoodCredentialsPassAndTheCallsLogRowIsCompleted()
         {
-            string caller = Service.Unique("job10");
+            string caller = Service.Unique("caller");
             var client = Service.Client();
             ResponseWebserviceModel reply;
             using (new OperationContextScope((IContextChannel)client))
@@ -68,7 +68,7 @@ namespace CalvoVio.Tests
         /// </summary>
         private static void AssertRejected(string header, string message)
         {
-            string caller = Service.Unique("job10");
+            string caller = Service.Unique("caller");
             string envelope = "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Header>" + header + "</s:Header>"
                 + "<s:Body><DeleteQuote xmlns=\"\"><DeleteQuoteDetail><ExternalReference>" + Service.Unique("Q") + "</ExternalReference></DeleteQuoteDetail></DeleteQuote></s:Body></s:Envelope>";
             var request = (HttpWebRequest)WebRequest.Create(Service.Url);
