@@ -97,7 +97,7 @@ namespace CalvoVio.Model.Repository
                                                 {
                                                     if (record1.Value != null)
                                                     {
-                                                        dbValue = "' " + ((DateTime)Convert.ToDateTime(record1.Value)).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + " '" + ",";
+                                                        dbValue = "' " + Convert.ToDateTime(record1.Value).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + " '" + ",";
                                                         dbValue = dbValue.Replace("mrt", "Mar").Replace("mei", "May").Replace("okt", "Oct");
                                                     }
                                                     else
@@ -159,7 +159,7 @@ namespace CalvoVio.Model.Repository
                                                     {
                                                         if (record1.Value != "NULL")
                                                         {
-                                                            dbValue = ((decimal)Convert.ToDecimal(record1.Value)).ToString(CultureInfo.InvariantCulture) + ",";
+                                                            dbValue = Convert.ToDecimal(record1.Value).ToString(CultureInfo.InvariantCulture) + ",";
                                                         }
                                                         else
                                                         {
