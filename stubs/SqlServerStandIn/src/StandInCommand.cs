@@ -243,8 +243,7 @@ namespace CalvoVio.SqlServerStandIn
         public static DbParameter Clone(DbParameter p)
         {
             if (p is ICloneable c) return (DbParameter)c.Clone();
-            var n = new NpgsqlParameter { ParameterName = p.ParameterName, DbType = p.DbType, Value = p.Value, Direction = p.Direction, Size = p.Size, IsNullable = p.IsNullable };
-            return n;
+            return new NpgsqlParameter { ParameterName = p.ParameterName, DbType = p.DbType, Value = p.Value, Direction = p.Direction, Size = p.Size, IsNullable = p.IsNullable };
         }
 
         public static NpgsqlParameter ToNpgsql(DbParameter p)

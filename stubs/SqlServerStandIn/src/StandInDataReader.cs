@@ -27,8 +27,7 @@ namespace CalvoVio.SqlServerStandIn
 
         public override object GetValue(int ordinal)
         {
-            object v = inner.GetValue(ordinal);
-            return Convert(v, Expected(ordinal));
+            return Convert(inner.GetValue(ordinal), Expected(ordinal));
         }
 
         internal static object Convert(object v, Type t)
