@@ -5,7 +5,7 @@
 #   2. creates the role and database (calvovio / calvovio, database calvovio);
 #   3. creates the tables from the EF model (EF's DDL for CalvoVio.DAL.CalvoVioDBContext through the
 #      stand-in: stubs/SqlServerStandIn/tool, run with mono) and the stand-in's setup SQL;
-#   4. loads 001_CalvoVioDALEntity/Database/*.sql: the functions, then seed.sql last.
+#   4. loads CalvoVio.DAL/Database/*.sql: the functions, then seed.sql last.
 # Steps 3 and 4 run one setup at a time (a lock file) and take no table lock where nothing is
 # missing: each statement commits on its own and the schema tool alters only what is missing.
 set -euo pipefail
@@ -89,7 +89,7 @@ mono "$TOOL" create
 
 # 4. functions and seed ---------------------------------------------------------------------------
 export PGPASSWORD="$DB_PASSWORD"
-DB_SQL="$ROOT/001_CalvoVioDALEntity/Database"
+DB_SQL="$ROOT/CalvoVio.DAL/Database"
 for f in $(ls "$DB_SQL"/*.sql | sort); do
     [ "$(basename "$f")" = seed.sql ] && continue
     log "loading $(basename "$f")"

@@ -10,7 +10,7 @@
 set -euo pipefail
 
 REPO="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
-WEB_PROJECT="${WEB_PROJECT:-$REPO/002_CalvoVioWebservice/CalvoVio.Webservice.csproj}"
+WEB_PROJECT="${WEB_PROJECT:-$REPO/CalvoVio.Webservice/CalvoVio.Webservice.csproj}"
 WEB_DIR="$(cd "$(dirname "$WEB_PROJECT")" && pwd)"
 RUN_DIR="${RUN_DIR:-$REPO/run}"
 SITE="$RUN_DIR/site"

@@ -17,7 +17,7 @@ namespace CalvoVio.Tests
     {
         // The start command serves it on 127.0.0.1:8080; CALVOVIO_SERVICE_URL points elsewhere.
         public static readonly string Url = Environment.GetEnvironmentVariable("CALVOVIO_SERVICE_URL") ?? "http://127.0.0.1:8080/CalvoVioWebService.svc/soap";
-        // The seed user (001_CalvoVioDALEntity/Database/seed.sql).
+        // The seed user (CalvoVio.DAL/Database/seed.sql).
         public const string UserName = "webservice@example.com";
         public const string Password = "Zalvevia#2024";
 
