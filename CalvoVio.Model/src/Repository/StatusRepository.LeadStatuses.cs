@@ -5,7 +5,6 @@ using CalvoVio.Model.Repository.Interface;
 using CalvoVio.ErrorHanddling;
 using System;
 using System.Collections.Generic;
-using System.Collections.Concurrent;
 using System.Linq;
 using CalvoVio.Model.Helper;
 using System.Data.Entity.Validation;
@@ -31,9 +30,8 @@ namespace CalvoVio.Model.Repository
                 var DisableCacheByKey = System.Configuration.ConfigurationManager.AppSettings.Get("DisableCacheByKey");
                 // The cached entry holds one list per SessionHelper.UserID, so each user gets
                 // their own list until it expires or the entry is removed.
-                var userLists = cacheProvider.Get(cacheKey) as ConcurrentDictionary<int, List<StatusModel>>;
-                List<StatusModel> cachedModel = null;
-                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out cachedModel))
+                List<StatusModel> cachedModel = GetCachedUserStatusses(cacheKey);
+                if (cachedModel != null)
                 {
                     model = cachedModel;
                 }
@@ -79,14 +77,7 @@ namespace CalvoVio.Model.Repository
                     // DisableCacheByKey setting contains this key. The check ignores case and
                     // matches substrings. An entry lives 1440 minutes, which is 24 hours.
                     if ((!disablecache) && (!DisableCacheByKey.ToLower().Contains(cacheKey.ToLower())))
-                    {
-                        if (userLists == null)
-                        {
-                            userLists = new ConcurrentDictionary<int, List<StatusModel>>();
-                            cacheProvider.Set(cacheKey, userLists, 1440);
-                        }
-                        userLists[SessionHelper.UserID] = model;
-                    }
+                        SetCachedUserStatusses(cacheKey, model);
                 }
 
                 return model;
@@ -113,9 +104,8 @@ namespace CalvoVio.Model.Repository
                 bool disablecache = CommanMethods.IsDisableCache();
                 var DisableCacheByKey = System.Configuration.ConfigurationManager.AppSettings.Get("DisableCacheByKey");
                 // One list per SessionHelper.UserID, as in GetAllLeadStatusses.
-                var userLists = cacheProvider.Get(cacheKey) as ConcurrentDictionary<int, List<StatusModel>>;
-                List<StatusModel> cachedModel = null;
-                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out cachedModel))
+                List<StatusModel> cachedModel = GetCachedUserStatusses(cacheKey);
+                if (cachedModel != null)
                 {
                     model = cachedModel;
                 }
@@ -155,14 +145,7 @@ namespace CalvoVio.Model.Repository
                     // This key differs from GetAllLeadStatusses, so the two lists are cached and
                     // disabled separately.
                     if ((!disablecache) && (!DisableCacheByKey.ToLower().Contains(cacheKey.ToLower())))
-                    {
-                        if (userLists == null)
-                        {
-                            userLists = new ConcurrentDictionary<int, List<StatusModel>>();
-                            cacheProvider.Set(cacheKey, userLists, 1440);
-                        }
-                        userLists[SessionHelper.UserID] = model;
-                    }
+                        SetCachedUserStatusses(cacheKey, model);
                 }
 
                 return model;

@@ -4,7 +4,6 @@ using CalvoVio.ErrorHanddling;
 using CalvoVio.Model.DTO;
 using CalvoVio.Model.Repository.Interface;
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
@@ -30,10 +29,8 @@ namespace CalvoVio.Model.Repository
                 // filters again. The key must stay identical to the one removed in
                 // UpdateIsDeletedStatus, or a deleted status will keep appearing until the entry
                 // expires.
-                string userKey = Convert.ToString(Model.Helper.SessionHelper.UserID);
-                ConcurrentDictionary<string, List<StatusModel>> byUser = cacheProvider.IsSet(stringcache) ? cacheProvider.Get(stringcache) as ConcurrentDictionary<string, List<StatusModel>> : null;
-                List<StatusModel> cached;
-                if (byUser != null && byUser.TryGetValue(userKey, out cached))
+                List<StatusModel> cached = GetCachedUserStatusses(stringcache);
+                if (cached != null)
                 {
                     // The entry holds one list per user id, each built by ToList below, so both
                     // must stay the same type.
@@ -87,12 +84,7 @@ namespace CalvoVio.Model.Repository
                     {
                         // The entry is stored for 1440 minutes, which is one day. It is removed
                         // early only by the cache clearing in UpdateIsDeletedStatus.
-                        if (byUser == null)
-                        {
-                            byUser = new ConcurrentDictionary<string, List<StatusModel>>();
-                            cacheProvider.Set(stringcache, byUser, 1440);
-                        }
-                        byUser[userKey] = (List<StatusModel>)lstStatus;
+                        SetCachedUserStatusses(stringcache, (List<StatusModel>)lstStatus);
                     }
                     return lstStatus;
                 }
@@ -120,10 +112,8 @@ namespace CalvoVio.Model.Repository
                 stringcache = "GetAllIssueTrackerStatusses";
                 bool IsdisableCache = CommanMethods.IsDisableCache();
                 string disablecachebykey = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                string userKey = Convert.ToString(Model.Helper.SessionHelper.UserID);
-                ConcurrentDictionary<string, List<StatusModel>> byUser = cacheProvider.IsSet(stringcache) ? cacheProvider.Get(stringcache) as ConcurrentDictionary<string, List<StatusModel>> : null;
-                List<StatusModel> cached;
-                if (byUser != null && byUser.TryGetValue(userKey, out cached))
+                List<StatusModel> cached = GetCachedUserStatusses(stringcache);
+                if (cached != null)
                 {
                     lstStatus = cached;
 
@@ -167,12 +157,7 @@ namespace CalvoVio.Model.Repository
                     // own key.
                     if (!IsdisableCache && !(!String.IsNullOrEmpty(disablecachebykey) && disablecachebykey.ToLower().Contains(stringcache.ToLower())))
                     {
-                        if (byUser == null)
-                        {
-                            byUser = new ConcurrentDictionary<string, List<StatusModel>>();
-                            cacheProvider.Set(stringcache, byUser, 1440);
-                        }
-                        byUser[userKey] = (List<StatusModel>)lstStatus;
+                        SetCachedUserStatusses(stringcache, (List<StatusModel>)lstStatus);
                     }
                     return lstStatus;
                 }
@@ -199,10 +184,8 @@ namespace CalvoVio.Model.Repository
                 stringcache = "GetAllIsFinalIssueTrackerStatusses";
                 bool IsdisableCache = CommanMethods.IsDisableCache();
                 string disablecachebykey = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                string userKey = Convert.ToString(Model.Helper.SessionHelper.UserID);
-                ConcurrentDictionary<string, List<StatusModel>> byUser = cacheProvider.IsSet(stringcache) ? cacheProvider.Get(stringcache) as ConcurrentDictionary<string, List<StatusModel>> : null;
-                List<StatusModel> cached;
-                if (byUser != null && byUser.TryGetValue(userKey, out cached))
+                List<StatusModel> cached = GetCachedUserStatusses(stringcache);
+                if (cached != null)
                 {
                     lstStatus = cached;
 
@@ -243,12 +226,7 @@ namespace CalvoVio.Model.Repository
                     // "GetAllIsFinalIssueTrackerStatusses".
                     if (!IsdisableCache && !(!String.IsNullOrEmpty(disablecachebykey) && disablecachebykey.ToLower().Contains(stringcache.ToLower())))
                     {
-                        if (byUser == null)
-                        {
-                            byUser = new ConcurrentDictionary<string, List<StatusModel>>();
-                            cacheProvider.Set(stringcache, byUser, 1440);
-                        }
-                        byUser[userKey] = (List<StatusModel>)lstStatus;
+                        SetCachedUserStatusses(stringcache, (List<StatusModel>)lstStatus);
                     }
                     return lstStatus;
                 }

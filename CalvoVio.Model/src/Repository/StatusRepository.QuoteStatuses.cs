@@ -6,7 +6,6 @@ using CalvoVio.Model.DTO;
 using CalvoVio.Model.Helper;
 using CalvoVio.Model.Repository.Interface;
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
@@ -29,8 +28,8 @@ namespace CalvoVio.Model.Repository
                 string key = "GetAllQuoteStatusses";
                 bool IsDisableCache = CommanMethods.IsDisableCache();
                 string cacheKeys = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                var userLists = cacheProvider.Get(key) as ConcurrentDictionary<int, List<StatusModel>>;
-                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out statusses))
+                statusses = GetCachedUserStatusses(key);
+                if (statusses != null)
                 {
                     return statusses;
                 }
@@ -61,12 +60,7 @@ namespace CalvoVio.Model.Repository
 
                 if (IsDisableCache == false && !cacheKeys.ToLower().Contains(key.ToLower()))
                 {
-                    if (userLists == null)
-                    {
-                        userLists = new ConcurrentDictionary<int, List<StatusModel>>();
-                        cacheProvider.Set(key, userLists, 1440);
-                    }
-                    userLists[SessionHelper.UserID] = statusses;
+                    SetCachedUserStatusses(key, statusses);
                 }
                 return statusses;
             }
@@ -97,8 +91,8 @@ namespace CalvoVio.Model.Repository
                 // The lists are cached per user id inside the one entry under the key that the
                 // status edits clear, so each user gets the list built for that user until it
                 // expires or is cleared.
-                var userLists = cacheProvider.Get(key) as ConcurrentDictionary<int, List<StatusModel>>;
-                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out statusses))
+                statusses = GetCachedUserStatusses(key);
+                if (statusses != null)
                 {
                     return statusses;
                 }
@@ -140,12 +134,7 @@ namespace CalvoVio.Model.Repository
                 if (IsDisableCache == false && !cacheKeys.ToLower().Contains(key.ToLower()))
                 {
                     // The expiry is 1440, which is one day if the unit is minutes.
-                    if (userLists == null)
-                    {
-                        userLists = new ConcurrentDictionary<int, List<StatusModel>>();
-                        cacheProvider.Set(key, userLists, 1440);
-                    }
-                    userLists[SessionHelper.UserID] = statusses;
+                    SetCachedUserStatusses(key, statusses);
                 }
                 return statusses;
 
@@ -175,8 +164,8 @@ namespace CalvoVio.Model.Repository
                 key = "GetAllIsFinalSalesStatusses";
                 bool IsDisableCache = CommanMethods.IsDisableCache();
                 string cacheKeys = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                var userLists = cacheProvider.Get(key) as ConcurrentDictionary<int, List<StatusModel>>;
-                if (userLists != null && userLists.TryGetValue(SessionHelper.UserID, out statusses))
+                statusses = GetCachedUserStatusses(key);
+                if (statusses != null)
                 {
                     return statusses;
                 }
@@ -209,12 +198,7 @@ namespace CalvoVio.Model.Repository
 
                 if (IsDisableCache == false && !cacheKeys.ToLower().Contains(key.ToLower()))
                 {
-                    if (userLists == null)
-                    {
-                        userLists = new ConcurrentDictionary<int, List<StatusModel>>();
-                        cacheProvider.Set(key, userLists, 1440);
-                    }
-                    userLists[SessionHelper.UserID] = statusses;
+                    SetCachedUserStatusses(key, statusses);
                 }
                 return statusses;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using CalvoVio.DAL;
@@ -320,5 +321,34 @@ namespace CalvoVio.Model.Repository
             }
         }
         #endregion
+
+        /// <summary>
+        /// The session user's list from the cached entry under key, or null. The entry holds one
+        /// list per user id, so removing the key clears every user's list.
+        /// </summary>
+        private List<StatusModel> GetCachedUserStatusses(string key)
+        {
+            var userLists = cacheProvider.Get(key) as ConcurrentDictionary<int, List<StatusModel>>;
+            List<StatusModel> statusses = null;
+            if (userLists != null)
+            {
+                userLists.TryGetValue(Helper.SessionHelper.UserID, out statusses);
+            }
+            return statusses;
+        }
+
+        /// <summary>
+        /// Stores the session user's list in the entry under key; a new entry lives 1440 minutes.
+        /// </summary>
+        private void SetCachedUserStatusses(string key, List<StatusModel> statusses)
+        {
+            var userLists = cacheProvider.Get(key) as ConcurrentDictionary<int, List<StatusModel>>;
+            if (userLists == null)
+            {
+                userLists = new ConcurrentDictionary<int, List<StatusModel>>();
+                cacheProvider.Set(key, userLists, 1440);
+            }
+            userLists[Helper.SessionHelper.UserID] = statusses;
+        }
     }
 }
