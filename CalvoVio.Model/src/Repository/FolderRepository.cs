@@ -236,7 +236,7 @@ namespace CalvoVio.Model.Repository
                                     foldermainpath = foldermodel.FolderPath + folderModel.FolderName + "\\";
                                     folderfullPath = folderuncPath + folderModel.FolderName + "\\";
                                     EnsureWithinFolder(portallayoutconfigurationmodel.FolderUNCPath, folderfullPath);
-                                    MoveFolder(portallayoutconfigurationmodel.FolderUNCPath, oldFolderPath, folderfullPath);
+                                    SynergyPortalFolderRepository.MoveExistingFolder(portallayoutconfigurationmodel.FolderUNCPath, oldFolderPath, folderfullPath);
                                     if (!Directory.Exists(folderfullPath))
                                     {
                                         Directory.CreateDirectory(folderfullPath);
@@ -251,7 +251,7 @@ namespace CalvoVio.Model.Repository
                                     foldermainpath = foldermodel.FolderPath + folderModel.FolderName + "\\";
                                     folderfullPath = folderuncPath + folderModel.FolderName + "\\";
                                     EnsureWithinFolder(portallayoutconfigurationmodel.FolderUNCPath, folderfullPath);
-                                    MoveFolder(portallayoutconfigurationmodel.FolderUNCPath, oldFolderPath, folderfullPath);
+                                    SynergyPortalFolderRepository.MoveExistingFolder(portallayoutconfigurationmodel.FolderUNCPath, oldFolderPath, folderfullPath);
                                     if (!Directory.Exists(folderfullPath))
                                     {
                                         Directory.CreateDirectory(folderfullPath);
@@ -269,7 +269,7 @@ namespace CalvoVio.Model.Repository
                             // check behaves the same either way.
                             folderfullPath = portallayoutconfigurationmodel.FolderUNCPath + folderModel.FolderName;
                             EnsureWithinFolder(portallayoutconfigurationmodel.FolderUNCPath, folderfullPath);
-                            MoveFolder(portallayoutconfigurationmodel.FolderUNCPath, oldFolderPath, folderfullPath);
+                            SynergyPortalFolderRepository.MoveExistingFolder(portallayoutconfigurationmodel.FolderUNCPath, oldFolderPath, folderfullPath);
                             if (!Directory.Exists(folderfullPath))
                             {
                                 Directory.CreateDirectory(folderfullPath);
@@ -710,24 +710,6 @@ namespace CalvoVio.Model.Repository
                 throw ex;
             }
             return parentfolderlist;
-        }
-
-        /// <summary>
-        /// Moves the folder's old directory, with its contents, to the new path when the old
-        /// directory exists and the new path does not.
-        /// </summary>
-        private static void MoveFolder(string basePath, string oldFolderPath, string newFolderPath)
-        {
-            if (string.IsNullOrEmpty(oldFolderPath) || oldFolderPath.Trim('\\').Length == 0)
-            {
-                return;
-            }
-            string oldFullPath = (basePath + oldFolderPath).TrimEnd('\\', '/');
-            string newFullPath = newFolderPath.TrimEnd('\\', '/');
-            if (Directory.Exists(oldFullPath) && !Directory.Exists(newFullPath))
-            {
-                Directory.Move(oldFullPath, newFullPath);
-            }
         }
 
         /// <summary>

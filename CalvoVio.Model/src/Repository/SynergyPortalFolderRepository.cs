@@ -426,15 +426,14 @@ namespace CalvoVio.Model.Repository
         /// Moves the folder's existing directory, with its contents, to the new path when the
         /// stored path names a directory that exists and the new path does not exist yet.
         /// </summary>
-        private static void MoveExistingFolder(string basePath, string oldFolderDBPath, string newFolderPath)
+        internal static void MoveExistingFolder(string basePath, string oldFolderDBPath, string newFolderPath)
         {
             if (string.IsNullOrEmpty(oldFolderDBPath) || oldFolderDBPath.Trim('\\').Length == 0)
             {
                 return;
             }
-            char[] separators = { System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar };
-            string oldFolderPath = (basePath + oldFolderDBPath).TrimEnd(separators);
-            string newPath = newFolderPath.TrimEnd(separators);
+            string oldFolderPath = (basePath + oldFolderDBPath).TrimEnd('\\', '/');
+            string newPath = newFolderPath.TrimEnd('\\', '/');
             if (System.IO.Directory.Exists(oldFolderPath) && !System.IO.Directory.Exists(newPath))
             {
                 System.IO.Directory.Move(oldFolderPath, newPath);
