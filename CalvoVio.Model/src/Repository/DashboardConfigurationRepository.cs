@@ -313,6 +313,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string data = null;
                         string strSQLQuery = null;
+                        var sqlParameters = new List<SqlParameter>();
                         Connection.Open();
                         if (!string.IsNullOrEmpty(valquery))
                         {
@@ -347,7 +348,7 @@ namespace CalvoVio.Model.Repository
                                 }
                                 else if (assignParameterList[i].Type == 4)
                                 {
-                                    valquery = valquery.Replace(paramName, assignParameterList[i].DefaultValue);
+                                    sqlParameters.Add(new SqlParameter(paramName, assignParameterList[i].DefaultValue));
                                 }
                             }
                             if (assignParameterList.Count == 0)
@@ -360,6 +361,7 @@ namespace CalvoVio.Model.Repository
                             data = strSQLQuery;
                         }
                         var cmd = new SqlCommand(data, Connection);
+                        cmd.Parameters.AddRange(sqlParameters.ToArray());
                         Dictionary<string, string> row;
                         var tableRows = new List<Dictionary<string, string>>();
                         SqlDataReader dr = cmd.ExecuteReader();
@@ -401,6 +403,7 @@ namespace CalvoVio.Model.Repository
                     {
                         string data = null;
                         string strSQLQuery = null;
+                        var sqlParameters = new List<SqlParameter>();
                         Connection.Open();
                         if (!string.IsNullOrEmpty(valquery))
                         {
@@ -435,7 +438,7 @@ namespace CalvoVio.Model.Repository
                                 }
                                 else if (assignParameterList[i].Type == 4)
                                 {
-                                    valquery = valquery.Replace(paramName, assignParameterList[i].DefaultValue);
+                                    sqlParameters.Add(new SqlParameter(paramName, assignParameterList[i].DefaultValue));
                                 }
                             }
                             if (assignParameterList.Count == 0)
@@ -448,6 +451,7 @@ namespace CalvoVio.Model.Repository
                             data = string.Format(strSQLQuery);
                         }
                         var cmd = new SqlCommand(data, Connection);
+                        cmd.Parameters.AddRange(sqlParameters.ToArray());
                         Dictionary<string, string> row;
                         var tableRows = new List<Dictionary<string, string>>();
                         SqlDataReader dr = cmd.ExecuteReader();
