@@ -121,6 +121,7 @@ namespace CalvoVio.Tests
 
             Assert.Equal(Added, client.AddFile(Request("LeadID", leadId, name)).CustomMessage);
             Assert.Equal("The DocumentName Already Exist.", client.AddFile(Request("LeadID", leadId, name)).CustomMessage);
+            Assert.Equal("The field 'DocumentName' is not a valid file name.", client.AddFile(Request("LeadID", leadId, "../" + name)).CustomMessage);
             Assert.Equal("The field 'DocumentName' is not a valid file name.", client.AddFile(Request("QuoteID", quoteId, "sub/" + name)).CustomMessage);
         }
 

@@ -485,6 +485,15 @@ namespace CalvoVio.Model.Repository
 
                             if (requestleadfileModel.FileData != null && requestleadfileModel.FileData != "")
                             {
+                                if (!PolicyFileRepository.IsPlainFileName(requestleadfileModel.DocumentName))
+                                {
+                                    objResponse.EmailAddress = requestleadfileModel.EmailAddress;
+                                    objResponse.CustomMessage = "The field 'DocumentName' is not a valid file name.";
+                                    objResponse.SystemMessage = "";
+                                    objResponse.ActionName = "LeadFileRepository/AddLeadFileWebservice";
+                                    objResponse.ErrorType = "Custom";
+                                    return objResponse;
+                                }
 
                                 bool documentName = IsDocumentFileNameExists(requestleadfileModel.DocumentName);
                                 if (!documentName)

@@ -682,7 +682,7 @@ namespace CalvoVio.Model.Repository
             }
         }
 
-        private static bool IsPlainFileName(string fileName)
+        internal static bool IsPlainFileName(string fileName)
         {
             if (string.IsNullOrWhiteSpace(fileName) || fileName == "." || fileName == "..")
                 return false;
