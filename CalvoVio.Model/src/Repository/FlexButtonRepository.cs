@@ -373,8 +373,7 @@ namespace CalvoVio.Model.Repository
 
         /// <summary>
         /// Replaces each "#Column#" token in flexURLLink with that column's value from the first
-        /// row returned by QueryData. Returns null, not the link, when QueryData is null or empty,
-        /// so callers that assign the result lose the stored link for actions without a query.
+        /// row returned by QueryData. Returns the link unchanged when QueryData is null or empty.
         /// Example: a result column named LeadID holding 42 turns "page?x=#LeadID#" into
         /// "page?x=42".
         /// </summary>
@@ -385,7 +384,7 @@ namespace CalvoVio.Model.Repository
                 string GetFlexButtonQuery = QueryData;
                 if (string.IsNullOrEmpty(GetFlexButtonQuery))
                 {
-                    return null;
+                    return flexURLLink;
                 }
                 else
                 {
@@ -524,7 +523,7 @@ namespace CalvoVio.Model.Repository
                     {
 
                         // Same as the tab-scoped version: the link is replaced with the
-                        // query-filled result, and it becomes null when the action has no
+                        // query-filled result, and it stays as stored when the action has no
                         // QueryData.
                         flextbuttonActionList[j].FlexURLLink = GetFlexUrlPlaceHolder(flextbuttonActionList[j].QueryData, id, securityKeyId, flextbuttonActionList[j].FlexURLLink);
                     }
