@@ -376,20 +376,21 @@ namespace CalvoVio.Model.Repository
 
                 string strKey = "";
                 strKey = "GetAllActiveBrandsByEquipmentTypeID";
+                // Each category is cached under its own key, "GetAllActiveBrandsByEquipmentTypeID_5"
+                // for category 5; DisableCacheByKey is still matched against the name alone.
+                string cacheKey = strKey + "_" + categoryID;
 
                 bool IsDisableCache = CommanMethods.IsDisableCache();
                 string cashDisableKey = ConfigurationManager.AppSettings.Get("DisableCacheByKey");
-                if (cacheProvider.IsSet(strKey))
+                if (cacheProvider.IsSet(cacheKey))
                 {
-                    objBrandModelList = (List<BrandModel>)cacheProvider.Get(strKey);
+                    objBrandModelList = (List<BrandModel>)cacheProvider.Get(cacheKey);
                 }
                 else
                 {
 
-                    // The cache key does not include categoryID, so whichever category is
-                    // requested first fills the cache and every later category gets that same list
-                    // for up to a day. Nothing in this class removes this key when a brand is
-                    // added, updated or deleted.
+                    // Nothing in this class removes these keys when a brand is added, updated or
+                    // deleted.
                     var equipmentBrands = dataContext.EquipmentBrandWithOtherDatas.SqlQuery(@"dbo.GetAllActiveBrandsByEquipmentTypeID @p0", objQuoteCategory.EquipmentTypesIDs);
 
 
@@ -410,7 +411,7 @@ namespace CalvoVio.Model.Repository
 
                     //Save List of data
                     if (IsDisableCache == false && cashDisableKey.ToLower().Contains(strKey.ToLower()) == false)
-                        cacheProvider.Set(strKey, objBrandModelList, 1440);
+                        cacheProvider.Set(cacheKey, objBrandModelList, 1440);
 
                 }
                 return objBrandModelList;
