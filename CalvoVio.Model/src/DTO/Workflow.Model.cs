@@ -14,7 +14,7 @@ namespace CalvoVio.Model.DTO
 
         public int SecurityKeyID { get; set; }
 
-        public int SecurityKeyName { get; set; }
+        public string SecurityKeyName { get; set; }
 
         public int WorkflowTriggerTypeId { get; set; }
 
