@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
+using System.Runtime.Caching;
 
 namespace CalvoVio.Model.Repository
 {
@@ -204,13 +205,19 @@ namespace CalvoVio.Model.Repository
                 // The list of all phases always changes on insert, so its key is removed whatever
                 // the project.
                 cacheProvider.Remove("GetAllProjectPhase");
-                // A null ProjectID has no per-project key to clear. These two removals must stay
-                // in step with the key formats used in GetProjectPhaseByProjectID and
+                // A null ProjectID makes a shared phase, which GetAllProjectPhaseByProjectID lists
+                // for every project, so each of its cached lists is cleared. These removals must
+                // stay in step with the key formats used in GetProjectPhaseByProjectID and
                 // GetAllProjectPhaseByProjectID.
                 if (projectPhase.ProjectID.HasValue)
                 {
                     cacheProvider.Remove("GetProjectPhaseByProjectID_" + projectPhase.ProjectID);
                     cacheProvider.Remove("GetAllProjectPhaseByProjectID_" + projectPhase.ProjectID);
+                }
+                else
+                {
+                    foreach (string cacheKey in MemoryCache.Default.Select(item => item.Key).Where(key => key.StartsWith("GetAllProjectPhaseByProjectID_")).ToList())
+                        cacheProvider.Remove(cacheKey);
                 }
                 // The ID returned is whatever the entity holds after AddNew, not necessarily the
                 // value copied from the model.
@@ -274,7 +281,9 @@ namespace CalvoVio.Model.Repository
                 cacheProvider.Remove("GetAllProjectPhase");
                 // For a nullable ID, "== 0" is false when the value is null. The inner HasValue
                 // check decides which keys are removed. The keys of the ProjectID after the update
-                // are cleared, and those of the previous ProjectID when it differed.
+                // are cleared, and those of the previous ProjectID when it differed. When the phase
+                // is or was shared (null ProjectID), every project's cached "all phases" list is
+                // cleared.
                 if (!(projectPhase.ProjectID == 0))
                 {
                     if (projectPhase.ProjectID.HasValue)
@@ -287,6 +296,11 @@ namespace CalvoVio.Model.Repository
                 {
                     cacheProvider.Remove("GetProjectPhaseByProjectID_" + oldProjectID);
                     cacheProvider.Remove("GetAllProjectPhaseByProjectID_" + oldProjectID);
+                }
+                if (!projectPhase.ProjectID.HasValue || !oldProjectID.HasValue)
+                {
+                    foreach (string cacheKey in MemoryCache.Default.Select(item => item.Key).Where(key => key.StartsWith("GetAllProjectPhaseByProjectID_")).ToList())
+                        cacheProvider.Remove(cacheKey);
                 }
 
                 // True is returned whenever no exception is thrown. Failures surface only as
@@ -343,6 +357,12 @@ namespace CalvoVio.Model.Repository
                         {
                             cacheProvider.Remove("GetProjectPhaseByProjectID_" + projectPhase.ProjectID);
                             cacheProvider.Remove("GetAllProjectPhaseByProjectID_" + projectPhase.ProjectID);
+                        }
+                        else
+                        {
+                            // A shared phase is in every project's cached "all phases" list.
+                            foreach (string cacheKey in MemoryCache.Default.Select(item => item.Key).Where(key => key.StartsWith("GetAllProjectPhaseByProjectID_")).ToList())
+                                cacheProvider.Remove(cacheKey);
                         }
                     }
                 }
