@@ -268,8 +268,8 @@ namespace CalvoVio.Model.Repository
                     // Deactivating the token ties this external cancellation to that quote
                     // version's access link.
                     transcationTokken.IsActive = false;
-                    dataContext.SaveChanges();
                 }
+                dataContext.SaveChanges();
 
                 return quoteCancellationReason.QuoteCancellationReasonID;
             }
