@@ -83,6 +83,8 @@ namespace CalvoVio.Tests
             Assert.Equal("second|2024-07-01", Db.Scalar(string.Format(Quote, "concat_ws('|', \"Comments\", \"Date\"::date)"), reference));
             Assert.Equal("price", Db.Scalar("select \"CancellationComment\" from dbo.\"QuoteCancellationReasons\" where \"QuoteID\" = @p0 and \"CancellationReasonID\" = @p1", id, r.Reason));
             Assert.Equal(1, Int("select count(*) from dbo.\"SourceRecordMappings\" where \"KeyField\" = @p0 and \"SecurityKeyID\" = 141", id));
+            // The check that the quote can still be updated logs no error for it.
+            Assert.Equal(0, Int("select count(*) from dbo.\"ErrorLogs\" where \"ActionName\" = 'QuoteRepository/IsCheckQuote' and \"IPAddress\" = @p0", id.ToString()));
 
             // An update without a StatusID keeps the stored status.
             Assert.Equal("The Quote was updated successfully.", Update(new QuoteDetailsRequest { ExternalReference = reference, Comments = "third" }));

@@ -328,34 +328,24 @@ namespace CalvoVio.Model.Repository
         {
             try
             {
-                ErrorLogHandling objErrorLogHandling = new ErrorLogHandling();
-
                 // FirstOrDefault on the int projection yields 0 when no quote matches. The check
                 // below depends on that value.
                 var quoteid = dataContext.Quotes.Where(u => u.ExternalReference == externalreference).Select(t=>t.QuoteID).FirstOrDefault();
-
-                // Each SaveError call here writes a row through the error log on every run,
-                // including normal ones, so this method always leaves log entries.
-                objErrorLogHandling.SaveError(quoteid.ToString(), "System", "QuoteRepository/IsCheckQuote", "", "", "Error generating at Is Check Quote Or Not.111111");
 
                 if (quoteid!=0)
                 {
                     var quoteversionid = dataContext.QuoteVersions.Where(u => u.QuoteID == quoteid).Select(t => t.QuoteVersionID).ToList();
 
-                    objErrorLogHandling.SaveError(quoteversionid.Count().ToString(), "System", "QuoteRepository/IsCheckQuote", "", "", "Error generating at Is Check Quote Or Not.22222222");
                     if (quoteversionid.Count() > 0 )
                     {
-                        objErrorLogHandling.SaveError(quoteversionid.Count().ToString(), "System", "QuoteRepository/IsCheckQuote", "", "", "Error generating at Is Check Quote Or Not.22233333333222222");
                         return true;
                     }
                     else
                     {
-                        objErrorLogHandling.SaveError(quoteversionid.Count().ToString(), "System", "QuoteRepository/IsCheckQuote", "", "", "Error generating at Is Check Quote Or Not.111111111122233333333222222");
                         return false;
                     }
                 }
 
-                objErrorLogHandling.SaveError("", "System", "QuoteRepository/IsCheckQuote", "", "", "Error generating at Is Check Quote Or Not.111111111122233333333222222");
                 return false;
 
 
