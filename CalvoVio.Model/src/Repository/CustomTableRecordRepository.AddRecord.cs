@@ -63,12 +63,15 @@ namespace CalvoVio.Model.Repository
                                     // Only fields present in both the table definition and the
                                     // record are written. The column order follows
                                     // CustomTableFieldList, and data is appended in the same
-                                    // order, so the two lists stay aligned.
-                                    if (entity.Name == k)
+                                    // order, so the two lists stay aligned. A name that holds
+                                    // the digit 0, 1 or 2 itself is not brought back by the
+                                    // replaces above, so the definition's name is also compared
+                                    // in the record's form, with 0, 1 and 2 for space, hyphen
+                                    // and underscore.
+                                    if (entity.Name == k || entity.Name.Replace(" ", "0").Replace("-", "1").Replace("_", "2") == a.Name)
                                     {
-                                        // Brackets let column names contain the decoded spaces and
-                                        // hyphens.
-                                        name = name + "[" + k + "],";
+                                        // Brackets let column names contain spaces and hyphens.
+                                        name = name + "[" + entity.Name + "],";
 
                                         #region int
                                         if (entity.DataType == "int")

@@ -62,9 +62,11 @@ namespace CalvoVio.Model.Repository
                                     {
                                         fieldName = record1.Name;
                                         fieldName = fieldName.Replace("0", " ").Replace("1", "-").Replace("2", "_");
-                                        if (field.Name == fieldName)
+                                        // A name holding the digit 0, 1 or 2 itself is not brought back by the line above,
+                                        // so the field's name is also compared in the record's form.
+                                        if (field.Name == fieldName || field.Name.Replace(" ", "0").Replace("-", "1").Replace("_", "2") == record1.Name)
                                         {
-                                            dbFieldName = "[" + fieldName + "],";
+                                            dbFieldName = "[" + field.Name + "],";
                                             if (field.DataType == "int")
                                             {
                                                 try
@@ -242,9 +244,11 @@ namespace CalvoVio.Model.Repository
                                     {
                                         fieldName = record2.Name;
                                         fieldName = fieldName.Replace("0", " ").Replace("1", "-").Replace("2", "_");
-                                        if (field.Name == fieldName)
+                                        // A name holding the digit 0, 1 or 2 itself is not brought back by the line above,
+                                        // so the field's name is also compared in the record's form.
+                                        if (field.Name == fieldName || field.Name.Replace(" ", "0").Replace("-", "1").Replace("_", "2") == record2.Name)
                                         {
-                                            primaryKeyField = "[" + fieldName + "]";
+                                            primaryKeyField = "[" + field.Name + "]";
                                             if (field.DataType == "int")
                                             {
                                                 if(record2.Value != null)

@@ -47,8 +47,10 @@ namespace CalvoVio.Model.Repository
                             var ct = new ct();
                             ct.fieldKey = x.Key;
                             // Field keys arrive with 0, 1 and 2 standing for space, hyphen and
-                            // underscore, so they are mapped back to get the real column name.
-                            ct.fieldKey = ct.fieldKey.Replace("0", " ").Replace("1", "-").Replace("2", "_");
+                            // underscore, so the real column name is that of this table's field
+                            // whose name takes the key's form; mapping the key back would also turn
+                            // a digit 0, 1 or 2 of the name itself. A key of no field is mapped back.
+                            ct.fieldKey = dataContext.CustomTableFields.Where(ctf => ctf.CustomTableID == customTableId).Select(ctf => ctf.Name).ToList().FirstOrDefault(n => n.Replace(" ", "0").Replace("-", "1").Replace("_", "2") == ct.fieldKey) ?? ct.fieldKey.Replace("0", " ").Replace("1", "-").Replace("2", "_");
                             // A closing bracket is doubled so the name stays inside its square
                             // brackets.
                             string fieldName = ct.fieldKey.Replace("]", "]]");
