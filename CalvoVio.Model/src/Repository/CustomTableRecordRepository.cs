@@ -54,9 +54,9 @@ namespace CalvoVio.Model.Repository
                             // A closing bracket is doubled so the name stays inside its square
                             // brackets.
                             string fieldName = ct.fieldKey.Replace("]", "]]");
-                            // The type comes from the first field with the decoded name. An
+                            // The type comes from this table's field with that name. An
                             // unknown name gives null and falls through to the LIKE branch.
-                            var dataType = dataContext.CustomTableFields.Where(ctf => ctf.Name == ct.fieldKey).Select(ctf => ctf.DataType).FirstOrDefault();
+                            var dataType = dataContext.CustomTableFields.Where(ctf => ctf.CustomTableID == customTableId && ctf.Name == ct.fieldKey).Select(ctf => ctf.DataType).FirstOrDefault();
                             if (dataType == "bit")
                             {
                                 // A bit filter accepts either a JSON boolean or the string
