@@ -61,12 +61,13 @@ namespace CalvoVio.Model.Repository
                             {
                                 // A bit filter accepts either a JSON boolean or the string
                                 // "true"/"false". Any other value adds no condition for that
-                                // field.
-                                if ((x.Value.Equals(true) ? "true" : x.Value) == "true")
+                                // field; it is compared as text, as a JSON false or number
+                                // cannot be compared to a string.
+                                if ((x.Value.Equals(true) ? "true" : Convert.ToString(x.Value)) == "true")
                                 {
                                     strQuery = strQuery + "[" + fieldName + "] = " + 1 + " and ";
                                 }
-                                else if ((x.Value.Equals(false) ? "false" : x.Value) == "false")
+                                else if ((x.Value.Equals(false) ? "false" : Convert.ToString(x.Value)) == "false")
                                 {
                                     strQuery = strQuery + "[" + fieldName + "] = " + 0 + " and ";
                                 }
