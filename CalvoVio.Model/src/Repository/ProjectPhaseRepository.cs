@@ -216,8 +216,7 @@ namespace CalvoVio.Model.Repository
                 }
                 else
                 {
-                    foreach (string cacheKey in MemoryCache.Default.Select(item => item.Key).Where(key => key.StartsWith("GetAllProjectPhaseByProjectID_")).ToList())
-                        cacheProvider.Remove(cacheKey);
+                    RemoveCachedAllPhaseLists();
                 }
                 // The ID returned is whatever the entity holds after AddNew, not necessarily the
                 // value copied from the model.
@@ -299,8 +298,7 @@ namespace CalvoVio.Model.Repository
                 }
                 if (!projectPhase.ProjectID.HasValue || !oldProjectID.HasValue)
                 {
-                    foreach (string cacheKey in MemoryCache.Default.Select(item => item.Key).Where(key => key.StartsWith("GetAllProjectPhaseByProjectID_")).ToList())
-                        cacheProvider.Remove(cacheKey);
+                    RemoveCachedAllPhaseLists();
                 }
 
                 // True is returned whenever no exception is thrown. Failures surface only as
@@ -361,8 +359,7 @@ namespace CalvoVio.Model.Repository
                         else
                         {
                             // A shared phase is in every project's cached "all phases" list.
-                            foreach (string cacheKey in MemoryCache.Default.Select(item => item.Key).Where(key => key.StartsWith("GetAllProjectPhaseByProjectID_")).ToList())
-                                cacheProvider.Remove(cacheKey);
+                            RemoveCachedAllPhaseLists();
                         }
                     }
                 }
@@ -509,6 +506,16 @@ namespace CalvoVio.Model.Repository
                 errorLogHandling.SaveError("", "System", "ProjectPhaseRepository/GetProjectPhaseByProjectID", ex.StackTrace.ToString(), ex.Message.ToString(), "Error generating at Get Project Phase By Project ID");
                 throw ex;
             }
+        }
+
+        /// <summary>
+        /// Removes every project's cached GetAllProjectPhaseByProjectID list, which holds the shared
+        /// (null ProjectID) phases too.
+        /// </summary>
+        private void RemoveCachedAllPhaseLists()
+        {
+            foreach (string cacheKey in MemoryCache.Default.Select(item => item.Key).Where(key => key.StartsWith("GetAllProjectPhaseByProjectID_")).ToList())
+                cacheProvider.Remove(cacheKey);
         }
     }
 }
