@@ -40,6 +40,7 @@ namespace CalvoVio.Model.Repository
                     JObject data = JObject.Parse(SearchData);
                     var js = new System.Web.Script.Serialization.JavaScriptSerializer();
                     dynamic arr = js.Deserialize<dynamic>(SearchData);
+                    var tableFieldNames = dataContext.CustomTableFields.Where(ctf => ctf.CustomTableID == customTableId).Select(ctf => ctf.Name).ToList();
                     foreach (dynamic x in arr)
                     {
                         if (x.Value != null)
@@ -50,7 +51,7 @@ namespace CalvoVio.Model.Repository
                             // underscore, so the real column name is that of this table's field
                             // whose name takes the key's form; mapping the key back would also turn
                             // a digit 0, 1 or 2 of the name itself. A key of no field is mapped back.
-                            ct.fieldKey = dataContext.CustomTableFields.Where(ctf => ctf.CustomTableID == customTableId).Select(ctf => ctf.Name).ToList().FirstOrDefault(n => n.Replace(" ", "0").Replace("-", "1").Replace("_", "2") == ct.fieldKey) ?? ct.fieldKey.Replace("0", " ").Replace("1", "-").Replace("2", "_");
+                            ct.fieldKey = tableFieldNames.FirstOrDefault(n => n.Replace(" ", "0").Replace("-", "1").Replace("_", "2") == ct.fieldKey) ?? ct.fieldKey.Replace("0", " ").Replace("1", "-").Replace("2", "_");
                             // A closing bracket is doubled so the name stays inside its square
                             // brackets.
                             string fieldName = ct.fieldKey.Replace("]", "]]");
