@@ -298,10 +298,9 @@ namespace CalvoVio.Model.Repository
         {
             try
             {
-                // Substring match on Name, first hit with no ordering: "Order" also matches "Order
-                // Shipped", and which of several matches comes back is not fixed. Returns null
+                // Exact match on Name (names are kept unique by IsNotificationExists). Returns null
                 // when none match.
-                var notificationDetail = dataContext.Notifications.Where(notification => notification.Name.Contains(notificationName))
+                var notificationDetail = dataContext.Notifications.Where(notification => notification.Name == notificationName)
                                         .Select(notification => new NotificationModel
                                         {
                                             NotificationID = notification.NotificationID,
