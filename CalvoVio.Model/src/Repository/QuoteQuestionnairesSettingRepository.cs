@@ -429,15 +429,14 @@ namespace CalvoVio.Model.Repository
         {
             try
             {
-                // A settings row must exist for the pair; without one, the member access below
-                // throws.
+                // When no settings row exists for the pair, an empty setting is used in its place.
                 QuoteQuestionnaireSettingModel quoteQuestionnaireSettingModel = dataContext.QuoteQuestionnaireSettings.Where(log => log.QuoteCategoryID == quotecategoryId && log.QuoteKindID == quotekindId).Select(a => new QuoteQuestionnaireSettingModel
                 {
                     QuoteQuestionnaireSettingID = a.QuoteQuestionnaireSettingID,
                     QuoteCategoryID = a.QuoteCategoryID,
                     QuoteKindID = a.QuoteKindID,
                     QuestionaryIDs = a.QuestionaryIDs
-                }).FirstOrDefault();
+                }).FirstOrDefault() ?? new QuoteQuestionnaireSettingModel();
 
                 // These are all permission rows ordered by OrderIndex, with no filter on pair,
                 // active state or duplicates.
