@@ -461,11 +461,10 @@ namespace CalvoVio.Model.Repository
             {
                 // KeyValue is text, so the ID is matched as its decimal string.
                 var newquoteversionID = Convert.ToString(quoteVersionID);
-                // Matches on KeyValue alone, with no KeyField or Type filter. A token of another
-                // kind whose key text equals this number also qualifies, and the first row the
-                // database yields is returned.
+                // Only rows whose KeyField is exactly "QuoteVersionID" match, so tokens of another
+                // kind with the same key text are not returned.
                 SecuirityTokenModel model = (from secuirityToken in dataContext.SecurityTokens
-                                             where secuirityToken.KeyValue == newquoteversionID
+                                             where secuirityToken.KeyValue == newquoteversionID && secuirityToken.KeyField == "QuoteVersionID"
                                              select new SecuirityTokenModel()
                                              {
                                                  UniqueID = secuirityToken.UniqueID,
