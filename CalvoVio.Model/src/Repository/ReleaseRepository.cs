@@ -61,10 +61,10 @@ namespace CalvoVio.Model.Repository
 
             try
             {
-                // This filters only on IsActive. A release that was soft-deleted while still
-                // active is listed here, and the order is reversed from GetAllReleases.
+                // This filters on IsActive and leaves out soft-deleted releases; the order is
+                // reversed from GetAllReleases.
                 releaseModelList = (from release in dataContext.Releases
-                                        where release.IsActive == true
+                                        where release.IsActive == true && release.IsDeleted == false
                                         select new ReleaseModel()
                                         {
                                             ReleaseID = release.ReleaseID,
@@ -283,7 +283,7 @@ namespace CalvoVio.Model.Repository
 
         /// <summary>
         /// This is a soft delete: the row is kept with IsDeleted set to true. IsActive is left
-        /// unchanged, so the row can still show in GetAllActiveReleases.
+        /// unchanged, but GetAllActiveReleases leaves the row out.
         /// </summary>
         public bool UpdateIsDeletedRelease(int releaseId)
         {
