@@ -200,10 +200,10 @@ namespace CalvoVio.Model.Repository
                 if (assignmentModel.TermIDs != null)
                 {
                     // Trailing commas are cut before splitting, so "3,7," yields ["3","7"] and no
-                    // empty last entry. A non-null but empty TermIDs still splits to [""], which
-                    // Convert.ToInt32 rejects with a FormatException.
+                    // empty last entry. Empty entries are dropped, so an empty TermIDs adds no
+                    // terms.
                     assignmentModel.TermIDs = assignmentModel.TermIDs.TrimEnd(',');
-                    termIds = assignmentModel.TermIDs.Split(',');
+                    termIds = assignmentModel.TermIDs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 }
 
 
@@ -256,8 +256,8 @@ namespace CalvoVio.Model.Repository
                     assignmentTag.TagID = assignmentTagId;
                     dataContext.AssignmentTags.Add(assignmentTag);
                 }
-                // Term ids are not filtered like tag ids, so every entry must parse as an integer
-                // or the whole add fails.
+                // Term ids are not filtered like tag ids, so every non-empty entry must parse as
+                // an integer or the whole add fails.
                 foreach (var item in termIds)
                 {
                     AssignmentTerm assignmentTerm = new AssignmentTerm();
@@ -307,7 +307,7 @@ namespace CalvoVio.Model.Repository
             if (assignmentModel.TermIDs != null)
             {
                 assignmentModel.TermIDs = assignmentModel.TermIDs.TrimEnd(',');
-                termIds = assignmentModel.TermIDs.Split(',');
+                termIds = assignmentModel.TermIDs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             }
 
             string[] assignmentIds = new string[] { };
