@@ -300,11 +300,15 @@ namespace CalvoVio.Model.Repository
                 string[] questionnaireValue = questionnaireQuestionAnswerModel.FirstOrDefault().QuestionnaireAnswersIDList.Split(',');
 
                 // Every answer set in the list gets its own copy of every model, so with ids "4,9"
-                // and three models six rows are added. Entries are not trimmed or checked for
-                // blanks, so an empty entry such as the one after a trailing comma makes
-                // Convert.ToInt32 throw a FormatException, which is logged and rethrown.
+                // and three models six rows are added. Empty entries, such as the one after a
+                // trailing comma, are skipped. Entries are not trimmed, so a space or a letter
+                // makes Convert.ToInt32 throw a FormatException, which is logged and rethrown.
                 foreach (string Values in questionnaireValue)
                 {
+                    if (string.IsNullOrEmpty(Convert.ToString(Values)))
+                    {
+                        continue;
+                    }
                     int id = Convert.ToInt32(Values);
                     foreach (var qam in questionnaireQuestionAnswerModel)
                     {
