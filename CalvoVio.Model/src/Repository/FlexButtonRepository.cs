@@ -373,9 +373,9 @@ namespace CalvoVio.Model.Repository
 
         /// <summary>
         /// Replaces each "#Column#" token in flexURLLink with that column's value from the first
-        /// row returned by QueryData. Returns the link unchanged when QueryData is null or empty.
-        /// Example: a result column named LeadID holding 42 turns "page?x=#LeadID#" into
-        /// "page?x=42".
+        /// row returned by QueryData. Returns the link unchanged when QueryData is null, empty or
+        /// "undefined". Example: a result column named LeadID holding 42 turns "page?x=#LeadID#"
+        /// into "page?x=42".
         /// </summary>
         public string GetFlexUrlPlaceHolder(string QueryData, int Id, int SecurityKeyId, string flexURLLink)
         {
@@ -402,7 +402,7 @@ namespace CalvoVio.Model.Repository
                     }
                     else if (query == "undefined")
                     {
-                        query = string.Empty;
+                        return flexURLLink;
                     }
 
                     string Parameter = Convert.ToString(Id);
@@ -425,8 +425,6 @@ namespace CalvoVio.Model.Repository
                             // here unless the braces are doubled.
                             GetFlexUrl = string.Format(QueryParameter);
                         }
-                        // If the query was "undefined", GetFlexUrl stays null and ExecuteReader
-                        // throws, which reaches the catch block below and is logged and rethrown.
                         SqlCommand dCmd = new SqlCommand(GetFlexUrl, conn);
                         SqlDataReader reader = dCmd.ExecuteReader();
                         var dt = new System.Data.DataTable();
