@@ -529,6 +529,9 @@ namespace CalvoVio.Model.Repository
                                                 // which means the row is imported.
                                                 duplicatecount = 0;
                                             }
+                                            // The cut "and" is put back, so the next column's
+                                            // condition is joined to the ones before it.
+                                            query += "and  ";
 
                                         }
                                     }
@@ -608,6 +611,7 @@ namespace CalvoVio.Model.Repository
                                             {
                                                 duplicatecount = 0;
                                             }
+                                            queryCase += "and  ";
 
                                         }
                                     }
@@ -689,6 +693,7 @@ namespace CalvoVio.Model.Repository
                                             {
                                                 duplicatecount = 0;
                                             }
+                                            queryAction += "and  ";
 
                                         }
                                     }
@@ -853,6 +858,7 @@ namespace CalvoVio.Model.Repository
                                                 // null.
                                                 count1 = 23334;
                                             }
+                                            query += " and  ";
                                         }
                                     }
 
@@ -929,6 +935,7 @@ namespace CalvoVio.Model.Repository
                                                 count1 = 23334;
 
                                             }
+                                            queryCase += " and  ";
                                         }
                                     }
 
@@ -1019,6 +1026,7 @@ namespace CalvoVio.Model.Repository
                                                 testActionresultActionsModel = null;
                                                 count1 = 23334;
                                             }
+                                            queryAction += " and  ";
                                         }
                                     }
 
