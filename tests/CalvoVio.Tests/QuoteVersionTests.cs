@@ -90,6 +90,7 @@ namespace CalvoVio.Tests
             Assert.Equal(20m, Version(first.QuoteVersionID, "SumPlans"));
             Assert.Equal(30m, Version(first.QuoteVersionID, "SumPackage"));
             Assert.Equal(12.5m, Version(first.QuoteVersionID, "SumItemsAdditions"));
+            Assert.Equal(0m, Version(first.QuoteVersionID, "SumItemsDeductions"));
             Assert.Equal(1500m, Version(first.QuoteVersionID, "NewPrimaryEquipmentPrice"));
             Assert.Equal(2, Db.Scalar("SELECT \"Amount\" FROM dbo.\"QuoteVersionItems\" WHERE \"QuoteVersionID\" = @p0", first.QuoteVersionID));
             Assert.Equal(20m, Db.Scalar("SELECT \"PlanPrice\" FROM dbo.\"QuoteVersionPlans\" WHERE \"QuoteVersionID\" = @p0", first.QuoteVersionID));
@@ -104,6 +105,18 @@ namespace CalvoVio.Tests
             var third = Service.Client().AddQuoteVersion(unnamed);
             Assert.Equal(Added, third.CustomMessage);
             Assert.Equal("1.0.2", Version(third.QuoteVersionID, "QuoteVersionName"));
+
+            // An item of a deductions group (kind 2) counts in SumItemsDeductions, not in SumItemsAdditions.
+            string deduction = Service.Unique("iv");
+            var deductionGroup = Db.Scalar("INSERT INTO dbo.\"ItemGroups\"(\"ItemGroupName\",\"ItemGroupKindID\",\"IsActive\") VALUES (@p0, 2, true) RETURNING \"ItemGroupID\"", deduction);
+            var deductionItem = Db.Scalar("INSERT INTO dbo.\"Items\"(\"ItemName\",\"ItemCode\",\"ItemGroupID\",\"IsActive\") VALUES (@p0, @p0, @p1, true) RETURNING \"ItemID\"", deduction, deductionGroup);
+            Db.Execute("INSERT INTO dbo.\"ItemVendors\"(\"VendorID\",\"ItemID\",\"ItemVendorReference\",\"IsActive\") VALUES (1, @p0, @p1, true)", deductionItem, deduction);
+            var withDeduction = Request(quote, c);
+            withDeduction.QuoteVersionItems.Add(new QuoteVersionItem { ItemReference = deduction, Amount = 1, ItemPrice = 4m, ItemDescription = "off" });
+            var fourth = Service.Client().AddQuoteVersion(withDeduction);
+            Assert.Equal(Added, fourth.CustomMessage);
+            Assert.Equal(12.5m, Version(fourth.QuoteVersionID, "SumItemsAdditions"));
+            Assert.Equal(4m, Version(fourth.QuoteVersionID, "SumItemsDeductions"));
         }
 
         [Fact]

@@ -398,7 +398,12 @@ namespace CalvoVio.Model.Repository
                                         quoteversion.SumItemsAdditions = 0;
                                         foreach (QuoteVersionItem items in addQuoteVersionRequest.QuoteVersionItems)
                                         {
-                                            quoteversion.SumItemsAdditions = quoteversion.SumItemsAdditions + items.ItemPrice;
+                                            // items of a deductions group (kind 2) count in SumItemsDeductions instead
+                                            var itemGroupKindID = (from iv in dataContext.ItemVendors from i in dataContext.Items from ig in dataContext.ItemGroups where iv.ItemVendorReference == items.ItemReference && i.ItemID == iv.ItemID && ig.ItemGroupID == i.ItemGroupID select ig.ItemGroupKindID).FirstOrDefault();
+                                            if (itemGroupKindID != (int)ItemGroupKindIDEnum.Deductions)
+                                            {
+                                                quoteversion.SumItemsAdditions = quoteversion.SumItemsAdditions + items.ItemPrice;
+                                            }
                                         }
                                     }
                                     else
@@ -500,7 +505,12 @@ namespace CalvoVio.Model.Repository
                                         quoteversion.SumItemsDeductions = 0;
                                         foreach (QuoteVersionItem wsItems in addQuoteVersionRequest.QuoteVersionItems)
                                         {
-                                            quoteversion.SumItemsDeductions = quoteversion.SumItemsDeductions + wsItems.ItemPrice;
+                                            // only items of a deductions group (kind 2)
+                                            var itemGroupKindID = (from iv in dataContext.ItemVendors from i in dataContext.Items from ig in dataContext.ItemGroups where iv.ItemVendorReference == wsItems.ItemReference && i.ItemID == iv.ItemID && ig.ItemGroupID == i.ItemGroupID select ig.ItemGroupKindID).FirstOrDefault();
+                                            if (itemGroupKindID == (int)ItemGroupKindIDEnum.Deductions)
+                                            {
+                                                quoteversion.SumItemsDeductions = quoteversion.SumItemsDeductions + wsItems.ItemPrice;
+                                            }
                                         }
                                     }
                                     else
