@@ -399,8 +399,7 @@ namespace CalvoVio.Model.Repository
                                         foreach (QuoteVersionItem items in addQuoteVersionRequest.QuoteVersionItems)
                                         {
                                             // items of a deductions group (kind 2) count in SumItemsDeductions instead
-                                            var itemGroupKindID = (from iv in dataContext.ItemVendors from i in dataContext.Items from ig in dataContext.ItemGroups where iv.ItemVendorReference == items.ItemReference && i.ItemID == iv.ItemID && ig.ItemGroupID == i.ItemGroupID select ig.ItemGroupKindID).FirstOrDefault();
-                                            if (itemGroupKindID != (int)ItemGroupKindIDEnum.Deductions)
+                                            if (GetItemGroupKindIDByItemVendorReference(items.ItemReference) != (int)ItemGroupKindIDEnum.Deductions)
                                             {
                                                 quoteversion.SumItemsAdditions = quoteversion.SumItemsAdditions + items.ItemPrice;
                                             }
@@ -506,8 +505,7 @@ namespace CalvoVio.Model.Repository
                                         foreach (QuoteVersionItem wsItems in addQuoteVersionRequest.QuoteVersionItems)
                                         {
                                             // only items of a deductions group (kind 2)
-                                            var itemGroupKindID = (from iv in dataContext.ItemVendors from i in dataContext.Items from ig in dataContext.ItemGroups where iv.ItemVendorReference == wsItems.ItemReference && i.ItemID == iv.ItemID && ig.ItemGroupID == i.ItemGroupID select ig.ItemGroupKindID).FirstOrDefault();
-                                            if (itemGroupKindID == (int)ItemGroupKindIDEnum.Deductions)
+                                            if (GetItemGroupKindIDByItemVendorReference(wsItems.ItemReference) == (int)ItemGroupKindIDEnum.Deductions)
                                             {
                                                 quoteversion.SumItemsDeductions = quoteversion.SumItemsDeductions + wsItems.ItemPrice;
                                             }
@@ -838,6 +836,14 @@ namespace CalvoVio.Model.Repository
             }
         }
 
+
+        /// <summary>
+        /// The ItemGroupKindID of the item group that the item with this vendor reference belongs to.
+        /// </summary>
+        private int? GetItemGroupKindIDByItemVendorReference(string itemVendorReference)
+        {
+            return (from iv in dataContext.ItemVendors from i in dataContext.Items from ig in dataContext.ItemGroups where iv.ItemVendorReference == itemVendorReference && i.ItemID == iv.ItemID && ig.ItemGroupID == i.ItemGroupID select ig.ItemGroupKindID).FirstOrDefault();
+        }
 
         /// <summary>
         /// This Method a sub method of Price Calculation
